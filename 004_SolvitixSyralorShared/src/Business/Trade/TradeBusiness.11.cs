@@ -1,0 +1,47 @@
+using System.Text;
+using JalbeBex.Base;
+using JalbeBex.DB;
+using System.Dynamic;
+using Newtonsoft.Json;
+
+namespace Solvitix.Syralor.Shared.Business.Trade
+{
+    public partial class TradeBusiness : BusinessBase
+    {
+        /// <summary>
+        /// Writes the entered ContractDate, OptionProduct, OpenTemperature and EquityProfit to the
+        /// Trade21 row matched by UpdateTime, UserId, FutureAcct and RecordTime, then returns the
+        /// affected row count.
+        /// </summary>
+        public int UpdateTrade21()
+        {
+            logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
+
+            StringBuilder setSql = new StringBuilder();
+            StringBuilder whereSql = new StringBuilder();
+            // One parameter object collects both SET and WHERE values.
+            dynamic sqlParam = new ExpandoObject();
+
+            //sql語法 修改的欄位先都寫在 GenUpdate方法中
+            setSql.GenUpdate(sqlParam, "ContractDate", ContractDate);
+            setSql.GenUpdate(sqlParam, "OptionProduct", OptionProduct);
+            setSql.GenUpdate(sqlParam, "OpenTemperature", OpenTemperature);
+            setSql.GenUpdate(sqlParam, "EquityProfit", EquityProfit);
+
+            //sql語法 條件的欄位要寫在 GenWhere 方法中
+            whereSql.GenWhere(sqlParam, "UpdateTime", "=", UpdateTime);
+            whereSql.GenWhere(sqlParam, "UserId", "=", UserId);
+            whereSql.GenWhere(sqlParam, "FutureAcct", "=", FutureAcct);
+            whereSql.GenWhere(sqlParam, "RecordTime", "=", RecordTime);
+            
+
+
+            int i = dbManager.Update("Trade21", setSql.ToString(), whereSql.ToString(), sqlParam);
+
+            // Clears the entered values after the write so they do not carry into the next call on
+            // this instance.
+            ResetColumn();
+            return i;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using Microsoft.Extensions.Configuration;
+using JalbeBex.Attributes;
+using JalbeBex.Base;
+using JalbeBex.Model;
+using JalbeBex.Utils;
+using System.Text;
+using System.Dynamic;
+using JalbeBex.DB;
+using JalbeBex.Enumerate;
+using JalbeBex.Util;
+using Solvitix.Syralor.Shared.Model.Table;
+
+namespace Solvitix.Syralor.Shared.Business.Trade
+{
+    public partial class TradeBusiness : BusinessBase
+    {
+        /// <summary>
+        /// Inserts one row into Trade10 built from every public property of the entity, so a
+        /// property added to the entity class also becomes a column and parameter.
+        /// </summary>
+        public int InsertTrade10(Trade10Entity ent)
+        {
+            logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
+            StringBuilder sb_col_name = new StringBuilder();
+            StringBuilder sb_para_name = new StringBuilder();
+            dynamic ex = new ExpandoObject();
+            foreach (var item in ent.GetType().GetProperties())
+            {
+                GenInsert(sb_col_name, sb_para_name, ex, item.Name, item.GetValue(ent));
+            }
+
+            int r = dbManager.Insert("Trade10", sb_col_name.ToString(), sb_para_name.ToString(), ex);
+
+            // Column state is reset after the insert so the next call starts from empty lists.
+            ResetColumn();
+
+            return r;
+        }
+    }
+}

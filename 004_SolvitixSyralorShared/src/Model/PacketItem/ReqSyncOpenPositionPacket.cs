@@ -1,0 +1,23 @@
+using JalbeBex.Base;
+
+namespace Solvitix.Syralor.Shared.Model.PacketItem
+{
+    /// <summary>
+    /// 設定入場點
+    /// </summary>
+    public class ReqSyncOpenPositionPacket : PacketBase
+    {
+        /// <summary>
+        /// 會員編號(代理者編號)
+        /// </summary>
+        public int UserId { get; set; }
+        /// <summary>
+        /// 理貨事業帳號
+        /// </summary>
+        public string FutureAcct { get; set; }
+        /// <summary>
+        /// 交易商品
+        /// </summary>
+        public string TradeFunction { get; set; }
+    }
+}

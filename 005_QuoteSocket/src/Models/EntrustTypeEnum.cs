@@ -1,0 +1,10 @@
+namespace QuoteSocket.Models;
+
+/// <summary>
+/// Order time-in-force choice.
+/// </summary>
+public enum EntrustTypeEnum
+{
+	ROD,
+	IOC
+}

@@ -1,0 +1,10 @@
+namespace QuoteSocket.Models;
+
+/// <summary>
+/// Inside or outside quote side.
+/// </summary>
+public enum InOutPlateEnum
+{
+	In,
+	Out
+}
