@@ -88,7 +88,7 @@ namespace FubonTradeApi
         /// </summary>
         public FutureRightsModel GetFutureRights()
         {
-            var diffSeconds = DateUtil.DateDiff(JalbeBex.Model.DateDiffCompareTypeEnum.Seconds, GetFutureRightsTime, DateTime.Now);
+            var diffSeconds = DateUtil.DateDiff(JalbeBex.Model.DateDiffCompareTypeEnum.Second, GetFutureRightsTime, DateTime.Now);
             if (diffSeconds > 60)
             {
                 // The timestamp moves before the query, so a failed or empty query still blocks
@@ -615,7 +615,7 @@ namespace FubonTradeApi
                             //複式單
                             if (info.isSpread)
                             {
-                                openPositionModel.CommType = TradeCommTypeEnum.Duplex.ToString();
+                                openPositionModel.CommType = TradeCommTypeEnum.OptionDuplex.ToString();
                                 if (info.spreads != null)
                                 {
                                     // A spread must have exactly two legs; any other count throws
@@ -674,7 +674,7 @@ namespace FubonTradeApi
                             //一般單
                             else
                             {
-                                openPositionModel.CommType = TradeCommTypeEnum.Single.ToString();
+                                openPositionModel.CommType = TradeCommTypeEnum.Option.ToString();
                                 openPositionModel.OptionProduct = info.symbol;
                                 string e = "";
                                 if (info.callPut == FubonNeo.Sdk.CallPut.Call)
