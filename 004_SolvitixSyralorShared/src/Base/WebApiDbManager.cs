@@ -197,9 +197,11 @@ namespace Solvitix.Syralor.Shared.Base
             StringBuilder sb = new StringBuilder();
             sb.Append($"UPDATE {tableName} SET {columnSql}");
             string[] columns = TableFixedColumn.Split(',');
+            string comma = columnSql.Length > 0 ? "," : "";
             foreach (string column in columns)
             {
-                sb.Append($",{column} = @{column}");
+                sb.Append($"{comma}{column} = @{column}");
+                comma = ",";
             }
             sb.Append(" WHERE 1=1 " + whereSql);
 

@@ -1,5 +1,4 @@
 using JalbeBex.Base;
-using JalbeBex.Helper;
 using JalbeBex.Setting;
 using Newtonsoft.Json;
 using System.Dynamic;

@@ -1,8 +1,6 @@
 using JalbeBex.Base;
 using JalbeBex.DB;
-using Solvitix.Common.Log;
 using Solvitix.Syralor.Shared.Model;
-using Solvitix.Syralor.Shared.Model.Custom;
 using Solvitix.Syralor.Shared.Model.Table;
 using System.Data.Common;
 using System.Text;
@@ -10,7 +8,7 @@ using static Dapper.SqlMapper;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {
-    public class OptionBusiness : BusinessBase
+    public partial class OptionBusiness : BusinessBase
     {
         public int InsertOption20(Option20Entity ent)
         {

@@ -1,6 +1,5 @@
 using System.Text;
 using Newtonsoft.Json;
-using JalbeBex;
 using System.Linq.Expressions;
 using Dapper;
 
@@ -10,18 +9,8 @@ namespace Solvitix.Syralor.Shared.Business.Market
     /// Each public property is one optional delete filter passed to GenWhere; the base class
     /// supplies UpdateTime.
     /// </summary>
-    public class OptionBusiness : JalbeBex.Base.BusinessBase
+    public partial class OptionBusiness : JalbeBex.Base.BusinessBase
     {
-        public object Exchange { get; set; }
-        public object AssetType { get; set; }
-        public object SymbolCode { get; set; }
-        public object AnnoDate { get; set; }
-        public object AnnoDate_E { get; set; }
-        public object ContractMonthWeek { get; set; }
-        public object ContractDate { get; set; }
-        public object ContractDate_E { get; set; }
-        public object StrikePrice { get; set; }
-        public object CallPut { get; set; }
 
         public int DeleteOption12()
         {

@@ -4,8 +4,6 @@ using System.Text;
 using JalbeBex.Base;
 using JalbeBex.DB;
 using Solvitix.Syralor.Shared.Model.Table;
-using QuoteSocket.ThirdService.OPTION;
-using Solvitix.Syralor.Shared.Model.Inner;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {

@@ -1,7 +1,6 @@
 using System.Dynamic;
 using System.Text;
 using JalbeBex.Base;
-using Solvitix.Syralor.Shared.Models;
 using Newtonsoft.Json;
 using JalbeBex.DB;
 using System.Net.Sockets;

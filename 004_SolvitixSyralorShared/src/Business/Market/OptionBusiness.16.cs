@@ -3,9 +3,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Text;
 using Dapper;
-using JalbeBex.Models;
-using JalbeBex.Functions;
-using JalbeBex;
 using Newtonsoft.Json;
 using static Dapper.SqlMapper;
 

@@ -4,7 +4,6 @@ using JalbeBex.DB;
 using JalbeBex.Util;
 using Newtonsoft.Json;
 using Solvitix.Syralor.Shared.Model.Table;
-using QuoteSocket.Base;
 using System.Dynamic;
 using System.Reflection;
 
@@ -55,13 +54,13 @@ namespace Solvitix.Syralor.Shared.Business.Market
                 }
                 else
                 {
-                    rtnData = dbManager.GetDataEntity<T>(sb.ToString(), whereParams, this.PageNo, this.PageSize, out TotalRowCount);
+                    rtnData = dbManager.GetDataEntity<T>(sb.ToString(), whereParams, this.PageNo, this.PageSize, ref TotalRowCount);
                     appCache.Set(cacheKey, rtnData, this.CacheExpiration, this.CacheTime);
                 }
             }
             else
             {
-                rtnData = dbManager.GetDataEntity<T>(sb.ToString(), whereParams, this.PageNo, this.PageSize, out TotalRowCount);
+                rtnData = dbManager.GetDataEntity<T>(sb.ToString(), whereParams, this.PageNo, this.PageSize, ref TotalRowCount);
             }
 
             // Filter, sort and paging members are cleared after each query so they do not leak

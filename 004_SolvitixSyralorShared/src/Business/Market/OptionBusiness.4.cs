@@ -21,16 +21,16 @@ public partial class OptionBusiness : BusinessBase
         dynamic parameter = new ExpandoObject();
         // Each GenInsert call appends one column name and its value placeholder and adds the value
         // to parameter, so column and value lists stay aligned in call order.
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(Exchange), Exchange);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(AssetType), AssetType);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(SymbolCode), SymbolCode);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(AnnoDate), AnnoDate);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(PutOpenInterest), PutOpenInterest);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(PutOpenInterestDiff), PutOpenInterestDiff);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(CallOpenInterest), CallOpenInterest);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(CallOpenInterestDiff), CallOpenInterestDiff);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(PutCallRatio), PutCallRatio);
-        GenInsert(ref keyName, ref valName, ref parameter, nameof(PutCallRatioDiff), PutCallRatioDiff);
+        GenInsert(keyName, valName, parameter, nameof(Exchange), Exchange);
+        GenInsert(keyName, valName, parameter, nameof(AssetType), AssetType);
+        GenInsert(keyName, valName, parameter, nameof(SymbolCode), SymbolCode);
+        GenInsert(keyName, valName, parameter, nameof(AnnoDate), AnnoDate);
+        GenInsert(keyName, valName, parameter, nameof(PutOpenInterest), PutOpenInterest);
+        GenInsert(keyName, valName, parameter, nameof(PutOpenInterestDiff), PutOpenInterestDiff);
+        GenInsert(keyName, valName, parameter, nameof(CallOpenInterest), CallOpenInterest);
+        GenInsert(keyName, valName, parameter, nameof(CallOpenInterestDiff), CallOpenInterestDiff);
+        GenInsert(keyName, valName, parameter, nameof(PutCallRatio), PutCallRatio);
+        GenInsert(keyName, valName, parameter, nameof(PutCallRatioDiff), PutCallRatioDiff);
         int result = dbManager.Insert("Option11", keyName.ToString(), valName.ToString(), parameter);
         // Runs after the insert so the next record starts from cleared columns.
         ResetColumn();

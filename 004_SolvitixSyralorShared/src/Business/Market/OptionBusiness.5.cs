@@ -8,18 +8,9 @@ using JalbeBex.DB;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {
-    public class OptionBusiness : BusinessBase
+    public partial class OptionBusiness : BusinessBase
     {
 
-        // '查詢條件設定
-        public object Exchange { get; set; }            // 交易所代碼
-        public object AssetType { get; set; }           // 資產類別
-        public object SymbolCode { get; set; }           // 契約代碼
-        public object AnnoDate { get; set; }
-        public object AnnoDate_S { get; set; }			// 限制查詢大於等於當日時使用
-        public object ContractMonthWeek { get; set; }   // 選擇權月份或週項
-        public object StrikePrice { get; set; }         // 選擇權履約價
-        public object CallPut { get; set; }             // 買賣權別
 
 
 

@@ -6,32 +6,8 @@ using Newtonsoft.Json;
 
 namespace Solvitix.Syralor.Shared.Business.Market;
 
-public class OptionBusiness: BusinessBase
+public partial class OptionBusiness: BusinessBase
 {
-    /// <summary>
-    /// Exchange
-    /// </summary>
-    public object Exchange { get; set; }
-    /// <summary>
-    /// AssetType
-    /// </summary>
-    public object AssetType { get; set; }
-    /// <summary>
-    /// SymbolCode
-    /// </summary>
-    public object SymbolCode { get; set; }
-    /// <summary>
-    /// AnnoDate
-    /// </summary>
-    public object AnnoDate { get; set; }
-    /// <summary>
-    /// ContractMonthWeek
-    /// </summary>
-    public object ContractMonthWeek { get; set; }
-    /// <summary>
-    /// ContractDate
-    /// </summary>
-    public object ContractDate { get; set; }
     
     /// <summary>
     /// 選擇權合約月份

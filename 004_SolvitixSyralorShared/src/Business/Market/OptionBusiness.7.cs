@@ -6,7 +6,6 @@ using JalbeBex.DB;
 using JalbeBex.Base;
 using Newtonsoft.Json;
 using System.Dynamic;
-using JalbeBex;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {

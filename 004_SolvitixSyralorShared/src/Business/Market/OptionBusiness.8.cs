@@ -1,7 +1,6 @@
 using System.Text;
 using JalbeBex.Base;
 using Solvitix.Syralor.Shared.Model.Table;
-using Solvitix.Syralor.Shared.Model.ViewModel;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {

@@ -11,17 +11,10 @@ namespace Solvitix.Syralor.Shared.Business.Market
     /// Builds and runs filtered, sorted, optionally paged queries over Option20, caching unpaged
     /// results when CacheTime is positive.
     /// </summary>
-    public class OptionBusiness : BusinessBase
+    public partial class OptionBusiness : BusinessBase
     {
         #region 欄位相關
 
-        public object Exchange { get; set; }
-        public object AssetType { get; set; }
-        public object SymbolCode { get; set; }
-        public object LastTradeDay { get; set; }
-        public object LastTradeDay_S { get; set; }
-        public object RecordDatetime { get; set; }
-        public object RecordDatetime_S { get; set; }
 
         #endregion
 

@@ -6,15 +6,8 @@ using Newtonsoft.Json;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {
-    public class OptionBusiness : BusinessBase
+    public partial class OptionBusiness : BusinessBase
     {
-        public object Exchange { get; set; }
-        public object AssetType { get; set; }
-        public object SymbolCode { get; set; }
-        public object AnnoDate { get; set; }
-        public object AnnoDate_S { get; set; }
-        public object AnnoDate_E { get; set; }
-        public object PutCallRatio { get; set; }
         public OptionBusiness(BusinessSetting setting) : base(setting)
         {
         }

@@ -68,13 +68,13 @@ namespace Solvitix.Syralor.Shared.Business.Order
                 }
                 else
                 {
-                    result = dbManager.GetDataEntity<T>(sbSQLCommand.ToString(), whereParam, PageNo, PageSize, out TotalRowCount);
+                    result = dbManager.GetDataEntity<T>(sbSQLCommand.ToString(), whereParam, PageNo, PageSize, ref TotalRowCount);
                     appCache.Set(cacheKey, result, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                result = dbManager.GetDataEntity<T>(sbSQLCommand.ToString(), whereParam, PageNo, PageSize, out TotalRowCount);
+                result = dbManager.GetDataEntity<T>(sbSQLCommand.ToString(), whereParam, PageNo, PageSize, ref TotalRowCount);
             }
             // Runs after the query, so the column values set for this call are read before they
             // are reset.
@@ -118,7 +118,7 @@ namespace Solvitix.Syralor.Shared.Business.Order
             GenUpdate(sbSetCommand, sbSetParam, "OrderStatus", OrderStatus);
             GenUpdate(sbSetCommand, sbSetParam, "TradeFunction", TradeFunction);
             StringBuilder sbWhere = new StringBuilder(); 
-            dynamic whereParam = new ExpandoObject();
+            dynamic whereParam = sbSetParam;
 
             // Must hold the UpdateTime value the caller last read for this order.
             GenWhere(sbWhere, whereParam, "UpdateTime", "=", UpdateTime);

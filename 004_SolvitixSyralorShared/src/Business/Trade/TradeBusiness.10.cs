@@ -5,9 +5,7 @@
 using JalbeBex.Base;
 using JalbeBex.Util;
 using Newtonsoft.Json;
-using Solvitix.Syralor.Shared.Model.Enum;
 using Solvitix.Syralor.Shared.Model.Table;
-using Solvitix.Syralor.Shared.Model.View;
 using System.Data;
 using System.Dynamic;
 using System.Linq;

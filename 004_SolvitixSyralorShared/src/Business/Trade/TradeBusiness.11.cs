@@ -23,16 +23,16 @@ namespace Solvitix.Syralor.Shared.Business.Trade
             dynamic sqlParam = new ExpandoObject();
 
             //sql語法 修改的欄位先都寫在 GenUpdate方法中
-            setSql.GenUpdate(sqlParam, "ContractDate", ContractDate);
-            setSql.GenUpdate(sqlParam, "OptionProduct", OptionProduct);
-            setSql.GenUpdate(sqlParam, "OpenTemperature", OpenTemperature);
-            setSql.GenUpdate(sqlParam, "EquityProfit", EquityProfit);
+            GenUpdate(setSql, sqlParam, "ContractDate", ContractDate);
+            GenUpdate(setSql, sqlParam, "OptionProduct", OptionProduct);
+            GenUpdate(setSql, sqlParam, "OpenTemperature", OpenTemperature);
+            GenUpdate(setSql, sqlParam, "EquityProfit", EquityProfit);
 
             //sql語法 條件的欄位要寫在 GenWhere 方法中
-            whereSql.GenWhere(sqlParam, "UpdateTime", "=", UpdateTime);
-            whereSql.GenWhere(sqlParam, "UserId", "=", UserId);
-            whereSql.GenWhere(sqlParam, "FutureAcct", "=", FutureAcct);
-            whereSql.GenWhere(sqlParam, "RecordTime", "=", RecordTime);
+            GenWhere(whereSql, sqlParam, "UpdateTime", "=", UpdateTime);
+            GenWhere(whereSql, sqlParam, "UserId", "=", UserId);
+            GenWhere(whereSql, sqlParam, "FutureAcct", "=", FutureAcct);
+            GenWhere(whereSql, sqlParam, "RecordTime", "=", RecordTime);
             
 
 

@@ -5,7 +5,6 @@ using JalbeBex.Util;
 using Newtonsoft.Json;
 using System;
 using System.Text;
-using Utilities;
 
 namespace Solvitix.Syralor.Shared.Business.Trade
 {
@@ -14,16 +13,8 @@ namespace Solvitix.Syralor.Shared.Business.Trade
 	using System.Collections.Generic;
 	using System.Linq;
 
-	public class TradeBusiness: BusinessBase
+	public partial class TradeBusiness: BusinessBase
 	{
-	 public Object UserId { get; set; }
-	 public Object FutureAcct { get; set; }
-	 public Object TradeFunction { get; set; }
-	 public Object TradeId { get; set; }
-	 public Object ContractDate { get; set; }
-	 public Object ContractDate_S { get; set; }
-	 public Object OptionProduct { get; set; }
-	 public Object TradeStatus { get; set; }
 
 		public List<T> SelectTrade10<T>()
 		{

@@ -1,12 +1,9 @@
 using Microsoft.Extensions.Configuration;
-using JalbeBex.Attributes;
 using JalbeBex.Base;
 using JalbeBex.Model;
-using JalbeBex.Utils;
 using System.Text;
 using System.Dynamic;
 using JalbeBex.DB;
-using JalbeBex.Enumerate;
 using JalbeBex.Util;
 using Solvitix.Syralor.Shared.Model.Table;
 

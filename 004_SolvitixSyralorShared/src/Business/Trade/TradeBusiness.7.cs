@@ -1,6 +1,5 @@
 #nullable disable
 using JalbeBex.Base;
-using JalbeBex.Const;
 using JalbeBex.Util;
 using System.ComponentModel.Design;
 

@@ -6,22 +6,13 @@ using System.Text;
 using Dapper;
 using Newtonsoft.Json;
 using JalbeBex.Base;
-using JalbeBex.Common;
 using JalbeBex.DB;
-using JalbeBex.File;
 using JalbeBex.Setting;
 
 namespace Solvitix.Syralor.Shared.Business.Trade
 {
-    public class TradeBusiness : BusinessBase
+    public partial class TradeBusiness : BusinessBase
     {
-        public object UserId { get; set; }
-        public object FutureAcct { get; set; }
-        public object TradeFunction { get; set; }
-        public object ContractWeek { get; set; }
-        public object StartStatus { get; set; }
-        public object UseDayTimingClose { get; set; }
-        public object UseNightTimingClose { get; set; }
         public TradeBusiness(BusinessSetting setting) : base(setting)
         {
         }
