@@ -1,0 +1,10 @@
+namespace JalbeBex.Util
+{
+    /// <summary>
+    /// Shared message texts.
+    /// </summary>
+    public static class SysMessage
+    {
+        public const string MissingRequiredParameters = "缺少必要參數";
+    }
+}
