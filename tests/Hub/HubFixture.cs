@@ -1,0 +1,67 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace Tests.Hub
+{
+    /// <summary>
+    /// Starts the PacketHub stand-in under mono on a free loopback port and kills it at the end.
+    /// </summary>
+    public class HubFixture : IDisposable
+    {
+        public const string Host = "127.0.0.1";
+        public int Port { get; } = FreePort();
+        private readonly Process hub;
+
+        public HubFixture()
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PacketHub.exe");
+            hub = new Process
+            {
+                StartInfo = new ProcessStartInfo("mono", $"\"{exe}\" {Host} {Port}")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                }
+            };
+            ManualResetEventSlim listening = new ManualResetEventSlim();
+            hub.OutputDataReceived += (s, e) => listening.Set();
+            hub.Start();
+            hub.BeginOutputReadLine();
+            if (!listening.Wait(TimeSpan.FromSeconds(20)) || hub.HasExited)
+            {
+                Dispose();
+                throw new InvalidOperationException("PacketHub did not start on port " + Port);
+            }
+        }
+
+        /// <summary>
+        /// A loopback port that nothing listens on once this returns.
+        /// </summary>
+        public static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static T Await<T>(TaskCompletionSource<T> source)
+        {
+            Assert.True(source.Task.Wait(TimeSpan.FromSeconds(5)), "timed out waiting for " + typeof(T).Name);
+            return source.Task.Result;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!hub.HasExited) hub.Kill();
+            }
+            catch (InvalidOperationException) { }
+            hub.Dispose();
+        }
+    }
+}
