@@ -46,7 +46,9 @@ namespace FubonNeo.Sdk
             string env = Environment.GetEnvironmentVariable("FUBONNEO_SDK_DATA");
             if (!string.IsNullOrEmpty(env))
                 return env;
-            return Path.Combine(Path.GetDirectoryName(typeof(FubonSDK).Assembly.Location), "FubonNeo.Sdk.data.json");
+            // CodeBase rather than Location: a test runner may run a shadow copy of the assembly.
+            string assemblyPath = new Uri(typeof(FubonSDK).Assembly.CodeBase).LocalPath;
+            return Path.Combine(Path.GetDirectoryName(assemblyPath), "FubonNeo.Sdk.data.json");
         }
 
         public LoginResponse Login(string id, string pwd, string caPath, string caPwd)
