@@ -278,6 +278,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
             this.Name = "FormLoginBuyer";
             this.Text = "富邦 Win 投資-選擇權智能交易-買方功能";
             this.Load += new System.EventHandler(this.FormLoginBuyer_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormLogin_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

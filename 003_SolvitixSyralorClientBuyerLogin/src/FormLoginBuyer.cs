@@ -4,7 +4,7 @@ using JalbeBex.Network;
 using JalbeBex.Util;
 using Solvitix.Syralor.Client.Buyer.Login.Classes;
 using Solvitix.Syralor.Shared.Base;
-using Solvitix.Syralor.Shared.Model.Api.WebApiModel;
+using static Solvitix.Syralor.Shared.Model.Api.WebApiModel;
 using QuoteSocket.PacketItem;
 using System;
 using System.Collections.Generic;
@@ -59,6 +59,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
             try
             {
                 project.SysCode = SysConf.SysCode;
+                project.logUtil = new LogUtil(project.SysCode, SysConf.LogOutputPath, "", "", "");
                 project.SysName = SysConf.SysName;
                 project.IsTestMode = SysConf.IsTestMode;
                 project.EncyptKey = SecurityUtil.Decode3DES(SysConf.EncyptKey, project.PasswordSalt);
@@ -66,7 +67,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                 apiServer = SysConf.ApiServer;
                 WinvestWebApi = SysConf.WinvestApiServer;
                 WinvestEncyptKey = SecurityUtil.Decode3DES(SysConf.WinvestEncyptKey, project.PasswordSalt);
-                if (SysConf.ExecEnv == ExecEnvEnum.TestEnv)
+                if (SysConf.ExecEnv == ExecEnvEnum.Test)
                 {
                     apiServer = SysConf.TestApiServer;
                     WinvestWebApi = SysConf.TestWinvestApiServer;
@@ -80,6 +81,8 @@ namespace Solvitix.Syralor.Client.Buyer.Login
 
                     Text += " (本機環境)";
                 }
+                project.WinvestWebApi = WinvestWebApi;
+                project.WinvestEncyptKey = WinvestEncyptKey;
 
                 if (project.IsTestMode)
                 {
@@ -90,7 +93,6 @@ namespace Solvitix.Syralor.Client.Buyer.Login
 
                 CheckStartToken();
 
-                project.logUtil = new LogUtil(project.SysCode, SysConf.LogOutputPath, "", "", "");
                 project.logUtil.encyptKey = project.EncyptKey;
 
                 //檢查程式版本
