@@ -48,6 +48,18 @@ namespace Tests.Hub
             return port;
         }
 
+        /// <summary>
+        /// Connects a client and waits for the hub's echo of its client info, which raises
+        /// OnServerConnect.
+        /// </summary>
+        public void Connect(Func<string, int, bool> connect, Action<EventHandler> onServerConnect)
+        {
+            TaskCompletionSource<bool> connected = new TaskCompletionSource<bool>();
+            onServerConnect((s, e) => connected.TrySetResult(true));
+            Assert.True(connect(Host, Port));
+            Await(connected);
+        }
+
         public static T Await<T>(TaskCompletionSource<T> source)
         {
             Assert.True(source.Task.Wait(TimeSpan.FromSeconds(5)), "timed out waiting for " + typeof(T).Name);

@@ -5,25 +5,12 @@ using Xunit;
 
 namespace Tests.Hub
 {
-    public class QuoteTcpClientUtilTests : IClassFixture<HubFixture>
+    public class QuoteTcpClientUtilTests(HubFixture hub) : IClassFixture<HubFixture>
     {
-        private readonly HubFixture hub;
-
-        public QuoteTcpClientUtilTests(HubFixture hub)
-        {
-            this.hub = hub;
-        }
-
-        /// <summary>
-        /// Connects and waits for the hub to send the client info back.
-        /// </summary>
         private QuoteTcpClientUtil Connected(string userId)
         {
             QuoteTcpClientUtil client = new QuoteTcpClientUtil(userId);
-            TaskCompletionSource<bool> connected = new TaskCompletionSource<bool>();
-            client.OnServerConnect += (s, e) => connected.TrySetResult(true);
-            Assert.True(client.Connect(HubFixture.Host, hub.Port));
-            HubFixture.Await(connected);
+            hub.Connect(client.Connect, handler => client.OnServerConnect += handler);
             return client;
         }
 
@@ -31,16 +18,10 @@ namespace Tests.Hub
         public void Connect_CompletesTheHandshakeWithTheHub()
         {
             QuoteTcpClientUtil client = Connected("9");
-            try
-            {
-                Assert.True(client.isTcpListen);
-                Assert.Equal(client.SocketId, client.clientInfo.SocketId);
-                Assert.Equal("9", client.clientInfo.UserId);
-            }
-            finally
-            {
-                client.Disconnect();
-            }
+            Assert.True(client.isTcpListen);
+            Assert.Equal(client.SocketId, client.clientInfo.SocketId);
+            Assert.Equal("9", client.clientInfo.UserId);
+            client.Disconnect();
         }
 
         [Fact]
@@ -60,27 +41,21 @@ namespace Tests.Hub
             subscriber.OnRespOptionSymbol += (s, e) => optionSymbol.TrySetResult(e);
             subscriber.OnKlineResp += (s, e) => kline.TrySetResult(e);
             subscriber.OnMessageReply += (s, e) => message.TrySetResult(e);
-            try
-            {
-                publisher.SendTCP(new QuotePacket { Symbol = "TXFA4", Close = 17025.5 });
-                publisher.SendTCP(new TickPacket { Symbol = "TXFA4", Qty = 3, InOut = InOutPlateEnum.Out });
-                publisher.SendTCP(new Best5Packet());
-                publisher.SendTCP(new RespOptionSymbolPacket { Product = "TXO", LastTradeDay = "20240117" });
-                publisher.SendTCP(new RespKlinePacket { SymbolCode = "TXFA4", KlinePeriod = 5 });
-                publisher.SendTCP(new ActionMessagePacket { Action = "訂閱", Message = "成功" });
+            publisher.SendTCP(new QuotePacket { Symbol = "TXFA4", Close = 17025.5 });
+            publisher.SendTCP(new TickPacket { Symbol = "TXFA4", Qty = 3, InOut = InOutPlateEnum.Out });
+            publisher.SendTCP(new Best5Packet());
+            publisher.SendTCP(new RespOptionSymbolPacket { Product = "TXO", LastTradeDay = "20240117" });
+            publisher.SendTCP(new RespKlinePacket { SymbolCode = "TXFA4", KlinePeriod = 5 });
+            publisher.SendTCP(new ActionMessagePacket { Action = "訂閱", Message = "成功" });
 
-                Assert.Equal(17025.5, HubFixture.Await(quote).Close);
-                Assert.Equal(InOutPlateEnum.Out, HubFixture.Await(tick).InOut);
-                Assert.NotNull(HubFixture.Await(best5));
-                Assert.Equal("20240117", HubFixture.Await(optionSymbol).LastTradeDay);
-                Assert.Equal(5, HubFixture.Await(kline).KlinePeriod);
-                Assert.Equal("成功", HubFixture.Await(message).Message);
-            }
-            finally
-            {
-                publisher.Disconnect();
-                subscriber.Disconnect();
-            }
+            Assert.Equal(17025.5, HubFixture.Await(quote).Close);
+            Assert.Equal(InOutPlateEnum.Out, HubFixture.Await(tick).InOut);
+            Assert.NotNull(HubFixture.Await(best5));
+            Assert.Equal("20240117", HubFixture.Await(optionSymbol).LastTradeDay);
+            Assert.Equal(5, HubFixture.Await(kline).KlinePeriod);
+            Assert.Equal("成功", HubFixture.Await(message).Message);
+            publisher.Disconnect();
+            subscriber.Disconnect();
         }
     }
 }
