@@ -102,7 +102,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
             PropertyInfo[] columns = typeof(Option32Entity).GetProperties();
             foreach (var term in (orderBy ?? string.Empty).Split(','))
             {
-                var parts = term.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                var parts = term.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 // An empty term, such as one left by a trailing comma, is rejected here.
                 if (parts.Length == 0 || parts.Length > 2
                     || (parts.Length == 2 && !parts[1].Equals("ASC", StringComparison.OrdinalIgnoreCase) && !parts[1].Equals("DESC", StringComparison.OrdinalIgnoreCase)))
