@@ -462,3 +462,11 @@ CREATE TABLE Trade21 (
     UpdateFunction varchar(100),
     PRIMARY KEY (UserId, FutureAcct, RecordTime)
 );
+
+-- The table that MyColumnDefine reads, named by TableName:ColumnDefine:Name in appSettings.json.
+CREATE TABLE ColumnDefine (
+    TableName nvarchar(50) NOT NULL,
+    ColumnName nvarchar(50) NOT NULL,
+    ColumnTitle nvarchar(100),
+    PRIMARY KEY (TableName, ColumnName)
+);
