@@ -104,13 +104,13 @@ namespace JalbeBex.DB
             return Execute($"DELETE FROM {tableName} WHERE 1=1 " + whereSql, param);
         }
 
-        public void Commit()
+        public virtual void Commit()
         {
             transaction?.Commit();
             transaction = null;
         }
 
-        public void Rollback()
+        public virtual void Rollback()
         {
             transaction?.Rollback();
             transaction = null;
