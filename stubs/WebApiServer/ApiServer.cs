@@ -1,6 +1,8 @@
 // Part of the WebApiServer stand-in (see Program.cs): the HTTP loop, the table of endpoints by path
 // and the SQLite database they share. Each group of endpoints registers its paths from the
 // constructor and lives in its own file (DbGateway.cs for the DB gateway).
+using JalbeBex.Base;
+using JalbeBex.Network;
 using JalbeBex.Util;
 using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
@@ -93,6 +95,35 @@ namespace WebApiServer
             context.Response.ContentType = "application/json; charset=utf-8";
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
+        }
+
+        /// <summary>
+        /// Reads the request as TIn and answers with a TOut. A request whose token does not hold
+        /// with key gets the reason in errMsg; otherwise work fills the answer, the text of an
+        /// exception it throws goes to errMsg, and an answer without errMsg gets a fresh token.
+        /// </summary>
+        private void Answer<TIn, TOut>(HttpListenerContext context, string key, Action<TIn, TOut> work)
+            where TIn : ApiModelBase where TOut : ApiModelBase, new()
+        {
+            TIn request = ReadModel<TIn>(context);
+            TOut response = new TOut();
+            response.errMsg = WebApiUtil.ValidToken(request.Token, key);
+            if (response.errMsg == "")
+            {
+                try
+                {
+                    work(request, response);
+                }
+                catch (Exception ex)
+                {
+                    response.errMsg = ex.Message;
+                }
+                if (response.errMsg == "")
+                {
+                    response.Token = NewToken();
+                }
+            }
+            WriteModel(context, response);
         }
 
         /// <summary>

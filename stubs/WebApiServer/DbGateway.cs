@@ -5,12 +5,10 @@
 // DateFormat, so that =, >= and <= on dates compare as the dates do.
 using Dapper;
 using JalbeBex.Base;
-using JalbeBex.Network;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Solvitix.Syralor.Shared.Model.Api;
 using System.Globalization;
-using System.Net;
 using System.Text.RegularExpressions;
 
 namespace WebApiServer
@@ -22,56 +20,17 @@ namespace WebApiServer
         /// </summary>
         public const string DateFormat = "yyyy/MM/dd HH:mm:ss";
 
+        /// <summary>
+        /// Api/GetSqlData answers the rows of a select, as a JSON array of column-to-value objects,
+        /// in resultMsg; Api/ExecuteSql runs an insert, update or delete and answers in cnt the
+        /// number of rows it touched.
+        /// </summary>
         private void RegisterDbGateway()
         {
-            routes["Api/GetSqlData"] = GetSqlData;
-            routes["Api/ExecuteSql"] = ExecuteSql;
-        }
-
-        /// <summary>
-        /// The rows of a select, as a JSON array of column-to-value objects, in resultMsg.
-        /// </summary>
-        private void GetSqlData(HttpListenerContext context)
-        {
-            WebApiModel.GetSqlDataIn request = ReadModel<WebApiModel.GetSqlDataIn>(context);
-            ApiModelBase response = new ApiModelBase();
-            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
-            if (response.errMsg == "")
-            {
-                try
-                {
-                    response.resultMsg = JsonConvert.SerializeObject(db.Query(ToSqlite(request.sql), ToParameters(request.sParam)));
-                    response.Token = NewToken();
-                }
-                catch (Exception ex)
-                {
-                    response.errMsg = ex.Message;
-                }
-            }
-            WriteModel(context, response);
-        }
-
-        /// <summary>
-        /// An insert, update or delete; cnt is the number of rows it touched.
-        /// </summary>
-        private void ExecuteSql(HttpListenerContext context)
-        {
-            WebApiModel.ExecuteSqlIn request = ReadModel<WebApiModel.ExecuteSqlIn>(context);
-            WebApiModel.ExecuteSqlOut response = new WebApiModel.ExecuteSqlOut();
-            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
-            if (response.errMsg == "")
-            {
-                try
-                {
-                    response.cnt = db.Execute(ToSqlite(request.sql), ToParameters(request.sParam));
-                    response.Token = NewToken();
-                }
-                catch (Exception ex)
-                {
-                    response.errMsg = ex.Message;
-                }
-            }
-            WriteModel(context, response);
+            routes["Api/GetSqlData"] = context => Answer<WebApiModel.GetSqlDataIn, ApiModelBase>(context, encyptKey, (request, response) =>
+                response.resultMsg = JsonConvert.SerializeObject(db.Query(ToSqlite(request.sql), ToParameters(request.sParam))));
+            routes["Api/ExecuteSql"] = context => Answer<WebApiModel.ExecuteSqlIn, WebApiModel.ExecuteSqlOut>(context, encyptKey, (request, response) =>
+                response.cnt = db.Execute(ToSqlite(request.sql), ToParameters(request.sParam)));
         }
 
         /// <summary>
