@@ -43,6 +43,7 @@ namespace WebApiServer
             listener.Prefixes.Add(url);
 
             RegisterDbGateway();
+            RegisterLogin();
         }
 
         /// <summary>

@@ -5,7 +5,8 @@
 // Usage: mono WebApiServer.exe [--url http://127.0.0.1:5080/] [--db WebApiServer.db]
 //        [--schema schema.sql] [--key <EncyptKey as 004's appSettings.json carries it>]
 // Without an argument the value comes from WebApiServer.exe.config; without a key there, the
-// EncyptKey of the appSettings.json beside the exe is used.
+// EncyptKey of the appSettings.json beside the exe is used. The login program's endpoints
+// (LoginApi.cs) take --logindata, --projects, --records, --winvestkey and --telegramtoken the same way.
 using JalbeBex.Util;
 using Microsoft.Extensions.Configuration;
 using ConfigurationManager = System.Configuration.ConfigurationManager;

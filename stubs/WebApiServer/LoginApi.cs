@@ -1,0 +1,238 @@
+// Part of the WebApiServer stand-in (see Program.cs): the endpoints of the login program (003).
+// Api/GetLoginVersion answers the login program's current version for a trade function, and
+// Api/Login a member (Aut01) with a subscription (Order01) for the futures account and trade
+// function that runs now; both check the time token made with the EncyptKey. Api/GetProjectVersion
+// and api/DownloadProjectZip serve the packaged programs, each a folder under the projects folder
+// (the exe {ProjectName}/{ProjectName}.exe gives the version; the zip holds the folder's files under
+// {ProjectName}/); Api/LogSysStackTrace takes error reports. These check the token made with the
+// Winvest key. The Telegram bot address bot{token}/sendMessage stands in for the Telegram Bot API.
+// The reports and the Telegram messages are appended to the records file, one JSON line each.
+// The versions of the login program and the forced updates are read from the login data file at
+// every call (see LoginData.json).
+using Dapper;
+using JalbeBex.Base;
+using JalbeBex.Model;
+using JalbeBex.Network;
+using JalbeBex.Util;
+using Newtonsoft.Json;
+using Solvitix.Syralor.Shared.Model.Api;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO.Compression;
+using System.Net;
+
+namespace WebApiServer
+{
+    public partial class ApiServer
+    {
+        /// <summary>
+        /// The contents of the login data file.
+        /// </summary>
+        private class LoginData
+        {
+            /// <summary>
+            /// The login program's current version by trade function.
+            /// </summary>
+            public Dictionary<string, string> LoginVersion = new Dictionary<string, string>();
+            /// <summary>
+            /// The packaged programs that every client must download again (IsForcedUpdate 1).
+            /// </summary>
+            public List<string> ForcedUpdate = new List<string>();
+        }
+
+        private string loginDataPath;
+        private string projectsPath;
+        private string recordsPath;
+        /// <summary>
+        /// The decrypted Winvest key.
+        /// </summary>
+        private string winvestKey;
+
+        private void RegisterLogin()
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            loginDataPath = Program.Setting(args, "logindata", true);
+            projectsPath = Program.Setting(args, "projects", true);
+            recordsPath = Program.Setting(args, "records", true);
+            winvestKey = SecurityUtil.Decode3DES(Program.Setting(args, "winvestkey", false), "w");
+
+            routes["Api/GetLoginVersion"] = GetLoginVersion;
+            routes["Api/Login"] = Login;
+            routes["Api/GetProjectVersion"] = GetProjectVersion;
+            routes["api/DownloadProjectZip"] = DownloadProjectZip;
+            routes["Api/LogSysStackTrace"] = LogSysStackTrace;
+            routes["bot" + Program.Setting(args, "telegramtoken", false) + "/sendMessage"] = TelegramSendMessage;
+        }
+
+        private void GetLoginVersion(HttpListenerContext context)
+        {
+            WebApiModel.LoginVersionReq request = ReadModel<WebApiModel.LoginVersionReq>(context);
+            WebApiModel.LoginVersionResp response = new WebApiModel.LoginVersionResp { TradeFunction = request.TradeFunction };
+            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
+            if (response.errMsg == "")
+            {
+                LoginData data = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath));
+                if (data.LoginVersion.TryGetValue(request.TradeFunction ?? "", out string version))
+                {
+                    response.Version = version;
+                    response.Token = NewToken();
+                }
+                else
+                {
+                    response.errMsg = "查無交易功能: " + request.TradeFunction;
+                }
+            }
+            WriteModel(context, response);
+        }
+
+        /// <summary>
+        /// The member by login id, then its subscription for the account and trade function that
+        /// has started and not ended; the latest ending one when there are several.
+        /// </summary>
+        private void Login(HttpListenerContext context)
+        {
+            WebApiModel.ApiLoginIn request = ReadModel<WebApiModel.ApiLoginIn>(context);
+            WebApiModel.ApiLoginOut response = new WebApiModel.ApiLoginOut();
+            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
+            if (response.errMsg == "")
+            {
+                int? userId = db.QueryFirstOrDefault<int?>("SELECT UserId FROM Aut01 WHERE UserLoginId = @UserLoginId", new { request.UserLoginId });
+                string useEndTime = userId == null ? null : db.QueryFirstOrDefault<string>(
+                    "SELECT UseEndTime FROM Order01 WHERE UserId = @UserId AND FutureAcct = @FutureAcct AND TradeFunction = @TradeFunction"
+                    + " AND UseStartTime <= @Now AND UseEndTime >= @Now ORDER BY UseEndTime DESC",
+                    new { UserId = userId, request.FutureAcct, request.TradeFunction, Now = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture) });
+                if (userId == null)
+                {
+                    response.errMsg = "查無會員: " + request.UserLoginId;
+                }
+                else if (useEndTime == null)
+                {
+                    response.errMsg = "期貨帳號 " + request.FutureAcct + " 無使用中的訂閱";
+                }
+                else
+                {
+                    response.UserId = userId.ToString();
+                    response.UseEndTime = DateTime.ParseExact(useEndTime, DateFormat, CultureInfo.InvariantCulture);
+                    response.Token = NewToken();
+                }
+            }
+            WriteModel(context, response);
+        }
+
+        /// <summary>
+        /// The ProductVersion of the packaged program's exe.
+        /// </summary>
+        private void GetProjectVersion(HttpListenerContext context)
+        {
+            ProjectRequest request = ReadModel<ProjectRequest>(context);
+            ProjectVersion response = new ProjectVersion();
+            response.errMsg = WebApiUtil.ValidToken(request.Token, winvestKey);
+            string exe = Path.Combine(projectsPath, request.ProjectName ?? "", request.ProjectName + ".exe");
+            if (response.errMsg == "" && !File.Exists(exe))
+            {
+                response.errMsg = "查無程式: " + request.ProjectName;
+            }
+            if (response.errMsg == "")
+            {
+                response.Version = FileVersionInfo.GetVersionInfo(exe).ProductVersion;
+                response.IsForcedUpdate = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath)).ForcedUpdate.Contains(request.ProjectName) ? 1 : 0;
+                response.Token = NewToken();
+            }
+            WriteModel(context, response);
+        }
+
+        /// <summary>
+        /// The packaged program's folder as a zip, its entries under {ProjectName}/; a bad token or
+        /// an unknown program gets 403 or 404 with the reason.
+        /// </summary>
+        private void DownloadProjectZip(HttpListenerContext context)
+        {
+            string projectName = context.Request.QueryString["ProjectName"] ?? "";
+            string folder = Path.Combine(projectsPath, projectName);
+            string errMsg = WebApiUtil.ValidToken(context.Request.QueryString["Token"], winvestKey);
+            context.Response.StatusCode = errMsg != "" ? 403 : projectName == "" || !Directory.Exists(folder) ? 404 : 200;
+            byte[] body;
+            if (context.Response.StatusCode != 200)
+            {
+                body = System.Text.Encoding.UTF8.GetBytes(errMsg != "" ? errMsg : "查無程式: " + projectName);
+            }
+            else
+            {
+                using (MemoryStream zip = new MemoryStream())
+                {
+                    using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                    {
+                        foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                        {
+                            string name = projectName + "/" + file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
+                            using (Stream entry = archive.CreateEntry(name).Open())
+                            using (FileStream source = File.OpenRead(file))
+                            {
+                                source.CopyTo(entry);
+                            }
+                        }
+                    }
+                    body = zip.ToArray();
+                }
+                context.Response.ContentType = "application/zip";
+            }
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+        }
+
+        private void LogSysStackTrace(HttpListenerContext context)
+        {
+            SysStackTrace request = ReadModel<SysStackTrace>(context);
+            ApiModelBase response = new ApiModelBase();
+            response.errMsg = WebApiUtil.ValidToken(request.Token, winvestKey);
+            if (response.errMsg == "")
+            {
+                Record("Api/LogSysStackTrace", new Dictionary<string, string> { { "SysCode", request.SysCode }, { "NotifyType", request.NotifyType }, { "StackTrace", request.StackTrace } });
+                response.Token = NewToken();
+            }
+            WriteModel(context, response);
+        }
+
+        /// <summary>
+        /// Takes the form fields chat_id and text, as the Telegram Bot API does.
+        /// </summary>
+        private void TelegramSendMessage(HttpListenerContext context)
+        {
+            string form;
+            using (StreamReader reader = new StreamReader(context.Request.InputStream))
+            {
+                form = reader.ReadToEnd();
+            }
+            var fields = System.Web.HttpUtility.ParseQueryString(form);
+            Record("sendMessage", new Dictionary<string, string> { { "chat_id", fields["chat_id"] }, { "text", fields["text"] } });
+            WriteModel(context, new { ok = true });
+        }
+
+        /// <summary>
+        /// Appends one JSON line: the endpoint, the time and what it was sent.
+        /// </summary>
+        private void Record(string endpoint, Dictionary<string, string> sent)
+        {
+            sent["Endpoint"] = endpoint;
+            sent["Time"] = DateUtil.GetNowDateTime();
+            File.AppendAllText(recordsPath, JsonConvert.SerializeObject(sent) + Environment.NewLine);
+        }
+
+        /// <summary>
+        /// GetProjectZipIn as the login program posts it.
+        /// </summary>
+        private class ProjectRequest : ApiModelBase
+        {
+            public string ProjectName { get; set; }
+        }
+
+        /// <summary>
+        /// GetProjectVersionOut as the login program reads it.
+        /// </summary>
+        private class ProjectVersion : ApiModelBase
+        {
+            public string Version { get; set; }
+            public int IsForcedUpdate { get; set; }
+        }
+    }
+}
