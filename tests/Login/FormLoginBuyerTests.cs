@@ -115,7 +115,6 @@ namespace Tests.Login
                     host.Ui(() => new[] { "txtUserLoginId", "txtUserLoginPwd", "txtCaPath", "txtCaPwd" }.Select(c => host.Get<TextBox>(c).Text)
                         .Concat(new[] { host.Get<ComboBox>("cboFutureAcct").Text }).ToArray()));
             }
-            File.Delete("LoginRemember_Login.cache");
         }
 
         /// <summary>

@@ -119,6 +119,10 @@ namespace Tests.Login
         public void Dispose()
         {
             DbFixture.StopServer(server);
+            foreach (string cache in Directory.GetFiles(".", "Login*_Login.cache"))
+            {
+                File.Delete(cache);
+            }
             try
             {
                 Directory.Delete(Dir, true);
