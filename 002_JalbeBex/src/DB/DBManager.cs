@@ -123,7 +123,10 @@ namespace JalbeBex.DB
             connection = null;
         }
 
-        private void AddFixedColumnValues(string[] columns, ExpandoObject param)
+        /// <summary>
+        /// Fills each audit column by its name: UserId, then Date, then Time, then Function.
+        /// </summary>
+        protected void AddFixedColumnValues(string[] columns, ExpandoObject param)
         {
             IDictionary<string, object> dict = param;
             foreach (string column in columns)
