@@ -13,9 +13,11 @@ namespace Tests.Db
     {
         static readonly DateTime Contract = new DateTime(2024, 6, 19);
         readonly TradeBusiness bus;
+        readonly DbFixture db;
 
         public TradeTests(DbFixture db)
         {
+            this.db = db;
             bus = new TradeBusiness(db.Setting);
         }
 
@@ -50,7 +52,9 @@ namespace Tests.Db
             setting = Assert.Single(bus.SelectTrade01<Trade01Join>());
             Assert.Equal(new object[] { "Buyer", 2000 }, new object[] { setting.TradeFunction, setting.InvestCost });
 
-            // DeleteTrade01 keys on the account only, so both trade functions go.
+            // DeleteTrade01 keys on the account and UpdateTime only, so both trade functions go
+            // once they share the time (the update may have come a second after the inserts).
+            db.Execute("UPDATE Trade01 SET UpdateTime = @UpdateTime WHERE UserId = 601", new { setting.UpdateTime });
             Acct(601).UpdateTime = setting.UpdateTime;
             Assert.Equal(2, bus.DeleteTrade01());
             Acct(601);
