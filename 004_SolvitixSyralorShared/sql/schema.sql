@@ -1,7 +1,8 @@
 -- Tables named by the SQL of the business classes (Business/*). Columns follow the entity
--- properties in Model/Table, keys follow the WHERE clauses of Update and Delete. Every table that
--- DBManager writes also has the audit columns UpdateUserId, UpdateDate (yyyy/MM/dd), UpdateTime
--- (HH:mm:ss) and UpdateFunction. Plain enough for SQLite as well: one statement per semicolon.
+-- properties in Model/Table, keys follow the WHERE clauses of Update and Delete. Every table also
+-- has the audit columns UpdateUserId, UpdateDate (yyyy/MM/dd), UpdateTime (HH:mm:ss) and
+-- UpdateFunction: DBManager fills them, and SysBusiness.SelectTableData orders by them.
+-- Plain enough for SQLite as well: one statement per semicolon.
 
 CREATE TABLE Aut01 (
     UserId int NOT NULL,
@@ -30,12 +31,20 @@ CREATE TABLE Aut13 (
     UserRole int NOT NULL,
     MenuId int NOT NULL,
     Orderby int,
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (UserRole, MenuId)
 );
 
 CREATE TABLE Aut14 (
     UserId int NOT NULL,
     MenuId int NOT NULL,
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (UserId, MenuId)
 );
 
@@ -43,6 +52,10 @@ CREATE TABLE Aut21 (
     MenuTitleId int NOT NULL,
     MenuTitleName nvarchar(100),
     MenuTitleIcon nvarchar(100),
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (MenuTitleId)
 );
 
@@ -52,6 +65,10 @@ CREATE TABLE Aut22 (
     MenuName nvarchar(100),
     MenuUrl nvarchar(200),
     IsUse int,
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (MenuId)
 );
 
@@ -266,6 +283,10 @@ CREATE TABLE Setting01 (
 
 CREATE TABLE Setting02 (
     Holiday datetime NOT NULL,
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (Holiday)
 );
 
@@ -468,5 +489,9 @@ CREATE TABLE ColumnDefine (
     TableName nvarchar(50) NOT NULL,
     ColumnName nvarchar(50) NOT NULL,
     ColumnTitle nvarchar(100),
+    UpdateUserId varchar(50),
+    UpdateDate varchar(10),
+    UpdateTime varchar(8),
+    UpdateFunction varchar(100),
     PRIMARY KEY (TableName, ColumnName)
 );

@@ -5,6 +5,7 @@
 // DateFormat, so that =, >= and <= on dates compare as the dates do.
 using Dapper;
 using JalbeBex.Base;
+using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Solvitix.Syralor.Shared.Model.Api;
@@ -30,8 +31,25 @@ namespace WebApiServer
             routes["Api/GetSqlData"] = context => Answer<WebApiModel.GetSqlDataIn, ApiModelBase>(context, encyptKey, (request, response) =>
                 response.resultMsg = JsonConvert.SerializeObject(db.Query(ToSqlite(request.sql), ToParameters(request.sParam))));
             routes["Api/ExecuteSql"] = context => Answer<WebApiModel.ExecuteSqlIn, WebApiModel.ExecuteSqlOut>(context, encyptKey, (request, response) =>
-                response.cnt = db.Execute(ToSqlite(request.sql), ToParameters(request.sParam)));
+            {
+                try
+                {
+                    response.cnt = db.Execute(ToSqlite(request.sql), ToParameters(request.sParam));
+                }
+                catch (SqliteException ex) when (ex.SqliteExtendedErrorCode == PrimaryKeyFailed)
+                {
+                    // A duplicate key is told in SQL Server's words, which the callers match.
+                    string table = Regex.Match(ex.Message, @"failed: (\w+)\.").Groups[1].Value;
+                    throw new InvalidOperationException($"Violation of PRIMARY KEY constraint 'PK_{table}'. Cannot insert duplicate key in object 'dbo.{table}'.");
+                }
+            });
         }
+
+        /// <summary>
+        /// SQLite's extended result code of a failed primary key (the schema has no other unique
+        /// constraint).
+        /// </summary>
+        private const int PrimaryKeyFailed = 1555;
 
         /// <summary>
         /// The caller's parameter bag. A DateTime arrives as the ISO 8601 text that JSON.NET writes

@@ -1,3 +1,5 @@
+using JalbeBex.Model;
+using Solvitix.Syralor.Shared.Base;
 using Solvitix.Syralor.Shared.Business.Setting;
 using Solvitix.Syralor.Shared.Model.Table;
 using Xunit;
@@ -103,7 +105,8 @@ namespace Tests.Db
             Assert.StartsWith("CallApiGatewayCommand Error: Token", Assert.ThrowsAny<Exception>(() => stranger.InsertSetting01(new Setting01Entity { PhraseType = "Token", PhraseKey = "a" })).Message);
 
             SettingBusiness bus = Phrases("Token", "a");
-            Assert.Contains("UNIQUE", Assert.ThrowsAny<Exception>(() => bus.InsertSetting01(new Setting01Entity { PhraseType = "Token", PhraseKey = "a" })).Message);
+            Exception duplicate = Assert.ThrowsAny<Exception>(() => bus.InsertSetting01(new Setting01Entity { PhraseType = "Token", PhraseKey = "a" }));
+            Assert.Equal("新增資料重覆", new ProjectBase { logUtil = db.Setting.logUtil }.OnException(new ExceptionModel { Ex = duplicate }));
             Assert.Single(bus.SelectSetting01<Setting01Join>());
         }
 

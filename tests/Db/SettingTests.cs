@@ -152,6 +152,8 @@ namespace Tests.Db
             bus.SelectTop = "TOP 1";
             Assert.Single(bus.SelectTableData<Order01Join>("Order01"));
             Assert.Throws<ArgumentException>(() => bus.SelectTableData<Order01Join>("Order01; DELETE FROM Order01"));
+            // Ordered by the audit columns, which every table has.
+            Assert.Empty(new SysBusiness(db.Setting).SelectTableData<PickItem>("ColumnDefine"));
         }
     }
 }

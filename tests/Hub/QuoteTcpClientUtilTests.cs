@@ -21,7 +21,9 @@ namespace Tests.Hub
             Assert.True(client.isTcpListen);
             Assert.Equal(client.SocketId, client.clientInfo.SocketId);
             Assert.Equal("9", client.clientInfo.UserId);
+            Thread.Sleep(200);    // the listener is back in its blocked Read
             client.Disconnect();
+            Assert.True(client.ThreadTCPListen.Join(TimeSpan.FromSeconds(2)), "the listener thread still runs");
         }
 
         [Fact]

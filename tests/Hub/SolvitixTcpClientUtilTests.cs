@@ -63,9 +63,11 @@ namespace Tests.Hub
             TaskCompletionSource<UpdateEquityPacket> equity = new TaskCompletionSource<UpdateEquityPacket>();
             sender.OnServerDisconnect += (s, e) => disconnected.TrySetResult(true);
             receiver.OnUpdateEquity += (s, e) => equity.TrySetResult(e);
+            Thread.Sleep(200);    // the listener is back in its blocked Read
             sender.Disconnect();
             HubFixture.Await(disconnected);
             Assert.False(sender.isTcpListen);
+            Assert.True(sender.ThreadTCPListen.Join(TimeSpan.FromSeconds(2)), "the listener thread still runs");
 
             sender.SendTCP(new UpdateEquityPacket { UserId = 1 });
             Assert.False(equity.Task.Wait(300));

@@ -13,5 +13,8 @@ namespace JalbeBex.Form
     /// </summary>
     public class ColumnDefineEntity
     {
+        public string TableName { get; set; }
+        public string ColumnName { get; set; }
+        public string ColumnTitle { get; set; }
     }
 }

@@ -236,6 +236,7 @@ namespace Solvitix.Syralor.Shared.Socket
             {
                 // Disconnect(true) leaves the socket reusable; Connect still creates a new
                 // TcpClient anyway.
+                this.TCPClient.Client.Shutdown(SocketShutdown.Both);
                 this.TCPClient.Client.Disconnect(true);
             }
             // Raised even when the socket was already closed, so it can fire more than once.

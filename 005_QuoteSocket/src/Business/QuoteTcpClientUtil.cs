@@ -161,6 +161,7 @@ public class QuoteTcpClientUtil
     public void Disconnect()
     {
         isTcpListen = false;
+        if (TCPClient.Connected) TCPClient.Client.Shutdown(SocketShutdown.Both);
         if (TCPClient.Connected) TCPClient.Client.Disconnect(true);
         if (OnServerDisconnect != null) OnServerDisconnect.Invoke(this, new EventArgs());
     }
