@@ -123,10 +123,7 @@ namespace JalbeBex.DB
             connection = null;
         }
 
-        /// <summary>
-        /// Fills each audit column by its name: UserId, then Date, then Time, then Function.
-        /// </summary>
-        protected void AddFixedColumnValues(string[] columns, ExpandoObject param)
+        private void AddFixedColumnValues(string[] columns, ExpandoObject param)
         {
             IDictionary<string, object> dict = param;
             foreach (string column in columns)

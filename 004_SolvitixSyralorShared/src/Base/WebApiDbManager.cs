@@ -157,10 +157,29 @@ namespace Solvitix.Syralor.Shared.Base
             sb.Append(")");
 
             // 準備參數
+            IDictionary<string, object> dict = param;
             // Each audit column is filled by its name: UserId, then Date, then Time, then
             // Function. Adding a key that already exists in param throws, so callers must not
             // supply these columns themselves.
-            AddFixedColumnValues(columns, param);
+            foreach (string column in columns)
+            {
+                if (column.IndexOf("UserId") > -1)
+                {
+                    dict.Add(column, logUtil.LoginUser);
+                }
+                else if (column.IndexOf("Date") > -1)
+                {
+                    dict.Add(column, DateTime.Now.ToString("yyyy/MM/dd"));
+                }
+                else if (column.IndexOf("Time") > -1)
+                {
+                    dict.Add(column, DateTime.Now.ToString("HH:mm:ss"));
+                }
+                else if (column.IndexOf("Function") > -1)
+                {
+                    dict.Add(column, logUtil.FunctionName);
+                }
+            }
 
             RestoreSQL(sb.ToString(), param);
             return CallApiGatewayCommand(sb.ToString(), param);
@@ -187,7 +206,26 @@ namespace Solvitix.Syralor.Shared.Base
             sb.Append(" WHERE 1=1 " + whereSql);
 
             // 準備參數
-            AddFixedColumnValues(columns, param);
+            IDictionary<string, object> dict = param;
+            foreach (string column in columns)
+            {
+                if (column.IndexOf("UserId") > -1)
+                {
+                    dict.Add(column, logUtil.LoginUser);
+                }
+                else if (column.IndexOf("Date") > -1)
+                {
+                    dict.Add(column, DateTime.Now.ToString("yyyy/MM/dd"));
+                }
+                else if (column.IndexOf("Time") > -1)
+                {
+                    dict.Add(column, DateTime.Now.ToString("HH:mm:ss"));
+                }
+                else if (column.IndexOf("Function") > -1)
+                {
+                    dict.Add(column, logUtil.FunctionName);
+                }
+            }
             RestoreSQL(sb.ToString(), param);
             return CallApiGatewayCommand(sb.ToString(), param);
         }
