@@ -1,5 +1,6 @@
 using System.Text;
 using Newtonsoft.Json;
+using JalbeBex;
 using System.Linq.Expressions;
 using Dapper;
 

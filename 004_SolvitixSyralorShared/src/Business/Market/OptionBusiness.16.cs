@@ -3,6 +3,7 @@ using System.Dynamic;
 using System.Linq;
 using System.Text;
 using Dapper;
+using JalbeBex;
 using Newtonsoft.Json;
 using static Dapper.SqlMapper;
 

@@ -6,6 +6,7 @@ using JalbeBex.DB;
 using JalbeBex.Base;
 using Newtonsoft.Json;
 using System.Dynamic;
+using JalbeBex;
 
 namespace Solvitix.Syralor.Shared.Business.Market
 {
