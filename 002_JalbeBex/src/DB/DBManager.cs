@@ -1,6 +1,5 @@
 using Dapper;
 using JalbeBex.Util;
-using System.Collections;
 using System.Data.SqlClient;
 using System.Dynamic;
 using System.Text;
@@ -169,18 +168,6 @@ namespace JalbeBex.DB
 
         private List<T> Query<T>(string sql, ExpandoObject param)
         {
-            if (typeof(T) == typeof(Hashtable))
-            {
-                return Open().Query(sql, param, transaction).Select(row =>
-                {
-                    Hashtable ht = new Hashtable();
-                    foreach (var column in (IDictionary<string, object>)row)
-                    {
-                        ht[column.Key] = column.Value;
-                    }
-                    return (T)(object)ht;
-                }).ToList();
-            }
             return Open().Query<T>(sql, param, transaction).ToList();
         }
     }

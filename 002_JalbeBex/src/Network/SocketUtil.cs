@@ -20,15 +20,12 @@ namespace JalbeBex.Network
         }
 
         /// <summary>
-        /// Writes one frame; writes to the same client are serialised.
+        /// Writes one frame.
         /// </summary>
         public static void SendTCP(PacketBase packet, TcpClient client)
         {
             byte[] data = ToByteArray(packet);
-            lock (client)
-            {
-                client.GetStream().Write(data, 0, data.Length);
-            }
+            client.GetStream().Write(data, 0, data.Length);
         }
 
         /// <summary>
@@ -44,7 +41,7 @@ namespace JalbeBex.Network
 
         public static byte[] GetByteData(byte[] src, int offset, int length)
         {
-            byte[] result = new byte[Math.Max(length, 0)];
+            byte[] result = new byte[length];
             Buffer.BlockCopy(src, offset, result, 0, result.Length);
             return result;
         }
