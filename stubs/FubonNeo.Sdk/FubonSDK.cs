@@ -103,10 +103,6 @@ namespace FubonNeo.Sdk
     public class FutOptTrading
     {
         readonly FubonSDK sdk;
-        /// <summary>
-        /// Every order accepted in this session.
-        /// </summary>
-        internal List<FutOptOrderResult> Orders { get; } = new List<FutOptOrderResult>();
 
         internal FutOptTrading(FubonSDK sdk)
         {
@@ -114,8 +110,9 @@ namespace FubonNeo.Sdk
         }
 
         /// <summary>
-        /// Accepts the order at once and raises its order report, then, for a limit order, its
-        /// fill at the order price, both before returning (isAsync changes nothing here).
+        /// Accepts the order at once and raises its order report, then its fill at the order
+        /// price (001 sends limit orders only), both before returning (isAsync changes nothing
+        /// here).
         /// </summary>
         public FutOptOrderResponse PlaceOrder(Account account, FutOptOrder order, bool isAsync)
         {
@@ -137,25 +134,18 @@ namespace FubonNeo.Sdk
                 account = acct.account,
                 orderNo = FubonSDK.NextOrderNo()
             };
-            lock (Orders)
-            {
-                Orders.Add(result);
-            }
             sdk.RaiseOrder(result);
-            if (order.priceType == FutOptPriceType.Limit)
+            sdk.RaiseFilled(new FutOptFilledData
             {
-                sdk.RaiseFilled(new FutOptFilledData
-                {
-                    date = result.date,
-                    filledTime = result.lastTime,
-                    branchNo = result.branchNo,
-                    account = result.account,
-                    orderNo = result.orderNo,
-                    filledLots = result.lot,
-                    filledAvgPrice = price,
-                    userDef = result.userDef
-                });
-            }
+                date = result.date,
+                filledTime = result.lastTime,
+                branchNo = result.branchNo,
+                account = result.account,
+                orderNo = result.orderNo,
+                filledLots = result.lot,
+                filledAvgPrice = price,
+                userDef = result.userDef
+            });
             return new FutOptOrderResponse { isSuccess = true, data = result };
         }
     }
