@@ -56,94 +56,65 @@ namespace WebApiServer
             recordsPath = Program.Setting(args, "records", true);
             winvestKey = SecurityUtil.Decode3DES(Program.Setting(args, "winvestkey", false), "w");
 
-            routes["Api/GetLoginVersion"] = GetLoginVersion;
-            routes["Api/Login"] = Login;
-            routes["Api/GetProjectVersion"] = GetProjectVersion;
+            routes["Api/GetLoginVersion"] = context => Answer<WebApiModel.LoginVersionReq, WebApiModel.LoginVersionResp>(context, encyptKey, GetLoginVersion);
+            routes["Api/Login"] = context => Answer<WebApiModel.ApiLoginIn, WebApiModel.ApiLoginOut>(context, encyptKey, Login);
+            routes["Api/GetProjectVersion"] = context => Answer<ProjectRequest, ProjectVersion>(context, winvestKey, GetProjectVersion);
             routes["api/DownloadProjectZip"] = DownloadProjectZip;
-            routes["Api/LogSysStackTrace"] = LogSysStackTrace;
+            routes["Api/LogSysStackTrace"] = context => Answer<SysStackTrace, ApiModelBase>(context, winvestKey, LogSysStackTrace);
             routes["bot" + Program.Setting(args, "telegramtoken", false) + "/sendMessage"] = TelegramSendMessage;
         }
 
-        private void GetLoginVersion(HttpListenerContext context)
+        private void GetLoginVersion(WebApiModel.LoginVersionReq request, WebApiModel.LoginVersionResp response)
         {
-            WebApiModel.LoginVersionReq request = ReadModel<WebApiModel.LoginVersionReq>(context);
-            WebApiModel.LoginVersionResp response = new WebApiModel.LoginVersionResp { TradeFunction = request.TradeFunction };
-            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
-            if (response.errMsg == "")
+            response.TradeFunction = request.TradeFunction;
+            LoginData data = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath));
+            if (!data.LoginVersion.TryGetValue(request.TradeFunction ?? "", out string version))
             {
-                LoginData data = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath));
-                if (data.LoginVersion.TryGetValue(request.TradeFunction ?? "", out string version))
-                {
-                    response.Version = version;
-                    response.Token = NewToken();
-                }
-                else
-                {
-                    response.errMsg = "查無交易功能: " + request.TradeFunction;
-                }
+                throw new Exception("查無交易功能: " + request.TradeFunction);
             }
-            WriteModel(context, response);
+            response.Version = version;
         }
 
         /// <summary>
         /// The member by login id, then its subscription for the account and trade function that
         /// has started and not ended; the latest ending one when there are several.
         /// </summary>
-        private void Login(HttpListenerContext context)
+        private void Login(WebApiModel.ApiLoginIn request, WebApiModel.ApiLoginOut response)
         {
-            WebApiModel.ApiLoginIn request = ReadModel<WebApiModel.ApiLoginIn>(context);
-            WebApiModel.ApiLoginOut response = new WebApiModel.ApiLoginOut();
-            response.errMsg = WebApiUtil.ValidToken(request.Token, encyptKey);
-            if (response.errMsg == "")
+            int? userId = db.QueryFirstOrDefault<int?>("SELECT UserId FROM Aut01 WHERE UserLoginId = @UserLoginId", new { request.UserLoginId });
+            if (userId == null)
             {
-                int? userId = db.QueryFirstOrDefault<int?>("SELECT UserId FROM Aut01 WHERE UserLoginId = @UserLoginId", new { request.UserLoginId });
-                string useEndTime = userId == null ? null : db.QueryFirstOrDefault<string>(
-                    "SELECT UseEndTime FROM Order01 WHERE UserId = @UserId AND FutureAcct = @FutureAcct AND TradeFunction = @TradeFunction"
-                    + " AND UseStartTime <= @Now AND UseEndTime >= @Now ORDER BY UseEndTime DESC",
-                    new { UserId = userId, request.FutureAcct, request.TradeFunction, Now = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture) });
-                if (userId == null)
-                {
-                    response.errMsg = "查無會員: " + request.UserLoginId;
-                }
-                else if (useEndTime == null)
-                {
-                    response.errMsg = "期貨帳號 " + request.FutureAcct + " 無使用中的訂閱";
-                }
-                else
-                {
-                    response.UserId = userId.ToString();
-                    response.UseEndTime = DateTime.ParseExact(useEndTime, DateFormat, CultureInfo.InvariantCulture);
-                    response.Token = NewToken();
-                }
+                throw new Exception("查無會員: " + request.UserLoginId);
             }
-            WriteModel(context, response);
+            string useEndTime = db.QueryFirstOrDefault<string>(
+                "SELECT UseEndTime FROM Order01 WHERE UserId = @UserId AND FutureAcct = @FutureAcct AND TradeFunction = @TradeFunction"
+                + " AND UseStartTime <= @Now AND UseEndTime >= @Now ORDER BY UseEndTime DESC",
+                new { UserId = userId, request.FutureAcct, request.TradeFunction, Now = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture) });
+            if (useEndTime == null)
+            {
+                throw new Exception("期貨帳號 " + request.FutureAcct + " 無使用中的訂閱");
+            }
+            response.UserId = userId.ToString();
+            response.UseEndTime = DateTime.ParseExact(useEndTime, DateFormat, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// The ProductVersion of the packaged program's exe.
         /// </summary>
-        private void GetProjectVersion(HttpListenerContext context)
+        private void GetProjectVersion(ProjectRequest request, ProjectVersion response)
         {
-            ProjectRequest request = ReadModel<ProjectRequest>(context);
-            ProjectVersion response = new ProjectVersion();
-            response.errMsg = WebApiUtil.ValidToken(request.Token, winvestKey);
             string exe = Path.Combine(projectsPath, request.ProjectName ?? "", request.ProjectName + ".exe");
-            if (response.errMsg == "" && !File.Exists(exe))
+            if (!File.Exists(exe))
             {
-                response.errMsg = "查無程式: " + request.ProjectName;
+                throw new Exception("查無程式: " + request.ProjectName);
             }
-            if (response.errMsg == "")
-            {
-                response.Version = FileVersionInfo.GetVersionInfo(exe).ProductVersion;
-                response.IsForcedUpdate = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath)).ForcedUpdate.Contains(request.ProjectName) ? 1 : 0;
-                response.Token = NewToken();
-            }
-            WriteModel(context, response);
+            response.Version = FileVersionInfo.GetVersionInfo(exe).ProductVersion;
+            response.IsForcedUpdate = JsonConvert.DeserializeObject<LoginData>(File.ReadAllText(loginDataPath)).ForcedUpdate.Contains(request.ProjectName) ? 1 : 0;
         }
 
         /// <summary>
         /// The packaged program's folder as a zip, its entries under {ProjectName}/; a bad token or
-        /// an unknown program gets 403 or 404 with the reason.
+        /// an unknown program gets 403 or 404.
         /// </summary>
         private void DownloadProjectZip(HttpListenerContext context)
         {
@@ -151,46 +122,35 @@ namespace WebApiServer
             string folder = Path.Combine(projectsPath, projectName);
             string errMsg = WebApiUtil.ValidToken(context.Request.QueryString["Token"], winvestKey);
             context.Response.StatusCode = errMsg != "" ? 403 : projectName == "" || !Directory.Exists(folder) ? 404 : 200;
-            byte[] body;
             if (context.Response.StatusCode != 200)
             {
-                body = System.Text.Encoding.UTF8.GetBytes(errMsg != "" ? errMsg : "查無程式: " + projectName);
+                return;
             }
-            else
+            byte[] body;
+            using (MemoryStream zip = new MemoryStream())
             {
-                using (MemoryStream zip = new MemoryStream())
+                using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
                 {
-                    using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                    foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
                     {
-                        foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                        string name = projectName + "/" + file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
+                        using (Stream entry = archive.CreateEntry(name).Open())
+                        using (FileStream source = File.OpenRead(file))
                         {
-                            string name = projectName + "/" + file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
-                            using (Stream entry = archive.CreateEntry(name).Open())
-                            using (FileStream source = File.OpenRead(file))
-                            {
-                                source.CopyTo(entry);
-                            }
+                            source.CopyTo(entry);
                         }
                     }
-                    body = zip.ToArray();
                 }
-                context.Response.ContentType = "application/zip";
+                body = zip.ToArray();
             }
+            context.Response.ContentType = "application/zip";
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
         }
 
-        private void LogSysStackTrace(HttpListenerContext context)
+        private void LogSysStackTrace(SysStackTrace request, ApiModelBase response)
         {
-            SysStackTrace request = ReadModel<SysStackTrace>(context);
-            ApiModelBase response = new ApiModelBase();
-            response.errMsg = WebApiUtil.ValidToken(request.Token, winvestKey);
-            if (response.errMsg == "")
-            {
-                Record("Api/LogSysStackTrace", new Dictionary<string, string> { { "SysCode", request.SysCode }, { "NotifyType", request.NotifyType }, { "StackTrace", request.StackTrace } });
-                response.Token = NewToken();
-            }
-            WriteModel(context, response);
+            Record("Api/LogSysStackTrace", new Dictionary<string, string> { { "SysCode", request.SysCode }, { "NotifyType", request.NotifyType }, { "StackTrace", request.StackTrace } });
         }
 
         /// <summary>
