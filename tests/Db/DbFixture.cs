@@ -36,7 +36,7 @@ namespace Tests.Db
             Directory.CreateDirectory(Dir);
             string shipped = new ConfigurationBuilder().AddJsonFile(Path.Combine(Bin, "appSettings.json")).Build()["EncyptKey"];
             EncyptKey = SecurityUtil.Decode3DES(shipped, "w");
-            server = StartServer($"--url {Url} --db \"{Dir}/db.sqlite\" --key {shipped}");
+            server = StartServer("WebApiServer.exe", $"--url {Url} --db \"{Dir}/db.sqlite\" --records \"{Dir}/records.jsonl\" --key {shipped}");
             Setting = NewSetting("tester", EncyptKey);
         }
 
@@ -58,28 +58,42 @@ namespace Tests.Db
 
         /// <summary>
         /// Puts in rows of the tables that no business class inserts into, straight through the
-        /// gateway.
+        /// gateway: the SQL once for each parameter bag.
         /// </summary>
-        public void Execute(string sql, object param)
+        public void Execute(string sql, params object[] rows)
         {
-            var result = WebApiUtil.CallPostModel<WebApiModel.ExecuteSqlOut>(Url + "Api/ExecuteSql", new WebApiModel.ExecuteSqlIn
+            foreach (object param in rows)
             {
-                sql = sql,
-                sParam = JsonConvert.SerializeObject(param),
-                Token = SecurityUtil.Encode3DES(DateUtil.GetNowDateTime(), EncyptKey)
-            });
-            Assert.Equal("", result.errMsg);
+                var result = WebApiUtil.CallPostModel<WebApiModel.ExecuteSqlOut>(Url + "Api/ExecuteSql", new WebApiModel.ExecuteSqlIn
+                {
+                    sql = sql,
+                    sParam = JsonConvert.SerializeObject(param),
+                    Token = SecurityUtil.Encode3DES(DateUtil.GetNowDateTime(), EncyptKey)
+                });
+                Assert.Equal("", result.errMsg);
+            }
         }
 
         /// <summary>
-        /// Starts the WebApiServer.exe beside the tests under mono with args, and waits until it
-        /// listens.
+        /// What the stand-in recorded from Api/LogSysStackTrace and Telegram sendMessage in the
+        /// records.jsonl of dir.
         /// </summary>
-        public static Process StartServer(string args)
+        public static List<Dictionary<string, string>> Records(string dir, string endpoint)
+        {
+            string path = Path.Combine(dir, "records.jsonl");
+            return !File.Exists(path) ? new List<Dictionary<string, string>>() : File.ReadAllLines(path)
+                .Select(JsonConvert.DeserializeObject<Dictionary<string, string>>).Where(r => r["Endpoint"] == endpoint).ToList();
+        }
+
+        /// <summary>
+        /// Starts a stand-in exe beside the tests under mono with args, and waits until it
+        /// listens (its first line).
+        /// </summary>
+        public static Process StartServer(string exe, string args)
         {
             Process server = new Process
             {
-                StartInfo = new ProcessStartInfo("mono", $"\"{Path.Combine(Bin, "WebApiServer.exe")}\" {args}")
+                StartInfo = new ProcessStartInfo("mono", $"\"{Path.Combine(Bin, exe)}\" {args}")
                 {
                     UseShellExecute = false,
                     RedirectStandardOutput = true
@@ -92,7 +106,7 @@ namespace Tests.Db
             if (!listening.Wait(TimeSpan.FromSeconds(20)) || server.HasExited)
             {
                 StopServer(server);
-                throw new InvalidOperationException("WebApiServer did not start with " + args);
+                throw new InvalidOperationException(exe + " did not start with " + args);
             }
             return server;
         }

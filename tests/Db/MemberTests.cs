@@ -75,10 +75,15 @@ namespace Tests.Db
         [Fact]
         public void Authority_Aut21_Aut14_AndTheMemberMenu()
         {
-            db.Execute("INSERT INTO Aut21 (MenuTitleId, MenuTitleName) VALUES (41, 'Trade'), (42, 'Report')", null);
-            db.Execute("INSERT INTO Aut22 (MenuTitleId, MenuId, MenuName, IsUse) VALUES (41, 411, 'Orders', 1), (42, 421, 'Daily', 1), (42, 422, 'Old', 0)", null);
-            db.Execute("INSERT INTO Aut13 (UserRole, MenuId, Orderby) VALUES (7, 421, 1), (7, 411, 2), (8, 411, 3), (8, 422, 4)", null);
-            db.Execute("INSERT INTO Aut14 (UserId, MenuId) VALUES (404, 411), (404, 421), (405, 411)", null);
+            db.Execute("INSERT INTO Aut21 (MenuTitleId, MenuTitleName) VALUES (@MenuTitleId, @MenuTitleName)",
+                new { MenuTitleId = 41, MenuTitleName = "Trade" }, new { MenuTitleId = 42, MenuTitleName = "Report" });
+            db.Execute("INSERT INTO Aut22 (MenuTitleId, MenuId, MenuName, IsUse) VALUES (@MenuTitleId, @MenuId, @MenuName, @IsUse)",
+                new { MenuTitleId = 41, MenuId = 411, MenuName = "Orders", IsUse = 1 }, new { MenuTitleId = 42, MenuId = 421, MenuName = "Daily", IsUse = 1 },
+                new { MenuTitleId = 42, MenuId = 422, MenuName = "Old", IsUse = 0 });
+            db.Execute("INSERT INTO Aut13 (UserRole, MenuId, Orderby) VALUES (@UserRole, @MenuId, @Orderby)",
+                new { UserRole = 7, MenuId = 421, Orderby = 1 }, new { UserRole = 7, MenuId = 411, Orderby = 2 }, new { UserRole = 8, MenuId = 411, Orderby = 3 }, new { UserRole = 8, MenuId = 422, Orderby = 4 });
+            db.Execute("INSERT INTO Aut14 (UserId, MenuId) VALUES (@UserId, @MenuId)",
+                new { UserId = 404, MenuId = 411 }, new { UserId = 404, MenuId = 421 }, new { UserId = 405, MenuId = 411 });
             AuthorityBusiness bus = new AuthorityBusiness(db.Setting);
 
             bus.MenuTitleId = 42;

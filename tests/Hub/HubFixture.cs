@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using Tests.Db;
 using Xunit;
 
 namespace Tests.Hub
@@ -16,24 +17,7 @@ namespace Tests.Hub
 
         public HubFixture()
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PacketHub.exe");
-            hub = new Process
-            {
-                StartInfo = new ProcessStartInfo("mono", $"\"{exe}\" {Host} {Port}")
-                {
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true
-                }
-            };
-            ManualResetEventSlim listening = new ManualResetEventSlim();
-            hub.OutputDataReceived += (s, e) => listening.Set();
-            hub.Start();
-            hub.BeginOutputReadLine();
-            if (!listening.Wait(TimeSpan.FromSeconds(20)) || hub.HasExited)
-            {
-                Dispose();
-                throw new InvalidOperationException("PacketHub did not start on port " + Port);
-            }
+            hub = DbFixture.StartServer("PacketHub.exe", $"{Host} {Port}");
         }
 
         /// <summary>
@@ -68,12 +52,7 @@ namespace Tests.Hub
 
         public void Dispose()
         {
-            try
-            {
-                if (!hub.HasExited) hub.Kill();
-            }
-            catch (InvalidOperationException) { }
-            hub.Dispose();
+            DbFixture.StopServer(hub);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Tests.Login
             Directory.CreateDirectory(Dir);
             Key = SecurityUtil.Decode3DES(Shipped["EncyptKey"].Value, "w");
             SetLoginVersion("1.0.0.0");
-            server = DbFixture.StartServer($"--url {Url} --db \"{Dir}/db.sqlite\" --logindata \"{Dir}/LoginData.json\" --records \"{Dir}/records.jsonl\""
+            server = DbFixture.StartServer("WebApiServer.exe", $"--url {Url} --db \"{Dir}/db.sqlite\" --logindata \"{Dir}/LoginData.json\" --records \"{Dir}/records.jsonl\""
                 + $" --key {Shipped["EncyptKey"].Value} --winvestkey {Shipped["WinvestEncyptKey"].Value} --telegramtoken {Shipped["TelegramTokenMars"].Value}");
             LogUtil log = new LogUtil("LoginTests", Path.Combine(Dir, "Log"), "LoginTests", "127.0.0.1", "");
             BusinessSetting setting = new BusinessSetting { logUtil = log, appCache = new AppCache(log), dbManager = new WebApiDbManager(log) { DbGatewayUrl = Url, EncyptKey = Key } };
@@ -111,9 +111,7 @@ namespace Tests.Login
         /// </summary>
         public List<Dictionary<string, string>> Records(string endpoint)
         {
-            string path = Path.Combine(Dir, "records.jsonl");
-            return !File.Exists(path) ? new List<Dictionary<string, string>>() : File.ReadAllLines(path)
-                .Select(JsonConvert.DeserializeObject<Dictionary<string, string>>).Where(r => r["Endpoint"] == endpoint).ToList();
+            return DbFixture.Records(Dir, endpoint);
         }
 
         public void Dispose()

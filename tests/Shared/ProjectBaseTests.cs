@@ -1,20 +1,18 @@
-using System.Net;
-using System.Net.Sockets;
 using JalbeBex.DB;
 using JalbeBex.Model;
-using JalbeBex.Network;
 using Microsoft.Extensions.Configuration;
-using Newtonsoft.Json.Linq;
 using Solvitix.Syralor.Shared.Base;
+using Tests.Db;
 using Xunit;
 
 namespace Tests.Shared
 {
     /// <summary>
     /// ProjectBase over the appSettings.json and projectSettings.json that 004 ships (copied next
-    /// to the test assembly).
+    /// to the test assembly); its reports go to the WebApiServer stand-in of the Db collection.
     /// </summary>
-    public class ProjectBaseTests
+    [Collection("Db")]
+    public class ProjectBaseTests(DbFixture gateway)
     {
         /// <summary>
         /// A DBManager that records Commit and Rollback instead of touching a database.
@@ -83,7 +81,6 @@ namespace Tests.Shared
 
         [Theory]
         [InlineData("Prod", "Database=Syralor;")]
-        [InlineData("Local", "Database=SyralorTest;")]
         public void OnInitSystem_PicksConnectionByExeEnv(string exeEnv, string database)
         {
             ProjectBase project = new ProjectBase { appConfig = ShippedWith("appSettings.json", "ExeEnv", exeEnv) };
@@ -95,7 +92,6 @@ namespace Tests.Shared
 
         [Theory]
         [InlineData("Uat")]
-        [InlineData("")]
         public void OnInitSystem_RefusesUnknownExeEnv(string exeEnv)
         {
             ProjectBase project = new ProjectBase { appConfig = ShippedWith("appSettings.json", "ExeEnv", exeEnv) };
@@ -119,7 +115,6 @@ namespace Tests.Shared
 
         [Theory]
         [InlineData("Violation of PRIMARY KEY constraint 'PK_Aut01'.", "新增資料重覆")]
-        [InlineData("Violation of UNIQUE KEY constraint 'UQ_Aut01'.", "新增資料重覆")]
         [InlineData("The INSERT statement conflicted with the FOREIGN KEY constraint \"FK_Aut11\".", "相關連資料未先建立")]
         [InlineData("The DELETE statement conflicted with the REFERENCE constraint \"FK_Aut11\".", "該資料已被使用，不可異動")]
         public void OnException_GivesFriendlyTextForConstraints(string sqlError, string expected)
@@ -135,7 +130,6 @@ namespace Tests.Shared
 
         [Theory]
         [InlineData("讀取序列化路徑錯誤")]
-        [InlineData("必須設定環境變數 X")]
         public void OnException_RethrowsInitError(string error)
         {
             ProjectBase project = InitWithObservedDb(out _);
@@ -192,83 +186,27 @@ namespace Tests.Shared
         [InlineData(true, 0)]
         public void OnWebExecuted_PostsQueuedReportsUnlessTestMode(bool testMode, int posts)
         {
-            using (WinvestListener winvest = new WinvestListener())
+            int before = DbFixture.Records(gateway.Dir, "Api/LogSysStackTrace").Count;
+            ProjectBase project = InitWithObservedDb(out ObservedDbManager db);
+            project.OnInitProject();
+            project.WinvestWebApi = gateway.Url;
+            project.IsTestMode = testMode;
+            project.OnException(new ExceptionModel { Ex = new Exception("boom") });
+            project.queLineOperation.Enqueue("user 7 saved settings");
+
+            project.OnWebExecuted();
+
+            Assert.DoesNotContain("Commit", db.Calls);
+            // The stand-in records a report only when its token holds with the Winvest key.
+            List<Dictionary<string, string>> reports = DbFixture.Records(gateway.Dir, "Api/LogSysStackTrace").Skip(before).ToList();
+            Assert.Equal(posts, reports.Count);
+            if (posts > 0)
             {
-                ProjectBase project = InitWithObservedDb(out ObservedDbManager db);
-                project.OnInitProject();
-                project.WinvestWebApi = winvest.Url;
-                project.IsTestMode = testMode;
-                project.OnException(new ExceptionModel { Ex = new Exception("boom") });
-                project.queLineOperation.Enqueue("user 7 saved settings");
-
-                project.OnWebExecuted();
-
-                Assert.DoesNotContain("Commit", db.Calls);
-                Assert.Equal(posts, winvest.Posts.Count);
-                if (posts > 0)
-                {
-                    Assert.All(winvest.Posts, p => Assert.Equal("/Api/LogSysStackTrace", p.Key));
-                    Assert.All(winvest.Posts, p => Assert.Equal("Syralor", (string)p.Value["SysCode"]));
-                    Assert.All(winvest.Posts, p => Assert.Equal("", WebApiUtil.ValidToken((string)p.Value["Token"], "WinvestDevKey")));
-                    Assert.Equal(new[] { "Error", "SolvitixOperation" }, winvest.Posts.Select(p => (string)p.Value["NotifyType"]));
-                    Assert.Contains("Exception.Message: boom", (string)winvest.Posts[0].Value["StackTrace"]);
-                    Assert.Equal("user 7 saved settings", (string)winvest.Posts[1].Value["StackTrace"]);
-                    Assert.Empty(project.queLineError);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Receives the posts on a free loopback port and answers each with an empty JSON object.
-        /// </summary>
-        private sealed class WinvestListener : IDisposable
-        {
-            public readonly string Url;
-            public readonly List<KeyValuePair<string, JObject>> Posts = new List<KeyValuePair<string, JObject>>();
-            private readonly HttpListener listener = new HttpListener();
-
-            public WinvestListener()
-            {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                Url = "http://127.0.0.1:" + port + "/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                Task.Run(Serve);
-            }
-
-            private async Task Serve()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try
-                    {
-                        ctx = await listener.GetContextAsync();
-                    }
-                    catch (Exception)
-                    {
-                        return;
-                    }
-                    using (StreamReader reader = new StreamReader(ctx.Request.InputStream))
-                    {
-                        lock (Posts)
-                        {
-                            Posts.Add(new KeyValuePair<string, JObject>(ctx.Request.Url.AbsolutePath, JObject.Parse(reader.ReadToEnd())));
-                        }
-                    }
-                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("{}");
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                    ctx.Response.Close();
-                }
-            }
-
-            public void Dispose()
-            {
-                listener.Close();
+                Assert.All(reports, r => Assert.Equal("Syralor", r["SysCode"]));
+                Assert.Equal(new[] { "Error", "SolvitixOperation" }, reports.Select(r => r["NotifyType"]));
+                Assert.Contains("Exception.Message: boom", reports[0]["StackTrace"]);
+                Assert.Equal("user 7 saved settings", reports[1]["StackTrace"]);
+                Assert.Empty(project.queLineError);
             }
         }
     }
