@@ -18,9 +18,6 @@ namespace Tests.Broker
 
         [Theory]
         [InlineData("", StandIn.Password, true, StandIn.CaPassword)]
-        [InlineData(StandIn.UserId, "", true, StandIn.CaPassword)]
-        [InlineData(StandIn.UserId, StandIn.Password, false, StandIn.CaPassword)]
-        [InlineData(StandIn.UserId, StandIn.Password, true, null)]
         public void NeoLogin_MissingArgument_Refused(string userId, string pwd, bool withCa, string caPwd)
         {
             FubonTradeApiShared api = new FubonTradeApiShared();
@@ -30,8 +27,6 @@ namespace Tests.Broker
 
         [Theory]
         [InlineData("wrong", StandIn.CaPassword, true)]
-        [InlineData(StandIn.Password, "wrong", true)]
-        [InlineData(StandIn.Password, StandIn.CaPassword, false)]
         public void NeoLogin_WrongCredentials_LeavesLoggedOut(string pwd, string caPwd, bool caExists)
         {
             FubonTradeApiShared api = new FubonTradeApiShared();

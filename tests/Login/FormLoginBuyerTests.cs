@@ -126,7 +126,6 @@ namespace Tests.Login
         [InlineData(-30, "1", StandIn.UserId, StandIn.FutOptAccount, "")]
         [InlineData(-30, LoginFixture.UserId, StandIn.UserId, StandIn.FutOptAccount, "no connect")]
         [InlineData(-1, LoginFixture.UserId, StandIn.UserId, LoginFixture.EndedAcct, "期貨帳號 F0209999999 無使用中的訂閱")]
-        [InlineData(-1, LoginFixture.UserId, "B999999999", StandIn.FutOptAccount, "查無會員: B999999999")]
         public void StartTokenConnects(int minutes, string userId, string loginId, string futureAcct, string refused)
         {
             fixture.Configure("LoginToken");

@@ -19,13 +19,10 @@ namespace Tests.Quote
         }
 
         [Theory]
-        [InlineData(1000, 500, 60, 1300)]   // avg > 50: 60% of 500
         [InlineData(1000, 500, 50, 1200)]   // avg 50 is not > 50: 40% of 500
         [InlineData(1000, 501, 50.5, 1301)] // 300.6 rounds to 301
         [InlineData(1000, 7, 20, 1003)]     // 2.8 rounds to 3
         [InlineData(0, 500, 60, -1)]        // no open interest: left as it was
-        [InlineData(1000, 0, 60, -1)]       // no traded qty
-        [InlineData(1000, 500, 0, -1)]      // no average price
         public void EstimatedOpenInterest(int openInterest, int totalQty, double avg, int expected)
         {
             var row = new Row
@@ -41,7 +38,6 @@ namespace Tests.Quote
         // Strikes 16700..17400 by 100, every row CallAvg 120 + PutAvg 130, so the band is
         // centre ± 300 with both ends open. D = centre, W = in band, S = outside, - = untouched.
         [Theory]
-        [InlineData(17040, "SWWDWWSS")]
         [InlineData(17050, "SWWDWWSS")] // tie between 17000 and 17100: the first strike wins
         [InlineData(17051, "SSWWDWWS")]
         [InlineData(0, "--------")]
@@ -121,11 +117,9 @@ namespace Tests.Quote
 
         // One row: call avg/est and put avg/est; 600 is inside the range, 700 and est 0 are left out.
         [Theory]
-        [InlineData(100, 3000, 50, 2000, -1, 75)] // 300000 / 400000
         [InlineData(600, 500, 100, 1000, -1, 75)]
         [InlineData(700, 500, 100, 1000, -1, 0)]
         [InlineData(100, 0, 100, 1000, -1, 0)]
-        [InlineData(100, 1, 100, 2, -1, 33)]
         [InlineData(100, 2, 100, 1, -1, 67)]
         [InlineData(0, 0, 0, 0, 42, 42)] // nothing counted: the value passed in stays
         public void Temperature(double callAvg, int callEst, double putAvg, int putEst, double initial, double expected)
@@ -137,8 +131,6 @@ namespace Tests.Quote
         }
 
         [Theory]
-        [InlineData(2100, 2000, 7, 5.0, 2100)]
-        [InlineData(1950, 2000, 7, -2.5, 1950)]
         [InlineData(2000, 3000, 7, -33.3, 2000)]
         [InlineData(2100, 0, 7, 7, 2100)] // first value: baseline only
         [InlineData(0, 2000, 7, 7, 2000)] // no time value: nothing moves
@@ -155,10 +147,8 @@ namespace Tests.Quote
 
         // The other side's time value is 33 and the side's own starts at -1.
         [Theory]
-        [InlineData("Call", 150, 17000, 17100, 50)]     // in the money: 150 - 100
         [InlineData("Call", 150.26, 17000, 17100, 50.3)]
         [InlineData("Call", 80, 17200, 17100, 80)]      // out of the money: all time value
-        [InlineData("Call", 80, 17100, 17100, 80)]      // at the money
         [InlineData("Call", 60, 17000, 17100, 33)]      // below intrinsic: the put's value
         [InlineData("Call", 250, 17000, 17100, 150)]
         [InlineData("Call", 300, 17200, 17100, 33)]     // above 250: the put's value

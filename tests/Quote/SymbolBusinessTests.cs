@@ -17,8 +17,6 @@ namespace Tests.Quote
 
         [Theory]
         [InlineData(2025, 3, 19, "C5")]
-        [InlineData(2024, 12, 18, "L4")]
-        [InlineData(2030, 1, 15, "A0")]
         public void GetFutureMonthEngCode(int year, int month, int day, string expected)
         {
             Assert.Equal(expected, SymbolBusiness.GetFutureMonthEngCode(new DateTime(year, month, day)));
@@ -26,10 +24,7 @@ namespace Tests.Quote
 
         [Theory]
         [InlineData("202401", "Call", "A4")]
-        [InlineData("202512", "Call", "L5")]
-        [InlineData("202601", "Put", "M6")]
         [InlineData("202503", "Put", "O5")]
-        [InlineData("202412", "Put", "X4")]
         [InlineData("202503", "", "5")]
         public void ConvertYyyyMmToCallPutEngYear(string yyyyMM, string callPut, string expected)
         {

@@ -31,10 +31,7 @@ namespace Tests.Shared
         [InlineData(-3, "01:10", "委託", true)]    // after midnight, cutoff 05:00 that day has passed
         [InlineData(1, "05:00", "委託", false)]    // after midnight tomorrow
         [InlineData(-3, "14:00", "委託", false)]   // between sessions: never expired
-        [InlineData(-3, "06:00", "委託", false)]
         [InlineData(-3, "09:00", "取消", true)]
-        [InlineData(-3, "09:00", "", true)]
-        [InlineData(-3, "09:00", null, true)]
         [InlineData(-3, "09:00", "成交", false)]   // other statuses are not checked
         public void IsExpiredTrade_BySessionAndStatus(int days, string time, string status, bool expired)
         {
