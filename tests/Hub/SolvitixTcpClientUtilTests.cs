@@ -75,6 +75,30 @@ namespace Tests.Hub
         }
 
         [Fact]
+        public void ConnectRightAfterDisconnect_TheOldListenerLeavesTheNewConnectionAlone()
+        {
+            SolvitixTcpClientUtil sender = Connected("1");
+            SolvitixTcpClientUtil receiver = Connected("2");
+            TaskCompletionSource<UpdateEquityPacket> equity = new TaskCompletionSource<UpdateEquityPacket>();
+            receiver.OnUpdateEquity += (s, e) => equity.TrySetResult(e);
+            Thread.Sleep(200);
+            Thread old = sender.ThreadTCPListen;
+            lock (sender)    // the old listener ends while Connect holds the lock
+            {
+                sender.Disconnect();
+                Thread.Sleep(200);
+                hub.Connect(sender.Connect, handler => sender.OnServerConnect += handler);
+            }
+            Assert.True(old.Join(TimeSpan.FromSeconds(2)));
+
+            Assert.True(sender.isTcpListen);
+            sender.SendTCP(new UpdateEquityPacket { UserId = 1 });
+            Assert.Equal(1, HubFixture.Await(equity).UserId);
+            sender.Disconnect();
+            receiver.Disconnect();
+        }
+
+        [Fact]
         public void Connect_ToARefusedPortReportsThroughOnExceptionAndReturnsFalse()
         {
             SolvitixTcpClientUtil client = new SolvitixTcpClientUtil("7");
@@ -119,6 +143,14 @@ namespace Tests.Hub
 
             Assert.Equal(typeName, packet.GetType().Name);
             Assert.Equal("u-abcd", packet.SocketId);
+        }
+
+        [Fact]
+        public void ToPacket_KeepsAPipeInsideTheJson()
+        {
+            byte[] payload = System.Text.Encoding.UTF8.GetBytes("SolvitixActionMessagePacket|{\"Message\":\"TXF|TXO\"}");
+
+            Assert.Equal("TXF|TXO", ((SolvitixActionMessagePacket)OtsPacketConverter.ToPacket(payload)).Message);
         }
 
         [Fact]

@@ -34,8 +34,8 @@ namespace Solvitix.Syralor.Shared.Socket
         public string ID;
 
         /// <summary>
-        /// Replaced with a fresh instance on every Connect, so a disconnected client can connect
-        /// again.
+        /// Replaced with a fresh instance on every Connect, the old one closed, so a disconnected
+        /// client can connect again.
         /// </summary>
         private TcpClient TCPClient = new TcpClient();
         public Thread ThreadTCPListen;
@@ -112,6 +112,7 @@ namespace Solvitix.Syralor.Shared.Socket
                         ip = Dns.Resolve(serverIp).AddressList[0];
                     }
                     this.ServerEndpoint = new IPEndPoint(ip, serverPort);
+                    this.TCPClient.Close();
                     this.TCPClient = new TcpClient();
 
                     this.TCPClient.Client.Connect(this.ServerEndpoint);
@@ -204,7 +205,7 @@ namespace Solvitix.Syralor.Shared.Socket
                     {
                         // The read error seen on a normal close or a keep-alive timeout is not
                         // reported; every other error raises OnException. Both end the loop.
-                        if (ex.Message.IndexOf("Unable to read data from the transport connection") == -1)
+                        if (!(ex is System.IO.IOException))
                         {
                             ExceptionModel exception = new ExceptionModel()
                             {
@@ -219,8 +220,9 @@ namespace Solvitix.Syralor.Shared.Socket
                     
                 }
                 // However the loop ends, Disconnect runs, so OnServerDisconnect always fires once
-                // the listener stops.
-                this.Disconnect();
+                // the listener stops; a listener that a later Connect has replaced leaves the new
+                // connection alone.
+                lock (this) { if (this.ThreadTCPListen == Thread.CurrentThread) this.Disconnect(); }
             });
             // Background, so an open connection does not keep the process alive.
             this.ThreadTCPListen.IsBackground = true;
@@ -346,14 +348,14 @@ namespace Solvitix.Syralor.Shared.Socket
     public static class OtsPacketConverter
     {
         /// <summary>
-        /// The payload must have the form "TypeName|json". The text is split on '|', so any '|'
-        /// inside the JSON cuts it short, and a payload without '|' throws outside the try block.
+        /// The payload must have the form "TypeName|json". The text is split at the first '|' only,
+        /// and a payload without '|' throws outside the try block.
         /// </summary>
         public static PacketBase ToPacket(byte[] bytes)
         {
             string jsonReceive = Encoding.UTF8.GetString(bytes);
             string packetType = jsonReceive.Split('|')[0];
-            string json = jsonReceive.Split('|')[1];
+            string json = jsonReceive.Split(new[] { '|' }, 2)[1];
             try
             {
                 switch (packetType)
