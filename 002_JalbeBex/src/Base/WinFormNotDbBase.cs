@@ -192,7 +192,7 @@ namespace JalbeBex.Base
                     // queued.
                     IsMsg = false;
                 }
-                else if (strExMsg == "AuthCheckError")
+                else if (strExMsg.IndexOf("AuthCheckError") > -1)
                 {
                     IsMsg = false;
                 }

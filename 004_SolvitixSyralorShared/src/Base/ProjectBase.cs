@@ -293,7 +293,7 @@ namespace Solvitix.Syralor.Shared.Base
                 }
                 else
                 {
-                    if (errMsg == "AuthCheckError")
+                    if (errMsg.IndexOf("AuthCheckError") > -1)
                     {
                         ret = false;
                     }

@@ -237,6 +237,8 @@ namespace Solvitix.Syralor.Shared.Business.Aut
 
             int r = dbManager.Insert("Aut11", columns.ToString(), values.ToString(), dp);
             this.ResetColumn();
+            // Cached SelectAut11 lists and the UserRoles of cached SelectAut01 lists both hold "Aut11".
+            appCache.RemoveFind("Aut11");
             return r;
         }
 
@@ -289,6 +291,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             // the given values.
             int r = dbManager.Delete("Aut11", s.ToString(), dp);
             this.ResetColumn();
+            appCache.RemoveFind("Aut11");
             return r;
 
         }

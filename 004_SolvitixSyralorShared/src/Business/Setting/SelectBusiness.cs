@@ -134,8 +134,6 @@ namespace Solvitix.Syralor.Shared.Business.Setting
             StringBuilder sqlWhere = new StringBuilder();
             dynamic dbPars = new System.Dynamic.ExpandoObject();
 
-            // UserId is not reset after this query, so a value assigned earlier stays in effect
-            // for later calls on the same instance.
             this.GenWhere(sqlWhere, dbPars, "M.UserId", "=", UserId);
 
             sbSQL.Append(sqlWhere);
@@ -159,6 +157,7 @@ namespace Solvitix.Syralor.Shared.Business.Setting
             {
                 list = dbManager.GetDataEntity<T>(sbSQL.ToString(), dbPars, PageNo, PageSize, ref TotalRowCount);
             }
+            ResetColumn();
             return list;
         }
 
