@@ -27,6 +27,32 @@ namespace Tests.Hub
         }
 
         [Fact]
+        public void ConnectRightAfterDisconnect_TheOldListenerLeavesTheNewConnectionAlone()
+        {
+            QuoteTcpClientUtil publisher = Connected("1");
+            QuoteTcpClientUtil subscriber = Connected("2");
+            TaskCompletionSource<QuotePacket> quote = new TaskCompletionSource<QuotePacket>();
+            subscriber.OnQuoteUpdate += (s, e) => quote.TrySetResult(e);
+            int disconnects = 0;
+            publisher.OnServerDisconnect += (s, e) => disconnects++;
+            Thread.Sleep(200);
+            Thread old = publisher.ThreadTCPListen;
+            lock (publisher)    // the old listener ends while Connect holds the lock
+            {
+                publisher.Disconnect();
+                Thread.Sleep(200);
+                hub.Connect(publisher.Connect, handler => publisher.OnServerConnect += handler);
+            }
+            Assert.True(old.Join(TimeSpan.FromSeconds(2)));
+
+            Assert.Equal(1, disconnects);
+            publisher.SendTCP(new QuotePacket { Symbol = "TXFA4" });
+            Assert.Equal("TXFA4", HubFixture.Await(quote).Symbol);
+            publisher.Disconnect();
+            subscriber.Disconnect();
+        }
+
+        [Fact]
         public void PacketsFromAPublisherReachTheSubscribersEvents()
         {
             QuoteTcpClientUtil publisher = Connected("1");

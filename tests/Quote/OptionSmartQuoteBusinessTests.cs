@@ -72,6 +72,15 @@ namespace Tests.Quote
             Assert.Equal(new[] { 16900, 17000, 17100, 17200 }, quote.optionQuoteStat.CallQuoteFocus.Select(f => f.StrikePrice));
             Assert.Equal(new[] { 16900, 17000, 17100 }, quote.optionQuoteStat.PutQuoteFocus.Select(f => f.StrikePrice));
             Assert.Equal(new[] { 1, -1, 2 }, quote.optionQuoteStat.PutQuoteFocus.Select(f => f.InOutRatioRank));
+
+            // Again with the first strike's call quantity at 0: its old ratio and rank go.
+            rows[0].CallInOutQty = 0;
+            business.CalcOptionSmartQuoteAdditional(quote);
+            Assert.Equal(new[] { 0, -1, -2, 1 }, rows.Select(r => r.CallInOutRatioRank));
+            // Again with no put quantities: the block is skipped and no strike keeps a rank.
+            foreach (var row in rows) row.PutInOutQty = 0;
+            business.CalcOptionSmartQuoteAdditional(quote);
+            Assert.Empty(quote.optionQuoteStat.CallQuoteFocus);
         }
 
         [Fact]
@@ -91,6 +100,11 @@ namespace Tests.Quote
             Assert.Equal(new[] { 2, 3, 1, 0, 0, 0 }, rows.Select(r => r.PutEstimateOpenRank));
             Assert.Equal(new[] { 16900, 17200, 17300 }, quote.optionQuoteStat.CallQuoteFocus.Select(f => f.StrikePrice));
             Assert.Equal(new[] { 2, 3, 1 }, quote.optionQuoteStat.PutQuoteFocus.Select(f => f.EstimateOpenRank));
+
+            // Again with no put estimates: no strike keeps a rank from the first call.
+            foreach (var row in rows) row.PutEstimateOpenQty = 0;
+            business.CalcOptionSmartQuoteAdditional(quote);
+            Assert.Empty(quote.optionQuoteStat.CallQuoteFocus);
         }
 
         [Theory]

@@ -29,6 +29,8 @@ namespace Tests.Quote
 
             var message = Assert.IsType<ActionMessagePacket>(QuotePacketConverter.ToPacket(Payload(new ActionMessagePacket { Action = "A", Message = "x|y" })));
             Assert.Equal("x|y", message.Message);
+            message = Assert.IsType<ActionMessagePacket>(QuotePacketConverter.ToPacket(Encoding.UTF8.GetBytes("ActionMessagePacket|{\"Message\":\"x|y\"}")));
+            Assert.Equal("x|y", message.Message);
         }
 
         [Fact]
@@ -59,6 +61,8 @@ namespace Tests.Quote
                 receiver.StartUdpListen(receiverPort);
                 var target = new IPEndPoint(IPAddress.Loopback, receiverPort);
                 sender.SetTcpSocketId("tcp-1");
+                using (var other = new UdpClient())    // a datagram that is no frame is dropped
+                    other.Send(Encoding.ASCII.GetBytes("no frame"), 8, target);
                 sender.ConnectUdpServer(target);
                 sender.SendData(new QuotePacket { Symbol = "TXFC5", Close = 21000 }, target);
 

@@ -132,6 +132,17 @@ namespace QuoteSocket.Business
 
             List<int> listCallInOutRatio = new List<int>();
             List<int> listPutInOutRatio = new List<int>();
+            // Ratios and ranks from an earlier call on this quote are cleared first, so a strike or
+            // side that gets none this time shows none.
+            foreach (QuoteModel.OptionSmartQuotePriceModel item in optionQuote.listOptionSmartPrice)
+            {
+                item.CallInOutRatio = 0;
+                item.PutInOutRatio = 0;
+                item.CallInOutRatioRank = 0;
+                item.PutInOutRatioRank = 0;
+                item.CallEstimateOpenRank = 0;
+                item.PutEstimateOpenRank = 0;
+            }
             // 設置Call及Put盤內外增減碼的比例
             if (callInOutQtyRange > 0 && putInOutQtyRange > 0)
             {

@@ -4,13 +4,13 @@ namespace QuoteSocket.Business
     {
         public static JalbeBex.Base.PacketBase ToPacket(byte[] bytes)
         {
-            // The payload is expected as UTF-8 text in the form "Name|Json". Only the first two
-            // parts are read, so a "|" inside the JSON would cut the data short.
+            // The payload is expected as UTF-8 text in the form "Name|Json", split at the first
+            // "|" only.
             string JsonString = System.Text.Encoding.UTF8.GetString(bytes);
             // Both Split calls sit outside the try. A message with no "|" throws
             // IndexOutOfRangeException without the "Convert Error" wrapper.
             string PacketName = JsonString.Split('|')[0];
-            string PacketData = JsonString.Split('|')[1];
+            string PacketData = JsonString.Split(new[] { '|' }, 2)[1];
 
             try
             {

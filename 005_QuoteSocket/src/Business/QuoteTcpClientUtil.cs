@@ -57,6 +57,7 @@ public class QuoteTcpClientUtil
                         }
 
                 ServerEndpoint = new IPEndPoint(ipAddress, serverPort);
+                TCPClient.Close();
                 TCPClient = new TcpClient();
                 TCPClient.Client.Connect(ServerEndpoint);
                 // Keep-alive is set so a silently dropped connection is eventually detected by the
@@ -138,7 +139,7 @@ public class QuoteTcpClientUtil
                 {
                     // The transport read error raised when the socket is closed locally is not
                     // reported; any exception still stops the loop.
-                    if (ex.Message.IndexOf("Unable to read data from the transport connection") == -1)
+                    if (!(ex is IOException))
                         if (OnException != null)
                             OnException.Invoke(this, new ExceptionModel
                             {
@@ -150,8 +151,12 @@ public class QuoteTcpClientUtil
                 }
 
             // Reached both on a normal close and after an error, so OnServerDisconnect fires once
-            // the loop ends.
-            Disconnect();
+            // the loop ends; a listener that a later Connect has replaced leaves the new connection
+            // alone.
+            lock (this)
+            {
+                if (ThreadTCPListen == Thread.CurrentThread) Disconnect();
+            }
         });
         ThreadTCPListen.IsBackground = true;
         if (isTcpListen) ThreadTCPListen.Start();

@@ -34,6 +34,7 @@ public class SocketUdpUtil
         {
             udpListener = new UdpClient(port);
             var t = new Thread(UdpListen);
+            t.IsBackground = true;
             isUdpListen = true;
             t.Start();
         }
@@ -92,6 +93,8 @@ public class SocketUdpUtil
             }
             catch (Exception ex)
             {
+                // The bytes that failed are dropped, so the next datagram starts a fresh frame.
+                result = new byte[0];
                 if (OnException != null)
                     OnException.Invoke(this, new ExceptionModel
                     {
