@@ -171,7 +171,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
             {
                 ExceptionHandle(this, new ExceptionModel()
                 {
-                    Action = project.logUtil.GetCurrentMethodName(),
+                    Action = project.logUtil?.GetCurrentMethodName(),
                     Ex = ex
                 });
 
@@ -423,6 +423,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                 {
                     using (System.Net.Http.HttpResponseMessage response = client.GetAsync(downloadPath, System.Net.Http.HttpCompletionOption.ResponseHeadersRead).Result)
                     {
+                        response.EnsureSuccessStatusCode();
                         using (Stream streamToReadFrom = response.Content.ReadAsStreamAsync().Result)
                         {
                             using (FileStream streamToWriteTo = new FileStream(SysConf.ProjectCode + ".zip", System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None))
@@ -438,6 +439,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                 UnZip(SysConf.ProjectCode + ".zip");
 
                 DoStartExec();
+                startStatus = 9;
             }
             catch (Exception ex)
             {
@@ -510,7 +512,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
         /// </summary>
         void UnZip(string zipFileName)
         {
-            ICSharpCode.SharpZipLib.Zip.ZipInputStream s = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(System.IO.File.Open(zipFileName, System.IO.FileMode.Open));
+            using ICSharpCode.SharpZipLib.Zip.ZipInputStream s = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(System.IO.File.Open(zipFileName, System.IO.FileMode.Open));
             ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry;
             string baseDir = Path.GetFullPath(Directory.GetCurrentDirectory());
             if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
@@ -531,10 +533,8 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     {
                         fi.Directory.Create();
                     }
-                    FileStream streamWriter = fi.Create();
-                    byte[] data = new byte[s.Length];
-                    s.Read(data, 0, data.Length);
-                    streamWriter.Write(data, 0, data.Length);
+                    using FileStream streamWriter = fi.Create();
+                    s.CopyTo(streamWriter);
                     streamWriter.Close();
                 }
             }

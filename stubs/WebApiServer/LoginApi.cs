@@ -113,8 +113,9 @@ namespace WebApiServer
         }
 
         /// <summary>
-        /// The packaged program's folder as a zip, its entries under {ProjectName}/; a bad token or
-        /// an unknown program gets 403 or 404.
+        /// The packaged program's folder as a zip, its entries under {ProjectName}/, written to the
+        /// response as it is built (so each entry's size follows its data); a bad token or an
+        /// unknown program gets 403 or 404.
         /// </summary>
         private void DownloadProjectZip(HttpListenerContext context)
         {
@@ -126,26 +127,20 @@ namespace WebApiServer
             {
                 return;
             }
-            byte[] body;
-            using (MemoryStream zip = new MemoryStream())
+            context.Response.ContentType = "application/zip";
+            context.Response.SendChunked = true;
+            using (ZipArchive archive = new ZipArchive(context.Response.OutputStream, ZipArchiveMode.Create, true))
             {
-                using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
                 {
-                    foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                    string name = projectName + "/" + file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
+                    using (Stream entry = archive.CreateEntry(name).Open())
+                    using (FileStream source = File.OpenRead(file))
                     {
-                        string name = projectName + "/" + file.Substring(folder.Length).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '/');
-                        using (Stream entry = archive.CreateEntry(name).Open())
-                        using (FileStream source = File.OpenRead(file))
-                        {
-                            source.CopyTo(entry);
-                        }
+                        source.CopyTo(entry);
                     }
                 }
-                body = zip.ToArray();
             }
-            context.Response.ContentType = "application/zip";
-            context.Response.ContentLength64 = body.Length;
-            context.Response.OutputStream.Write(body, 0, body.Length);
         }
 
         private void LogSysStackTrace(SysStackTrace request, ApiModelBase response)
