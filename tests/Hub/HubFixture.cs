@@ -44,6 +44,21 @@ namespace Tests.Hub
             Await(connected);
         }
 
+        /// <summary>
+        /// Disconnects and connects again while holding the client's lock, so that its old
+        /// listener ends only after the new Connect, then waits for that listener.
+        /// </summary>
+        public void Reconnect(object client, Thread listener, Action disconnect, Func<string, int, bool> connect, Action<EventHandler> onServerConnect)
+        {
+            lock (client)
+            {
+                disconnect();
+                Thread.Sleep(200);
+                Connect(connect, onServerConnect);
+            }
+            Assert.True(listener.Join(TimeSpan.FromSeconds(2)));
+        }
+
         public static T Await<T>(TaskCompletionSource<T> source)
         {
             Assert.True(source.Task.Wait(TimeSpan.FromSeconds(5)), "timed out waiting for " + typeof(T).Name);

@@ -36,15 +36,7 @@ namespace Tests.Hub
             int disconnects = 0;
             publisher.OnServerDisconnect += (s, e) => disconnects++;
             Thread.Sleep(200);
-            Thread old = publisher.ThreadTCPListen;
-            lock (publisher)    // the old listener ends while Connect holds the lock
-            {
-                publisher.Disconnect();
-                Thread.Sleep(200);
-                hub.Connect(publisher.Connect, handler => publisher.OnServerConnect += handler);
-            }
-            Assert.True(old.Join(TimeSpan.FromSeconds(2)));
-
+            hub.Reconnect(publisher, publisher.ThreadTCPListen, publisher.Disconnect, publisher.Connect, handler => publisher.OnServerConnect += handler);
             Assert.Equal(1, disconnects);
             publisher.SendTCP(new QuotePacket { Symbol = "TXFA4" });
             Assert.Equal("TXFA4", HubFixture.Await(quote).Symbol);

@@ -82,15 +82,7 @@ namespace Tests.Hub
             TaskCompletionSource<UpdateEquityPacket> equity = new TaskCompletionSource<UpdateEquityPacket>();
             receiver.OnUpdateEquity += (s, e) => equity.TrySetResult(e);
             Thread.Sleep(200);
-            Thread old = sender.ThreadTCPListen;
-            lock (sender)    // the old listener ends while Connect holds the lock
-            {
-                sender.Disconnect();
-                Thread.Sleep(200);
-                hub.Connect(sender.Connect, handler => sender.OnServerConnect += handler);
-            }
-            Assert.True(old.Join(TimeSpan.FromSeconds(2)));
-
+            hub.Reconnect(sender, sender.ThreadTCPListen, sender.Disconnect, sender.Connect, handler => sender.OnServerConnect += handler);
             Assert.True(sender.isTcpListen);
             sender.SendTCP(new UpdateEquityPacket { UserId = 1 });
             Assert.Equal(1, HubFixture.Await(equity).UserId);
