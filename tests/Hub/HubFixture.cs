@@ -45,11 +45,13 @@ namespace Tests.Hub
         }
 
         /// <summary>
-        /// Disconnects and connects again while holding the client's lock, so that its old
-        /// listener ends only after the new Connect, then waits for that listener.
+        /// Once the listener is back in its blocked Read, disconnects and connects again while
+        /// holding the client's lock, so that the old listener ends only after the new Connect,
+        /// then waits for that listener.
         /// </summary>
         public void Reconnect(object client, Thread listener, Action disconnect, Func<string, int, bool> connect, Action<EventHandler> onServerConnect)
         {
+            Thread.Sleep(200);
             lock (client)
             {
                 disconnect();

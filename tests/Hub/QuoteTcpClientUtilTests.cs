@@ -35,7 +35,6 @@ namespace Tests.Hub
             subscriber.OnQuoteUpdate += (s, e) => quote.TrySetResult(e);
             int disconnects = 0;
             publisher.OnServerDisconnect += (s, e) => disconnects++;
-            Thread.Sleep(200);
             hub.Reconnect(publisher, publisher.ThreadTCPListen, publisher.Disconnect, publisher.Connect, handler => publisher.OnServerConnect += handler);
             Assert.Equal(1, disconnects);
             publisher.SendTCP(new QuotePacket { Symbol = "TXFA4" });

@@ -81,7 +81,6 @@ namespace Tests.Hub
             SolvitixTcpClientUtil receiver = Connected("2");
             TaskCompletionSource<UpdateEquityPacket> equity = new TaskCompletionSource<UpdateEquityPacket>();
             receiver.OnUpdateEquity += (s, e) => equity.TrySetResult(e);
-            Thread.Sleep(200);
             hub.Reconnect(sender, sender.ThreadTCPListen, sender.Disconnect, sender.Connect, handler => sender.OnServerConnect += handler);
             Assert.True(sender.isTcpListen);
             sender.SendTCP(new UpdateEquityPacket { UserId = 1 });
