@@ -151,7 +151,7 @@ namespace JalbeBex.Base
                 completeMsg.AppendLine("Exception.StackTrace: " + exModel.Ex.StackTrace);
             }
 
-            bool IsMsg = true;
+            bool isUnrecognisedError = true;
             // Without a logger nothing is logged or queued and no text is mapped to a friendly
             // message.
             if (logUtil != null)
@@ -165,19 +165,19 @@ namespace JalbeBex.Base
                    || strExMsg.IndexOf("UNIQUE KEY") > -1)
                 {
                     strExMsg = "新增資料重覆";
-                    IsMsg = false;
+                    isUnrecognisedError = false;
                     logUtil.Append(strExMsg);
                 }
                 else if (strExMsg.IndexOf("FOREIGN KEY") > -1)
                 {
                     strExMsg = "相關連資料未先建立";
-                    IsMsg = false;
+                    isUnrecognisedError = false;
                     logUtil.Append(strExMsg);
                 }
                 else if (strExMsg.IndexOf("REFERENCE") > -1)
                 {
                     strExMsg = "該資料已被使用，不可異動";
-                    IsMsg = false;
+                    isUnrecognisedError = false;
                     logUtil.Append(strExMsg);
                 }
                 else if (strExMsg.IndexOf("讀取序列化路徑錯誤") > -1
@@ -190,14 +190,14 @@ namespace JalbeBex.Base
                 {
                     // Token and auth failures return the raw text and are neither logged nor
                     // queued.
-                    IsMsg = false;
+                    isUnrecognisedError = false;
                 }
                 else if (strExMsg.IndexOf("AuthCheckError") > -1)
                 {
-                    IsMsg = false;
+                    isUnrecognisedError = false;
                 }
 
-                if (IsMsg)
+                if (isUnrecognisedError)
                 {
                     logUtil.AppendErr(completeMsg.ToString());
                     this.queLineError.Enqueue(completeMsg.ToString());
