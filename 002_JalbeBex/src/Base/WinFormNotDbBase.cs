@@ -127,8 +127,7 @@ namespace JalbeBex.Base
 
             if (exModel.Action != null)
             {
-                // The action goes into the returned text only, after the model's Message has been
-                // taken from strExMsg? No: Message is filled below, so it includes the action.
+                // The action goes before the text, so the model's Message filled below carries it too.
                 strExMsg = exModel.Action + "\n" + strExMsg;
             }
 

@@ -8,7 +8,7 @@ namespace JalbeBex.Form
 	public enum AppCacheExpiration
 	{
 		/// <summary>
-		/// Presumably extended on each access; no shown code reads it.
+		/// Extended by cacheTime seconds on each access (AppCache.IsSet).
 		/// </summary>
 		Sliding = 0,
 
