@@ -90,43 +90,44 @@ public class QuoteTcpClientUtil
     {
         ThreadTCPListen = new Thread(() =>
         {
-            var data = new byte[0];
+            var buffer = new byte[0];
             var binaryData = new byte[1024];
-            var getData = new byte[8];
-            var lenth = 0;
-            var dataEnd = 0;
+            var lengthHeader = new byte[8];
+            var packetLength = 0;
+            var receiveLength = 0;
             while (isTcpListen)
                 try
                 {
-                    dataEnd = TCPClient.GetStream().Read(binaryData, 0, binaryData.Length);
-                    if (dataEnd > 0)
+                    receiveLength = TCPClient.GetStream().Read(binaryData, 0, binaryData.Length);
+                    if (receiveLength > 0)
                     {
-                        data = SocketUtil.MargeByte(data, binaryData, dataEnd);
+                        buffer = SocketUtil.MargeByte(buffer, binaryData, receiveLength);
                         // With fewer than 8 buffered bytes the header cannot be parsed; this only
                         // waits for more when the read itself was also short, otherwise parsing
                         // proceeds on the partial buffer.
-                        if (data.Length < 8)
+                        if (buffer.Length < 8)
                         {
-                            if (dataEnd < 8) continue;
+                            if (receiveLength < 8) continue;
                         }
 
-                        getData = SocketUtil.GetByteData(data, 0, 8);
+                        lengthHeader = SocketUtil.GetByteData(buffer, 0, 8);
                         // int.Parse throws on a header that is not all digits; the catch below
                         // then ends the listen loop and disconnects.
-                        lenth = int.Parse(Encoding.UTF8.GetString(getData));
-                        while (lenth > 0)
+                        packetLength = int.Parse(Encoding.UTF8.GetString(lengthHeader));
+                        while (packetLength > 0)
                         {
                             // The payload is not complete yet, so the remaining bytes stay
                             // buffered until the next read.
-                            if (lenth > data.Length - 8) break;
-                            var rp = QuotePacketConverter.ToPacket(SocketUtil.GetByteData(data, 8, lenth));
-                            ProcessReceive(rp);
-                            // Drops the frame just handled, 8 header bytes plus lenth payload
-                            // bytes; for example 30 buffered bytes with lenth 12 leave 10.
-                            data = SocketUtil.GetByteData(data, 8 + lenth, data.Length - lenth - 8);
-                            if (data.Length < 8) break;
-                            getData = SocketUtil.GetByteData(data, 0, 8);
-                            lenth = int.Parse(Encoding.UTF8.GetString(getData));
+                            if (packetLength > buffer.Length - 8) break;
+                            var packet = QuotePacketConverter.ToPacket(SocketUtil.GetByteData(buffer, 8, packetLength));
+                            ProcessReceive(packet);
+                            // Drops the frame just handled, 8 header bytes plus packetLength
+                            // payload bytes; for example 30 buffered bytes with packetLength 12
+                            // leave 10.
+                            buffer = SocketUtil.GetByteData(buffer, 8 + packetLength, buffer.Length - packetLength - 8);
+                            if (buffer.Length < 8) break;
+                            lengthHeader = SocketUtil.GetByteData(buffer, 0, 8);
+                            packetLength = int.Parse(Encoding.UTF8.GetString(lengthHeader));
                         }
                     }
                     else
