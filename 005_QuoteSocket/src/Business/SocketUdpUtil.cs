@@ -47,32 +47,32 @@ public class SocketUdpUtil
         message.Action = "UdpListen";
         message.Message = "Start";
         if (OnActionMessage != null) OnActionMessage.Invoke(this, message);
-        var result = new byte[0];
-        var getData = new byte[8];
-        var lenth = 0;
-        var dataEnd = 0;
+        var buffer = new byte[0];
+        var lengthHeader = new byte[8];
+        var packetLength = 0;
+        var receiveLength = 0;
         while (isUdpListen)
             try
             {
                 var endPoint = new IPEndPoint(IPAddress.Any, 0);
                 var dataReceive = udpListener.Receive(ref endPoint);
-                dataEnd = dataReceive.Length;
-                if (dataEnd > 0)
+                receiveLength = dataReceive.Length;
+                if (receiveLength > 0)
                 {
-                    result = SocketUtil.MargeByte(result, dataReceive, dataEnd);
-                    if (result.Length < 8)
-                        if (dataEnd < 8)
+                    buffer = SocketUtil.MargeByte(buffer, dataReceive, receiveLength);
+                    if (buffer.Length < 8)
+                        if (receiveLength < 8)
                             continue;
-                    getData = SocketUtil.GetByteData(result, 0, 8);
-                    lenth = int.Parse(Encoding.UTF8.GetString(getData));
-                    while (lenth > 0)
+                    lengthHeader = SocketUtil.GetByteData(buffer, 0, 8);
+                    packetLength = int.Parse(Encoding.UTF8.GetString(lengthHeader));
+                    while (packetLength > 0)
                     {
-                        if (lenth > result.Length - 8) break;
-                        var rp = QuotePacketConverter.ToPacket(SocketUtil.GetByteData(result, 8, lenth));
-                        if (rp != null)
+                        if (packetLength > buffer.Length - 8) break;
+                        var packet = QuotePacketConverter.ToPacket(SocketUtil.GetByteData(buffer, 8, packetLength));
+                        if (packet != null)
                         {
                             var udpInfo = new UdpReceivePacketEndPointModel();
-                            udpInfo.packet = rp;
+                            udpInfo.packet = packet;
                             // The sender of the datagram that completed the frame is reported with
                             // the packet.
                             udpInfo.endPoint = endPoint;
@@ -80,10 +80,10 @@ public class SocketUdpUtil
                                 OnProcessReceive.Invoke(this, udpInfo);
                         }
 
-                        result = SocketUtil.GetByteData(result, 8 + lenth, result.Length - lenth - 8);
-                        if (result.Length < 8) break;
-                        getData = SocketUtil.GetByteData(result, 0, 8);
-                        lenth = int.Parse(Encoding.UTF8.GetString(getData));
+                        buffer = SocketUtil.GetByteData(buffer, 8 + packetLength, buffer.Length - packetLength - 8);
+                        if (buffer.Length < 8) break;
+                        lengthHeader = SocketUtil.GetByteData(buffer, 0, 8);
+                        packetLength = int.Parse(Encoding.UTF8.GetString(lengthHeader));
                     }
                 }
                 else
@@ -94,7 +94,7 @@ public class SocketUdpUtil
             catch (Exception ex)
             {
                 // The bytes that failed are dropped, so the next datagram starts a fresh frame.
-                result = new byte[0];
+                buffer = new byte[0];
                 if (OnException != null)
                     OnException.Invoke(this, new ExceptionModel
                     {
