@@ -69,16 +69,16 @@ namespace QuoteSocket.Business
                 // The nearest strike to FuturePriceAvg is found with a strict "<", so on a tie the
                 // strike seen first wins. The sentinel 999999 lets the first strike always win.
                 int optCenterPriceTemp = 0;
-                int centerPriceTemp = 999999;
+                int minDistanceTemp = 999999;
                 double maxDistanceTemp = 0;
                 foreach (QuoteModel.OptionSmartQuotePriceModel item in optionQuote.listOptionSmartPrice)
                 {
-                    if (Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)) < centerPriceTemp)
+                    if (Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)) < minDistanceTemp)
                     {
                         optCenterPriceTemp = item.StrikePrice;
                         // The distance is stored truncated to int while the comparison uses the
                         // exact double. Example: futures 17025.6 against strike 17000 stores 25.
-                        centerPriceTemp = Convert.ToInt32(Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)));
+                        minDistanceTemp = Convert.ToInt32(Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)));
                         // The call plus put average at the centre strike sets how wide the
                         // highlighted band is.
                         maxDistanceTemp = item.CallAvg + item.PutAvg;
