@@ -400,11 +400,11 @@ namespace QuoteSocket.Business
                 // 金額大於600或小於等於0的不計算
                 if (item.CallAvg > 0 && item.CallAvg <= 600 && item.CallEstimateOpenQty > 0)
                 {
-                    callSum += item.CallAvg * (double)item.CallEstimateOpenQty;
+                    callSum += item.CallAvg * item.CallEstimateOpenQty;
                 }
                 if (item.PutAvg > 0 && item.PutAvg <= 600 && item.PutEstimateOpenQty > 0)
                 {
-                    putSum += item.PutAvg * (double)item.PutEstimateOpenQty;
+                    putSum += item.PutAvg * item.PutEstimateOpenQty;
                 }
             }
             if ((callSum + putSum) > 0)
