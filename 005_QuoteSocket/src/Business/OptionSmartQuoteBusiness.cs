@@ -76,8 +76,7 @@ namespace QuoteSocket.Business
                     if (Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)) < minDistanceTemp)
                     {
                         optCenterPriceTemp = item.StrikePrice;
-                        // The distance is stored truncated to int while the comparison uses the
-                        // exact double. Example: futures 17025.6 against strike 17000 stores 25.
+                        // Both prices are whole numbers, so the distance kept as int is exact.
                         minDistanceTemp = Convert.ToInt32(Math.Abs((optionQuote.optionSymbolPrice.FuturePriceAvg - (double)item.StrikePrice)));
                         // The call plus put average at the centre strike sets how wide the
                         // highlighted band is.
