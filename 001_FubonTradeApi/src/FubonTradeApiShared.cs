@@ -587,16 +587,16 @@ namespace FubonTradeApi
         {
             if (UseAccount == null)
                 throw new System.Exception("未設定使用帳號");
-            List<OpenPositionModel> openPosiiton = new List<OpenPositionModel>();
+            List<OpenPositionModel> openPositions = new List<OpenPositionModel>();
             var result = sdk.FutOptAccounting.QueryHybridPosition(UseAccount);
             // The raw SDK reply is serialised and sent to listeners before any checks, so failed
             // queries are visible too.
-            var diffStr = JsonConvert.SerializeObject(result);
+            var resultJson = JsonConvert.SerializeObject(result);
             if (this.OnActionMessage != null)
             {
                 ActionMessagePacket actionMsg = new ActionMessagePacket();
                 actionMsg.Action = "GetOpenPosition";
-                actionMsg.Message = diffStr;
+                actionMsg.Message = resultJson;
                 this.OnActionMessage(this, actionMsg);
             }
             if (result != null)
@@ -623,11 +623,11 @@ namespace FubonTradeApi
                                     if (info.spreads.Count != 2)
                                         throw new System.Exception("複式單未包含兩筆部位資料");
                                     var spreads = info.spreads;
-                                    string e = "";
+                                    string callPutName = "";
                                     if (spreads[0].callPut == FubonNeo.Sdk.CallPut.Call)
                                     {
                                         //Call價差 
-                                        e = CallPutEnum.Call.ToString();
+                                        callPutName = CallPutEnum.Call.ToString();
                                         // For calls, leg 0 must have the higher strike. Leg orders
                                         // or sides that fit none of these patterns leave
                                         // BuySellName unset.
@@ -643,7 +643,7 @@ namespace FubonTradeApi
                                     else if (spreads[0].callPut == FubonNeo.Sdk.CallPut.Put)
                                     {
                                         //Put 價差
-                                        e = CallPutEnum.Put.ToString();
+                                        callPutName = CallPutEnum.Put.ToString();
                                         if (spreads[0].strikePrice < spreads[1].strikePrice && spreads[0].buySell == BsAction.Buy && spreads[1].buySell == BsAction.Sell)
                                         {
                                             openPositionModel.BuySellName = "Put 多頭價差";
@@ -654,12 +654,12 @@ namespace FubonTradeApi
                                         }
                                     }
                                     // Both legs get the suffix built from leg 0's expiry date.
-                                    var divCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(spreads[0].expiryDate, e);
+                                    var monthYearCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(spreads[0].expiryDate, callPutName);
                                     openPositionModel.OptionProduct = spreads[0].symbol;
-                                    openPositionModel.SymbolCode = spreads[0].symbol + spreads[0].strikePrice.ToString() + divCode;
+                                    openPositionModel.SymbolCode = spreads[0].symbol + spreads[0].strikePrice.ToString() + monthYearCode;
                                     openPositionModel.BuySell = spreads[0].buySell.ToString();
                                     openPositionModel.StrikePrice = Convert.ToInt32(spreads[0].strikePrice);
-                                    openPositionModel.SymbolCode2 = spreads[1].symbol + spreads[1].strikePrice.ToString() + divCode;
+                                    openPositionModel.SymbolCode2 = spreads[1].symbol + spreads[1].strikePrice.ToString() + monthYearCode;
                                     openPositionModel.BuySell2 = spreads[1].buySell.ToString();
                                     openPositionModel.StrikePrice2 = Convert.ToInt32(spreads[1].strikePrice);
                                     // Spread width in strike points; strikes of 18000 and 17900
@@ -676,34 +676,34 @@ namespace FubonTradeApi
                             {
                                 openPositionModel.CommType = TradeCommTypeEnum.Option.ToString();
                                 openPositionModel.OptionProduct = info.symbol;
-                                string e = "";
+                                string callPutName = "";
                                 if (info.callPut == FubonNeo.Sdk.CallPut.Call)
                                 {
-                                    e = CallPutEnum.Call.ToString();
+                                    callPutName = CallPutEnum.Call.ToString();
                                 }
                                 else if (info.callPut == FubonNeo.Sdk.CallPut.Put)
                                 {
-                                    e = CallPutEnum.Put.ToString();
+                                    callPutName = CallPutEnum.Put.ToString();
                                 }
-                                var divCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(info.expiryDate, e);
-                                openPositionModel.SymbolCode = info.symbol + info.strikePrice.ToString() + divCode;
+                                var monthYearCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(info.expiryDate, callPutName);
+                                openPositionModel.SymbolCode = info.symbol + info.strikePrice.ToString() + monthYearCode;
                                 openPositionModel.BuySell = info.buySell.ToString();
                                 openPositionModel.StrikePrice = Convert.ToInt32(info.strikePrice);
                                 openPositionModel.Qty = Convert.ToInt32(info.origLots);
                                 openPositionModel.TradePrice = Math.Round(Convert.ToDouble(info.price),1);
-                                openPositionModel.BuySellName = info.buySell.ToString() + " " + e;
+                                openPositionModel.BuySellName = info.buySell.ToString() + " " + callPutName;
                             }
                         }
                         // Positions whose BuySellName is still an empty string are left out of the
                         // returned list.
                         if (openPositionModel.BuySellName != "")
                         {
-                            openPosiiton.Add(openPositionModel);
+                            openPositions.Add(openPositionModel);
                         }
                     }                    
                 }
             }
-            return openPosiiton;
+            return openPositions;
         }
         public void OnFutoptOrder(string code, FutOptOrderResult data)
         {
