@@ -232,146 +232,146 @@ namespace FubonTradeApi
         /// </summary>
         public void ConvertOptionCodeToFubonSymbol(string symbol, ref string month, ref string year, ref string callPut)
         {
-            string TCode = symbol.Substring(8, 1);
-            string yCode = symbol.Substring(9, 1);
+            string monthLetter = symbol.Substring(8, 1);
+            string yearDigit = symbol.Substring(9, 1);
             // Digits outside 5–9 leave the year ref value unchanged.
-            if (yCode == "5")
+            if (yearDigit == "5")
             {
                 year = "25";
             }
-            else if (yCode == "6")
+            else if (yearDigit == "6")
             {
                 year = "26";
             }
-            else if (yCode == "7")
+            else if (yearDigit == "7")
             {
                 year = "27";
             }
-            else if (yCode == "8")
+            else if (yearDigit == "8")
             {
                 year = "28";
             }
-            else if (yCode == "9")
+            else if (yearDigit == "9")
             {
                 year = "29";
             }
             // A letter outside A–X leaves month and callPut unchanged.
-            if (TCode == "A")
+            if (monthLetter == "A")
             {
                 month = "01";
                 callPut = "C";
             }
-            else if (TCode == "B")
+            else if (monthLetter == "B")
             {
                 month = "02";
                 callPut = "C";
             }
-            else if (TCode == "C")
+            else if (monthLetter == "C")
             {
                 month = "03";
                 callPut = "C";
             }
-            else if (TCode == "D")
+            else if (monthLetter == "D")
             {
                 month = "04";
                 callPut = "C";
             }
-            else if (TCode == "E")
+            else if (monthLetter == "E")
             {
                 month = "05";
                 callPut = "C";
             }
-            else if (TCode == "F")
+            else if (monthLetter == "F")
             {
                 month = "06";
                 callPut = "C";
             }
-            else if (TCode == "G")
+            else if (monthLetter == "G")
             {
                 month = "07";
                 callPut = "C";
             }
-            else if (TCode == "H")
+            else if (monthLetter == "H")
             {
                 month = "08";
                 callPut = "C";
             }
-            else if (TCode == "I")
+            else if (monthLetter == "I")
             {
                 month = "09";
                 callPut = "C";
             }
-            else if (TCode == "J")
+            else if (monthLetter == "J")
             {
                 month = "10";
                 callPut = "C";
             }
-            else if (TCode == "K")
+            else if (monthLetter == "K")
             {
                 month = "11";
                 callPut = "C";
             }
-            else if (TCode == "L")
+            else if (monthLetter == "L")
             {
                 month = "12";
                 callPut = "C";
             }
-            else if (TCode == "M")
+            else if (monthLetter == "M")
             {
                 month = "01";
                 callPut = "P";
             }
-            else if (TCode == "N")
+            else if (monthLetter == "N")
             {
                 month = "02";
                 callPut = "P";
             }
-            else if (TCode == "O")
+            else if (monthLetter == "O")
             {
                 month = "03";
                 callPut = "P";
             }
-            else if (TCode == "P")
+            else if (monthLetter == "P")
             {
                 month = "04";
                 callPut = "P";
             }
-            else if (TCode == "Q")
+            else if (monthLetter == "Q")
             {
                 month = "05";
                 callPut = "P";
             }
-            else if (TCode == "R")
+            else if (monthLetter == "R")
             {
                 month = "06";
                 callPut = "P";
             }
-            else if (TCode == "S")
+            else if (monthLetter == "S")
             {
                 month = "07";
                 callPut = "P";
             }
-            else if (TCode == "T")
+            else if (monthLetter == "T")
             {
                 month = "08";
                 callPut = "P";
             }
-            else if (TCode == "U")
+            else if (monthLetter == "U")
             {
                 month = "09";
                 callPut = "P";
             }
-            else if (TCode == "V")
+            else if (monthLetter == "V")
             {
                 month = "10";
                 callPut = "P";
             }
-            else if (TCode == "W")
+            else if (monthLetter == "W")
             {
                 month = "11";
                 callPut = "P";
             }
-            else if (TCode == "X")
+            else if (monthLetter == "X")
             {
                 month = "12";
                 callPut = "P";
