@@ -445,9 +445,9 @@ namespace FubonTradeApi
         {
             double.TryParse(timeStamp, out var unixTimeStamp);
             DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            long lTime = 10;
-            long toNow = (long)(unixTimeStamp * lTime);
-            return startTime.AddTicks(toNow).ToLocalTime();
+            long ticksPerMicrosecond = 10;
+            long ticks = (long)(unixTimeStamp * ticksPerMicrosecond);
+            return startTime.AddTicks(ticks).ToLocalTime();
         }
         void ShowMsg(string msg)
         {
