@@ -524,8 +524,7 @@ namespace FubonTradeApi
                 timeInForce,
                 orderType,
                 myOrderSeqNo);
-            var result = sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
-            return result;
+            return sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
         }
         /// <summary>
         /// Two-leg version of SendOption with a single price for the whole spread. Here the
@@ -580,8 +579,7 @@ namespace FubonTradeApi
                 timeInForce,
                 orderType,
                 myOrderSeqNo);
-            var result = sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
-            return result;
+            return sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
         }
         public List<OpenPositionModel> GetOpenPosition()
         {
