@@ -232,146 +232,146 @@ namespace FubonTradeApi
         /// </summary>
         public void ConvertOptionCodeToFubonSymbol(string symbol, ref string month, ref string year, ref string callPut)
         {
-            string TCode = symbol.Substring(8, 1);
-            string yCode = symbol.Substring(9, 1);
+            string monthLetter = symbol.Substring(8, 1);
+            string yearDigit = symbol.Substring(9, 1);
             // Digits outside 5–9 leave the year ref value unchanged.
-            if (yCode == "5")
+            if (yearDigit == "5")
             {
                 year = "25";
             }
-            else if (yCode == "6")
+            else if (yearDigit == "6")
             {
                 year = "26";
             }
-            else if (yCode == "7")
+            else if (yearDigit == "7")
             {
                 year = "27";
             }
-            else if (yCode == "8")
+            else if (yearDigit == "8")
             {
                 year = "28";
             }
-            else if (yCode == "9")
+            else if (yearDigit == "9")
             {
                 year = "29";
             }
             // A letter outside A–X leaves month and callPut unchanged.
-            if (TCode == "A")
+            if (monthLetter == "A")
             {
                 month = "01";
                 callPut = "C";
             }
-            else if (TCode == "B")
+            else if (monthLetter == "B")
             {
                 month = "02";
                 callPut = "C";
             }
-            else if (TCode == "C")
+            else if (monthLetter == "C")
             {
                 month = "03";
                 callPut = "C";
             }
-            else if (TCode == "D")
+            else if (monthLetter == "D")
             {
                 month = "04";
                 callPut = "C";
             }
-            else if (TCode == "E")
+            else if (monthLetter == "E")
             {
                 month = "05";
                 callPut = "C";
             }
-            else if (TCode == "F")
+            else if (monthLetter == "F")
             {
                 month = "06";
                 callPut = "C";
             }
-            else if (TCode == "G")
+            else if (monthLetter == "G")
             {
                 month = "07";
                 callPut = "C";
             }
-            else if (TCode == "H")
+            else if (monthLetter == "H")
             {
                 month = "08";
                 callPut = "C";
             }
-            else if (TCode == "I")
+            else if (monthLetter == "I")
             {
                 month = "09";
                 callPut = "C";
             }
-            else if (TCode == "J")
+            else if (monthLetter == "J")
             {
                 month = "10";
                 callPut = "C";
             }
-            else if (TCode == "K")
+            else if (monthLetter == "K")
             {
                 month = "11";
                 callPut = "C";
             }
-            else if (TCode == "L")
+            else if (monthLetter == "L")
             {
                 month = "12";
                 callPut = "C";
             }
-            else if (TCode == "M")
+            else if (monthLetter == "M")
             {
                 month = "01";
                 callPut = "P";
             }
-            else if (TCode == "N")
+            else if (monthLetter == "N")
             {
                 month = "02";
                 callPut = "P";
             }
-            else if (TCode == "O")
+            else if (monthLetter == "O")
             {
                 month = "03";
                 callPut = "P";
             }
-            else if (TCode == "P")
+            else if (monthLetter == "P")
             {
                 month = "04";
                 callPut = "P";
             }
-            else if (TCode == "Q")
+            else if (monthLetter == "Q")
             {
                 month = "05";
                 callPut = "P";
             }
-            else if (TCode == "R")
+            else if (monthLetter == "R")
             {
                 month = "06";
                 callPut = "P";
             }
-            else if (TCode == "S")
+            else if (monthLetter == "S")
             {
                 month = "07";
                 callPut = "P";
             }
-            else if (TCode == "T")
+            else if (monthLetter == "T")
             {
                 month = "08";
                 callPut = "P";
             }
-            else if (TCode == "U")
+            else if (monthLetter == "U")
             {
                 month = "09";
                 callPut = "P";
             }
-            else if (TCode == "V")
+            else if (monthLetter == "V")
             {
                 month = "10";
                 callPut = "P";
             }
-            else if (TCode == "W")
+            else if (monthLetter == "W")
             {
                 month = "11";
                 callPut = "P";
             }
-            else if (TCode == "X")
+            else if (monthLetter == "X")
             {
                 month = "12";
                 callPut = "P";
@@ -445,9 +445,9 @@ namespace FubonTradeApi
         {
             double.TryParse(timeStamp, out var unixTimeStamp);
             DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            long lTime = 10;
-            long toNow = (long)(unixTimeStamp * lTime);
-            return startTime.AddTicks(toNow).ToLocalTime();
+            long ticksPerMicrosecond = 10;
+            long ticks = (long)(unixTimeStamp * ticksPerMicrosecond);
+            return startTime.AddTicks(ticks).ToLocalTime();
         }
         void ShowMsg(string msg)
         {
@@ -524,8 +524,7 @@ namespace FubonTradeApi
                 timeInForce,
                 orderType,
                 myOrderSeqNo);
-            var result = sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
-            return result;
+            return sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
         }
         /// <summary>
         /// Two-leg version of SendOption with a single price for the whole spread. Here the
@@ -580,23 +579,22 @@ namespace FubonTradeApi
                 timeInForce,
                 orderType,
                 myOrderSeqNo);
-            var result = sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
-            return result;
+            return sdk.FutOpt.PlaceOrder(this.UseAccount, orderObj, isAsync);
         }
         public List<OpenPositionModel> GetOpenPosition()
         {
             if (UseAccount == null)
                 throw new System.Exception("未設定使用帳號");
-            List<OpenPositionModel> openPosiiton = new List<OpenPositionModel>();
+            List<OpenPositionModel> openPositions = new List<OpenPositionModel>();
             var result = sdk.FutOptAccounting.QueryHybridPosition(UseAccount);
             // The raw SDK reply is serialised and sent to listeners before any checks, so failed
             // queries are visible too.
-            var diffStr = JsonConvert.SerializeObject(result);
+            var resultJson = JsonConvert.SerializeObject(result);
             if (this.OnActionMessage != null)
             {
                 ActionMessagePacket actionMsg = new ActionMessagePacket();
                 actionMsg.Action = "GetOpenPosition";
-                actionMsg.Message = diffStr;
+                actionMsg.Message = resultJson;
                 this.OnActionMessage(this, actionMsg);
             }
             if (result != null)
@@ -623,11 +621,11 @@ namespace FubonTradeApi
                                     if (info.spreads.Count != 2)
                                         throw new System.Exception("複式單未包含兩筆部位資料");
                                     var spreads = info.spreads;
-                                    string e = "";
+                                    string callPutName = "";
                                     if (spreads[0].callPut == FubonNeo.Sdk.CallPut.Call)
                                     {
                                         //Call價差 
-                                        e = CallPutEnum.Call.ToString();
+                                        callPutName = CallPutEnum.Call.ToString();
                                         // For calls, leg 0 must have the higher strike. Leg orders
                                         // or sides that fit none of these patterns leave
                                         // BuySellName unset.
@@ -643,7 +641,7 @@ namespace FubonTradeApi
                                     else if (spreads[0].callPut == FubonNeo.Sdk.CallPut.Put)
                                     {
                                         //Put 價差
-                                        e = CallPutEnum.Put.ToString();
+                                        callPutName = CallPutEnum.Put.ToString();
                                         if (spreads[0].strikePrice < spreads[1].strikePrice && spreads[0].buySell == BsAction.Buy && spreads[1].buySell == BsAction.Sell)
                                         {
                                             openPositionModel.BuySellName = "Put 多頭價差";
@@ -654,12 +652,12 @@ namespace FubonTradeApi
                                         }
                                     }
                                     // Both legs get the suffix built from leg 0's expiry date.
-                                    var divCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(spreads[0].expiryDate, e);
+                                    var monthYearCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(spreads[0].expiryDate, callPutName);
                                     openPositionModel.OptionProduct = spreads[0].symbol;
-                                    openPositionModel.SymbolCode = spreads[0].symbol + spreads[0].strikePrice.ToString() + divCode;
+                                    openPositionModel.SymbolCode = spreads[0].symbol + spreads[0].strikePrice.ToString() + monthYearCode;
                                     openPositionModel.BuySell = spreads[0].buySell.ToString();
                                     openPositionModel.StrikePrice = Convert.ToInt32(spreads[0].strikePrice);
-                                    openPositionModel.SymbolCode2 = spreads[1].symbol + spreads[1].strikePrice.ToString() + divCode;
+                                    openPositionModel.SymbolCode2 = spreads[1].symbol + spreads[1].strikePrice.ToString() + monthYearCode;
                                     openPositionModel.BuySell2 = spreads[1].buySell.ToString();
                                     openPositionModel.StrikePrice2 = Convert.ToInt32(spreads[1].strikePrice);
                                     // Spread width in strike points; strikes of 18000 and 17900
@@ -676,34 +674,34 @@ namespace FubonTradeApi
                             {
                                 openPositionModel.CommType = TradeCommTypeEnum.Option.ToString();
                                 openPositionModel.OptionProduct = info.symbol;
-                                string e = "";
+                                string callPutName = "";
                                 if (info.callPut == FubonNeo.Sdk.CallPut.Call)
                                 {
-                                    e = CallPutEnum.Call.ToString();
+                                    callPutName = CallPutEnum.Call.ToString();
                                 }
                                 else if (info.callPut == FubonNeo.Sdk.CallPut.Put)
                                 {
-                                    e = CallPutEnum.Put.ToString();
+                                    callPutName = CallPutEnum.Put.ToString();
                                 }
-                                var divCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(info.expiryDate, e);
-                                openPositionModel.SymbolCode = info.symbol + info.strikePrice.ToString() + divCode;
+                                var monthYearCode = SymbolBusiness.ConvertYyyyMmToCallPutEngYear(info.expiryDate, callPutName);
+                                openPositionModel.SymbolCode = info.symbol + info.strikePrice.ToString() + monthYearCode;
                                 openPositionModel.BuySell = info.buySell.ToString();
                                 openPositionModel.StrikePrice = Convert.ToInt32(info.strikePrice);
                                 openPositionModel.Qty = Convert.ToInt32(info.origLots);
                                 openPositionModel.TradePrice = Math.Round(Convert.ToDouble(info.price),1);
-                                openPositionModel.BuySellName = info.buySell.ToString() + " " + e;
+                                openPositionModel.BuySellName = info.buySell.ToString() + " " + callPutName;
                             }
                         }
                         // Positions whose BuySellName is still an empty string are left out of the
                         // returned list.
                         if (openPositionModel.BuySellName != "")
                         {
-                            openPosiiton.Add(openPositionModel);
+                            openPositions.Add(openPositionModel);
                         }
                     }                    
                 }
             }
-            return openPosiiton;
+            return openPositions;
         }
         public void OnFutoptOrder(string code, FutOptOrderResult data)
         {
