@@ -235,20 +235,20 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                 UserProfile.UserCaPath = txtCaPath.Text.Trim();
                 UserProfile.UserCaPwd = txtCaPwd.Text.Trim();
 
-                var nNtLogin = fubonApi.NeoLogin(UserProfile.UserLoginId, UserProfile.UserLoginPwd, UserProfile.UserCaPath, UserProfile.UserCaPwd);
-                if (nNtLogin == null || !nNtLogin.isSuccess)
+                var loginResult = fubonApi.NeoLogin(UserProfile.UserLoginId, UserProfile.UserLoginPwd, UserProfile.UserCaPath, UserProfile.UserCaPwd);
+                if (loginResult == null || !loginResult.isSuccess)
                 {
                     startStatus = -1;
 
                     ShowMessage("富邦會員登入失敗");
-                    if (nNtLogin != null)
+                    if (loginResult != null)
                     {
-                        ShowMessage(StrUtil.CheckNull(nNtLogin.message, ""));
+                        ShowMessage(StrUtil.CheckNull(loginResult.message, ""));
                     }
                     return;
                 }
 
-                List<FubonNeo.Sdk.Account> acctList = nNtLogin.data.Where(a => a?.accountType == "futopt").ToList();
+                List<FubonNeo.Sdk.Account> acctList = loginResult.data.Where(a => a?.accountType == "futopt").ToList();
                 if (acctList.Count > 0)
                 {
                     foreach (var acct in acctList)
