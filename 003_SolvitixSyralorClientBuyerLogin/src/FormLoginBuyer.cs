@@ -112,7 +112,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     return;
                 }
 
-                if (apiResult.Version != Application.ProductVersion.ToString())
+                if (apiResult.Version != Application.ProductVersion)
                 {
                     MessageBox.Show("登入程式有新版本 " + apiResult.Version + "，請至官網重新下載登入程式");
 
@@ -120,7 +120,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     return;
                 }
 
-                labVersion.Text = "v" + Application.ProductVersion.ToString();
+                labVersion.Text = "v" + Application.ProductVersion;
 
                 //富邦api
                 fubonApi = new FubonTradeApi.FubonTradeApiShared();
@@ -383,7 +383,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
         /// </summary>
         public void ExceptionHandle(object sender, ExceptionModel model)
         {
-            model.SysVer = Application.ProductVersion.ToString();
+            model.SysVer = Application.ProductVersion;
             model.UserId = UserProfile.UserId + "_" + UserProfile.UserFutureAcct + "_" + UserProfile.TradeFunction;
 
             ShowMessage(project.OnException(model));
