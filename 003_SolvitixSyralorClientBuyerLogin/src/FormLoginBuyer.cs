@@ -124,7 +124,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
 
                 //富邦api
                 fubonApi = new FubonTradeApi.FubonTradeApiShared();
-                fubonApi.OnActionMessage += QuoteClient_OnActionMessage;
+                fubonApi.OnActionMessage += FubonApi_OnActionMessage;
 
                 timer1.Start();
 
@@ -544,7 +544,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
         /// <summary>
         /// 報價結果回應
         /// </summary>
-        private void QuoteClient_OnActionMessage(object sender, ActionMessagePacket packet)
+        private void FubonApi_OnActionMessage(object sender, ActionMessagePacket packet)
         {
             if (packet.Action == "ShowMessage")
             {
