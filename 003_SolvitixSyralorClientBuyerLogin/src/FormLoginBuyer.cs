@@ -112,7 +112,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     return;
                 }
 
-                if (apiResult.Version != Application.ProductVersion.ToString())
+                if (apiResult.Version != Application.ProductVersion)
                 {
                     MessageBox.Show("登入程式有新版本 " + apiResult.Version + "，請至官網重新下載登入程式");
 
@@ -120,11 +120,11 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     return;
                 }
 
-                labVersion.Text = "v" + Application.ProductVersion.ToString();
+                labVersion.Text = "v" + Application.ProductVersion;
 
                 //富邦api
                 fubonApi = new FubonTradeApi.FubonTradeApiShared();
-                fubonApi.OnActionMessage += QuoteClient_OnActionMessage;
+                fubonApi.OnActionMessage += FubonApi_OnActionMessage;
 
                 timer1.Start();
 
@@ -235,20 +235,20 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                 UserProfile.UserCaPath = txtCaPath.Text.Trim();
                 UserProfile.UserCaPwd = txtCaPwd.Text.Trim();
 
-                var nNtLogin = fubonApi.NeoLogin(UserProfile.UserLoginId, UserProfile.UserLoginPwd, UserProfile.UserCaPath, UserProfile.UserCaPwd);
-                if (nNtLogin == null || !nNtLogin.isSuccess)
+                var loginResult = fubonApi.NeoLogin(UserProfile.UserLoginId, UserProfile.UserLoginPwd, UserProfile.UserCaPath, UserProfile.UserCaPwd);
+                if (loginResult == null || !loginResult.isSuccess)
                 {
                     startStatus = -1;
 
                     ShowMessage("富邦會員登入失敗");
-                    if (nNtLogin != null)
+                    if (loginResult != null)
                     {
-                        ShowMessage(StrUtil.CheckNull(nNtLogin.message, ""));
+                        ShowMessage(StrUtil.CheckNull(loginResult.message, ""));
                     }
                     return;
                 }
 
-                List<FubonNeo.Sdk.Account> acctList = nNtLogin.data.Where(a => a?.accountType == "futopt").ToList();
+                List<FubonNeo.Sdk.Account> acctList = loginResult.data.Where(a => a?.accountType == "futopt").ToList();
                 if (acctList.Count > 0)
                 {
                     foreach (var acct in acctList)
@@ -383,7 +383,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
         /// </summary>
         public void ExceptionHandle(object sender, ExceptionModel model)
         {
-            model.SysVer = Application.ProductVersion.ToString();
+            model.SysVer = Application.ProductVersion;
             model.UserId = UserProfile.UserId + "_" + UserProfile.UserFutureAcct + "_" + UserProfile.TradeFunction;
 
             ShowMessage(project.OnException(model));
@@ -544,7 +544,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
         /// <summary>
         /// 報價結果回應
         /// </summary>
-        private void QuoteClient_OnActionMessage(object sender, ActionMessagePacket packet)
+        private void FubonApi_OnActionMessage(object sender, ActionMessagePacket packet)
         {
             if (packet.Action == "ShowMessage")
             {
