@@ -103,7 +103,7 @@ namespace Solvitix.Syralor.Client.Buyer.Login
                     Token = SecurityUtil.Encode3DES(DateUtil.GetNowDateTime(), project.EncyptKey)
                 };
 
-                var apiResult = WebApiUtil.CallPostModelTest<LoginVersionResp>(apiServer + "Api/GetLoginVersion", param);
+                var apiResult = WebApiUtil.CallPostModel<LoginVersionResp>(apiServer + "Api/GetLoginVersion", param);
                 if (!string.IsNullOrEmpty(apiResult.errMsg))
                 {
                     MessageBox.Show(apiResult.errMsg);

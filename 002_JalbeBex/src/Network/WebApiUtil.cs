@@ -41,14 +41,6 @@ namespace JalbeBex.Network
         }
 
         /// <summary>
-        /// The same call, for the test-stage servers.
-        /// </summary>
-        public static T CallPostModelTest<T>(string url, object model) where T : ApiModelBase, new()
-        {
-            return CallPostModel<T>(url, model);
-        }
-
-        /// <summary>
         /// "" when the token decrypts with key to a time within TokenValidMinutes of now, otherwise
         /// the reason.
         /// </summary>
