@@ -40,7 +40,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
 
             // OrderBy is appended to the SQL text directly, so only word characters, spaces,
             // commas, dots and brackets pass; anything else falls back to the default order.
-            if (OrderBy == null || !Regex.IsMatch(OrderBy.ToString(), @"^[\w\s,.\[\]]+$"))
+            if (OrderBy == null || !Regex.IsMatch(OrderBy, @"^[\w\s,.\[\]]+$"))
                 queryCmd.Append("ORDER BY Exchange,AssetType,SymbolCode,AnnoDate");
             else
                 queryCmd.Append("ORDER BY " + OrderBy);

@@ -49,7 +49,7 @@ public partial class OptionBusiness : BusinessBase
         dynamic dyParam = new ExpandoObject();
 
         // The filter values come from properties set on this instance, not from arguments.
-        GenWhere(sbWhere, dyParam, nameof(UpdateTime), "=", (object)UpdateTime);
+        GenWhere(sbWhere, dyParam, nameof(UpdateTime), "=", UpdateTime);
 
 
         GenWhere(sbWhere, dyParam, nameof(Exchange), "=", Exchange);

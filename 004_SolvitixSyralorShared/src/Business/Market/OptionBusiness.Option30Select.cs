@@ -63,13 +63,13 @@ namespace Solvitix.Syralor.Shared.Business.Market
                 }
                 else
                 {
-                    result = (List<T>)dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref this.TotalRowCount);
-                    appCache.Set(cacheFlag, (object)result, this.CacheExpiration, this.CacheTime);
+                    result = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref this.TotalRowCount);
+                    appCache.Set(cacheFlag, result, this.CacheExpiration, this.CacheTime);
                 }
             }
             else
             {
-                result = (List<T>)dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref this.TotalRowCount);
+                result = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref this.TotalRowCount);
             }
             this.ResetColumn();
             return result;

@@ -54,8 +54,8 @@ namespace Solvitix.Syralor.Shared.Business.Market
             GenWhere(whereColumn, param, "LastTradeDay", "=", LastTradeDay);
             GenWhere(whereColumn, param, "StrikePrice", "=", StrikePrice);
 
-            // The result of the update is cast to int and returned to the caller as is.
-            int outId = (int)dbManager.Update("Option31", setColumn.ToString(), whereColumn.ToString(), param);
+            // The row count of the update is returned to the caller as is.
+            int outId = dbManager.Update("Option31", setColumn.ToString(), whereColumn.ToString(), param);
 
             // Runs only after the update has taken the bound values, so the same instance can
             // stage the next strike without carrying over this strike's figures.

@@ -36,7 +36,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
             }
             else
             {
-                sb.Append("ORDER BY " + ValidateOption32OrderBy(this.OrderBy.ToString()));
+                sb.Append("ORDER BY " + ValidateOption32OrderBy(this.OrderBy));
             }
 
             List<T>? rtnData = null;

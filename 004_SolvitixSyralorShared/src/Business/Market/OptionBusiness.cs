@@ -54,13 +54,13 @@ namespace Solvitix.Syralor.Shared.Business.Market
                 }
                 else
                 {
-                    res = dbManager.GetDataEntity<T>(SbSql.ToString(), pars, (int)PageNo, (int)PageSize, ref TotalRowCount);
+                    res = dbManager.GetDataEntity<T>(SbSql.ToString(), pars, PageNo, PageSize, ref TotalRowCount);
                     appCache.Set(cacheKey, res, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                res = dbManager.GetDataEntity<T>(SbSql.ToString(), pars, (int)PageNo, (int)PageSize, ref TotalRowCount);
+                res = dbManager.GetDataEntity<T>(SbSql.ToString(), pars, PageNo, PageSize, ref TotalRowCount);
             }
 
             // Filters are reset after each query so values do not carry into the next call on this

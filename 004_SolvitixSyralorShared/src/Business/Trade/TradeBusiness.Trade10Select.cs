@@ -44,7 +44,7 @@ namespace Solvitix.Syralor.Shared.Business.Trade
 			 // A non-matching or null OrderBy falls back to the default order, so arbitrary SQL
 			 // text cannot be appended; only word characters, dots, brackets, commas and spaces
 			 // pass.
-			 if (OrderBy == null || !System.Text.RegularExpressions.Regex.IsMatch(OrderBy.ToString(), @"^[\w\.\[\], ]+$"))
+			 if (OrderBy == null || !System.Text.RegularExpressions.Regex.IsMatch(OrderBy, @"^[\w\.\[\], ]+$"))
 			 {
 				sb.Append("ORDER BY UserId,FutureAcct,TradeId");
 			 }

@@ -39,7 +39,7 @@ namespace Solvitix.Syralor.Shared.Business.Trade
 
             // OrderBy is spliced into the SQL text, so only word characters, dots, spaces, commas
             // and brackets pass; anything else falls back to the default order.
-            if (OrderBy == null || !Regex.IsMatch(OrderBy.ToString(), @"^[\w\.\s,\[\]]+$"))
+            if (OrderBy == null || !Regex.IsMatch(OrderBy, @"^[\w\.\s,\[\]]+$"))
             {
 
                 strSQL.Append("ORDER BY UserId,FutureAcct");

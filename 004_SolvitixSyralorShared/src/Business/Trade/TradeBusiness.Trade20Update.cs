@@ -45,7 +45,7 @@ namespace Solvitix.Syralor.Shared.Business.Trade
             GenUpdate(sb, dbObj, "StatistInvestCost", StatistInvestCost);
             GenUpdate(sb, dbObj, "StatistStatus", StatistStatus);
             GenUpdate(sb, dbObj, "StatistContractDate", StatistContractDate);
-            GenWhere(sbWhere, dbObj, nameof(UpdateTime), "=", (object)UpdateTime);
+            GenWhere(sbWhere, dbObj, nameof(UpdateTime), "=", UpdateTime);
             GenWhere(sbWhere, dbObj, nameof(UserId), "=", UserId);
             GenWhere(sbWhere, dbObj, nameof(FutureAcct), "=", FutureAcct);
             GenWhere(sbWhere, dbObj, nameof(TradeFunction), "=", TradeFunction);

@@ -34,7 +34,7 @@ namespace Solvitix.Syralor.Shared.Business.Trade
 
             // Only a checked column list reaches the SQL text, and anything it rejects gives the
             // default order instead.
-            string trade21OrderBy = OrderBy == null ? null : BuildTrade21OrderBy(OrderBy.ToString());
+            string trade21OrderBy = OrderBy == null ? null : BuildTrade21OrderBy(OrderBy);
             if (string.IsNullOrEmpty(trade21OrderBy))
             {
                 idSql.Append("ORDER BY UserId,FutureAcct,RecordTime");
