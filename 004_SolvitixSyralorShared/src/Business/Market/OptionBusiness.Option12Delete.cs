@@ -20,19 +20,19 @@ namespace Solvitix.Syralor.Shared.Business.Market
             dynamic where = new System.Dynamic.ExpandoObject();
             // Each call pairs a column and operator with a value; the same builder and parameter
             // object collect every condition before the delete runs.
-            GenWhere(sWhere, where, $"UpdateTime", "=", base.UpdateTime);
-            GenWhere(sWhere, where, $"Exchange", "=", Exchange);
-            GenWhere(sWhere, where, $"AssetType", "=", AssetType);
-            GenWhere(sWhere, where, $"SymbolCode", "=", SymbolCode);
-            GenWhere(sWhere, where, $"AnnoDate", "=", AnnoDate);
+            GenWhere(sWhere, where, "UpdateTime", "=", base.UpdateTime);
+            GenWhere(sWhere, where, "Exchange", "=", Exchange);
+            GenWhere(sWhere, where, "AssetType", "=", AssetType);
+            GenWhere(sWhere, where, "SymbolCode", "=", SymbolCode);
+            GenWhere(sWhere, where, "AnnoDate", "=", AnnoDate);
             // AnnoDate is passed twice, once with "=" and once with "<=" AnnoDate_E, so both
             // conditions can reach the filter together.
-            GenWhere(sWhere, where, $"AnnoDate", "<=", AnnoDate_E);
-            GenWhere(sWhere, where, $"ContractMonthWeek", "=", ContractMonthWeek);
-            GenWhere(sWhere, where, $"ContractDate", "=", ContractDate);
-            GenWhere(sWhere, where, $"ContractDate", "<=", ContractDate_E);
-            GenWhere(sWhere, where, $"StrikePrice", "=", StrikePrice);
-            GenWhere(sWhere, where, $"CallPut", "=", CallPut);
+            GenWhere(sWhere, where, "AnnoDate", "<=", AnnoDate_E);
+            GenWhere(sWhere, where, "ContractMonthWeek", "=", ContractMonthWeek);
+            GenWhere(sWhere, where, "ContractDate", "=", ContractDate);
+            GenWhere(sWhere, where, "ContractDate", "<=", ContractDate_E);
+            GenWhere(sWhere, where, "StrikePrice", "=", StrikePrice);
+            GenWhere(sWhere, where, "CallPut", "=", CallPut);
             int result = dbManager.Delete("Option12", sWhere.ToString(), where);
             // ResetColumn runs only after the delete has returned its count.
             ResetColumn();

@@ -14,7 +14,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder csbSql = new StringBuilder();
 
-            csbSql.Append("SELECT " + $"{SelectTop}" + " M.* ");
+            csbSql.Append("SELECT " + SelectTop + " M.* ");
             csbSql.Append("FROM Option21 M ");
             csbSql.Append("WHERE 1=1 ");
 
@@ -33,7 +33,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
 
             if (OrderBy is not null)
             {
-                csbSql.Append("ORDER BY " + $"{OrderBy}");
+                csbSql.Append("ORDER BY " + OrderBy);
             }
             else
             {

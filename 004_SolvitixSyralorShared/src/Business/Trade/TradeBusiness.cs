@@ -36,7 +36,7 @@ namespace Solvitix.Syralor.Shared.Business.Trade
             
             // Only word characters, dots, brackets, commas and spaces pass as the sort text, as in
             // SelectTrade10; anything else falls back to the default order.
-            if (this.OrderBy == null || !System.Text.RegularExpressions.Regex.IsMatch(this.OrderBy, @"^[\w\.\[\], ]+$")) { sql.Append($"ORDER BY UserId,FutureAcct"); }
+            if (this.OrderBy == null || !System.Text.RegularExpressions.Regex.IsMatch(this.OrderBy, @"^[\w\.\[\], ]+$")) { sql.Append("ORDER BY UserId,FutureAcct"); }
             else { sql.Append("ORDER BY " + this.OrderBy); }
             List<T> ret=null;
             if (this.CacheTime > 0 && this.PageNo == 0 && this.PageSize == 0)
