@@ -15,10 +15,10 @@ namespace Solvitix.Syralor.Shared.Business.Market
         public List<T> SelectOption12<T>()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder by = new StringBuilder();
-            by.Append("SELECT " + SelectTop + " M.* ");
-            by.Append("FROM Option12 M ");
-            by.Append("WHERE 1=1 ");
+            StringBuilder sql = new StringBuilder();
+            sql.Append("SELECT " + SelectTop + " M.* ");
+            sql.Append("FROM Option12 M ");
+            sql.Append("WHERE 1=1 ");
             StringBuilder sb = new StringBuilder();
             dynamic where = new ExpandoObject();
             GenWhere(sb, where, "M.Exchange", "=", Exchange);
@@ -29,32 +29,32 @@ namespace Solvitix.Syralor.Shared.Business.Market
             GenWhere(sb, where, "M.ContractDate", "=", ContractDate);
             GenWhere(sb, where, "M.StrikePrice", "=", StrikePrice);
             GenWhere(sb, where, "M.CallPut", "=", CallPut);
-            by.Append(sb);
+            sql.Append(sb);
             if (OrderBy == null)
             {
-                by.Append("ORDER BY Exchange,AssetType,SymbolCode,AnnoDate,ContractMonthWeek,ContractDate,StrikePrice,CallPut");
+                sql.Append("ORDER BY Exchange,AssetType,SymbolCode,AnnoDate,ContractMonthWeek,ContractDate,StrikePrice,CallPut");
             }
             else
             {
-                by.Append("ORDER BY " + OrderBy);
+                sql.Append("ORDER BY " + OrderBy);
             }
             List<T> vlist;
             if (CacheTime > 0 && PageNo == 0 && PageSize == 0)
             {
-                string memberCacheKey = logUtil.GetCurrentMethodName() + ";" + by.ToString() + ";" + JsonConvert.SerializeObject(where);
-                if (appCache.IsSet(memberCacheKey))
+                string cacheKey = logUtil.GetCurrentMethodName() + ";" + sql.ToString() + ";" + JsonConvert.SerializeObject(where);
+                if (appCache.IsSet(cacheKey))
                 {
-                    vlist = (List<T>)appCache.Get(memberCacheKey);
+                    vlist = (List<T>)appCache.Get(cacheKey);
                 }
                 else
                 {
-                    vlist = dbManager.GetDataEntity<T>(by.ToString(), where, PageNo, PageSize, ref TotalRowCount);
-                    appCache.Set(memberCacheKey, vlist, CacheExpiration, CacheTime);
+                    vlist = dbManager.GetDataEntity<T>(sql.ToString(), where, PageNo, PageSize, ref TotalRowCount);
+                    appCache.Set(cacheKey, vlist, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                vlist = dbManager.GetDataEntity<T>(by.ToString(), where, PageNo, PageSize, ref TotalRowCount);
+                vlist = dbManager.GetDataEntity<T>(sql.ToString(), where, PageNo, PageSize, ref TotalRowCount);
             }
             ResetColumn();
             return vlist;

@@ -21,12 +21,12 @@ namespace Solvitix.Syralor.Shared.Business.Market
         public List<T> SelectOption20<T>()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder strTable = new StringBuilder();
-            strTable.Append("SELECT " + SelectTop + " M.* ");
-            strTable.Append("FROM Option20 M ");
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("SELECT " + SelectTop + " M.* ");
+            strSql.Append("FROM Option20 M ");
             // The always-true condition gives each appended filter an existing WHERE clause to
             // extend.
-            strTable.Append("WHERE 1=1 ");
+            strSql.Append("WHERE 1=1 ");
 
             StringBuilder strWhere = new StringBuilder();
             dynamic whereParm = new ExpandoObject();
@@ -42,17 +42,17 @@ namespace Solvitix.Syralor.Shared.Business.Market
             GenWhere(strWhere, whereParm, "M.RecordDatetime", "=", RecordDatetime);
             GenWhere(strWhere, whereParm, "M.RecordDatetime", ">=", RecordDatetime_S);
 
-            strTable.Append(strWhere);
+            strSql.Append(strWhere);
 
             if (OrderBy == null)
             {
                 // Without OrderBy, rows follow the table's key columns so repeated queries return
                 // a stable order.
-                strTable.Append("ORDER BY Exchange,AssetType,SymbolCode,LastTradeDay,RecordDatetime");
+                strSql.Append("ORDER BY Exchange,AssetType,SymbolCode,LastTradeDay,RecordDatetime");
             }
             else
             {
-                strTable.Append("ORDER BY " + OrderBy);
+                strSql.Append("ORDER BY " + OrderBy);
             }
 
             List<T> oResult;
@@ -63,20 +63,20 @@ namespace Solvitix.Syralor.Shared.Business.Market
             {
                 // The key joins the SQL text with the serialized parameter values, so different
                 // filter values never share an entry.
-                string strCacheKey = logUtil.GetCurrentMethodName() + ";" + strTable.ToString() + ";" + JsonConvert.SerializeObject(whereParm);
+                string strCacheKey = logUtil.GetCurrentMethodName() + ";" + strSql.ToString() + ";" + JsonConvert.SerializeObject(whereParm);
                 if (appCache.IsSet(strCacheKey))
                 {
                     oResult = (List<T>)appCache.Get(strCacheKey);
                 }
                 else
                 {
-                    oResult = dbManager.GetDataEntity<T>(strTable.ToString(), whereParm, PageNo, PageSize, ref TotalRowCount);
+                    oResult = dbManager.GetDataEntity<T>(strSql.ToString(), whereParm, PageNo, PageSize, ref TotalRowCount);
                     appCache.Set(strCacheKey, oResult, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                oResult = dbManager.GetDataEntity<T>(strTable.ToString(), whereParm, PageNo, PageSize, ref TotalRowCount);
+                oResult = dbManager.GetDataEntity<T>(strSql.ToString(), whereParm, PageNo, PageSize, ref TotalRowCount);
             }
 
             // Runs on both the cached and the uncached path before returning.

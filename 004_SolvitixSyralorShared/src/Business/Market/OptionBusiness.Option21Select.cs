@@ -19,15 +19,15 @@ namespace Solvitix.Syralor.Shared.Business.Market
             csbSql.Append("WHERE 1=1 ");
 
             StringBuilder csbWhere = new StringBuilder();
-            dynamic dberWhere = new ExpandoObject();
+            dynamic whereParam = new ExpandoObject();
 
-            GenWhere(csbWhere, dberWhere, "M.Exchange", "=", Exchange);
-            GenWhere(csbWhere, dberWhere, "M.AssetType", "=", AssetType);
-            GenWhere(csbWhere, dberWhere, "M.SymbolCode", "=", SymbolCode);
-            GenWhere(csbWhere, dberWhere, "M.RecordDatetime", "=", RecordDatetime);
-            GenWhere(csbWhere, dberWhere, "M.RecordDatetime", ">=", RecordDatetime_S);
-            GenWhere(csbWhere, dberWhere, "M.RecordDatetime", "<=", RecordDatetime_E);
-            GenWhere(csbWhere, dberWhere, "CONVERT(VARCHAR(12), M.RecordDatetime, 108)", "=", Record_Time);
+            GenWhere(csbWhere, whereParam, "M.Exchange", "=", Exchange);
+            GenWhere(csbWhere, whereParam, "M.AssetType", "=", AssetType);
+            GenWhere(csbWhere, whereParam, "M.SymbolCode", "=", SymbolCode);
+            GenWhere(csbWhere, whereParam, "M.RecordDatetime", "=", RecordDatetime);
+            GenWhere(csbWhere, whereParam, "M.RecordDatetime", ">=", RecordDatetime_S);
+            GenWhere(csbWhere, whereParam, "M.RecordDatetime", "<=", RecordDatetime_E);
+            GenWhere(csbWhere, whereParam, "CONVERT(VARCHAR(12), M.RecordDatetime, 108)", "=", Record_Time);
 
             csbSql.Append(csbWhere);
 
@@ -40,28 +40,28 @@ namespace Solvitix.Syralor.Shared.Business.Market
                 csbSql.Append("ORDER BY Exchange,AssetType,SymbolCode,RecordDatetime");
             }
 
-            List<T> lstDbe;
+            List<T> list;
             if (CacheTime > 0 && PageNo == 0 && PageSize == 0)
             {
-                string strKey = $"{logUtil.GetCurrentMethodName()};{csbSql.ToString()};" + JsonConvert.SerializeObject(dberWhere);
+                string strKey = $"{logUtil.GetCurrentMethodName()};{csbSql.ToString()};" + JsonConvert.SerializeObject(whereParam);
                 if (appCache.IsSet(strKey))
                 {
-                    lstDbe = (List<T>)appCache.Get(strKey);
+                    list = (List<T>)appCache.Get(strKey);
                 }
                 else
                 {
-                    lstDbe = dbManager.GetDataEntity<T>(csbSql.ToString(), dberWhere, PageNo, PageSize, ref TotalRowCount);
-                    appCache.Set(strKey, lstDbe, CacheExpiration, CacheTime);
+                    list = dbManager.GetDataEntity<T>(csbSql.ToString(), whereParam, PageNo, PageSize, ref TotalRowCount);
+                    appCache.Set(strKey, list, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                lstDbe = dbManager.GetDataEntity<T>(csbSql.ToString(), dberWhere, PageNo, PageSize, ref TotalRowCount);
+                list = dbManager.GetDataEntity<T>(csbSql.ToString(), whereParam, PageNo, PageSize, ref TotalRowCount);
             }
 
             ResetColumn();
 
-            return lstDbe;
+            return list;
         }
     }
 }

@@ -44,14 +44,14 @@ namespace Solvitix.Syralor.Shared.Business.Market
 			sbSQL.Append("SELECT M.* ");
 			sbSQL.Append("FROM Option31 M ");
 			sbSQL.Append("WHERE 1=1 ");
-			StringBuilder sbParam = new StringBuilder();
+			StringBuilder sbWhere = new StringBuilder();
 			dynamic dynParam = new ExpandoObject();
-			GenWhere(sbParam, dynParam, "M.Exchange", "=", Exchange);
-			GenWhere(sbParam, dynParam, "M.AssetType", "=", AssetType);
-			GenWhere(sbParam, dynParam, "M.SymbolCode", "=", SymbolCode);
-			GenWhere(sbParam, dynParam, "M.LastTradeDay", "=", LastTradeDay);
-			GenWhere(sbParam, dynParam, "M.StrikePrice", "=", StrikePrice);
-			sbSQL.Append(sbParam);
+			GenWhere(sbWhere, dynParam, "M.Exchange", "=", Exchange);
+			GenWhere(sbWhere, dynParam, "M.AssetType", "=", AssetType);
+			GenWhere(sbWhere, dynParam, "M.SymbolCode", "=", SymbolCode);
+			GenWhere(sbWhere, dynParam, "M.LastTradeDay", "=", LastTradeDay);
+			GenWhere(sbWhere, dynParam, "M.StrikePrice", "=", StrikePrice);
+			sbSQL.Append(sbWhere);
 			// 排序
 			if (base.OrderBy == null)
 			{

@@ -55,13 +55,13 @@ namespace Solvitix.Syralor.Shared.Business.Market
             GenWhere(whereColumn, param, "StrikePrice", "=", StrikePrice);
 
             // The row count of the update is returned to the caller as is.
-            int outId = dbManager.Update("Option31", setColumn.ToString(), whereColumn.ToString(), param);
+            int count = dbManager.Update("Option31", setColumn.ToString(), whereColumn.ToString(), param);
 
             // Runs only after the update has taken the bound values, so the same instance can
             // stage the next strike without carrying over this strike's figures.
             ResetColumn();
 
-            return outId;
+            return count;
         }
 
         #endregion

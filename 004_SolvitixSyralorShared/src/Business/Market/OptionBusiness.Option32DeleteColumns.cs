@@ -19,25 +19,25 @@ namespace Solvitix.Syralor.Shared.Business.Market
             // The log entry is written before the filter is built, so a failed delete still leaves
             // a trace of the call.
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            // sbWhere collects the WHERE text and iEntity collects the matching parameter values.
+            // sbWhere collects the WHERE text and whereParam collects the matching parameter values.
             // GenWhere fills both together, so they have to stay in step.
             StringBuilder sbWhere = new StringBuilder();
             // An ExpandoObject lets GenWhere add one named member per condition at runtime. That
             // member set is what gets passed to the delete as its parameter object.
-            dynamic iEntity = new System.Dynamic.ExpandoObject();
+            dynamic whereParam = new System.Dynamic.ExpandoObject();
 
             // The five conditions are all equality tests on the current property values, so only
             // rows matching every key are targeted. Reordering these calls changes only the order
             // of the SQL text, not which rows match.
-            GenWhere(sbWhere, iEntity, "UpdateTime", "=", UpdateTime);
-            GenWhere(sbWhere, iEntity, "Exchange", "=", Exchange);
-            GenWhere(sbWhere, iEntity, "AssetType", "=", AssetType);
-            GenWhere(sbWhere, iEntity, "SymbolCode", "=", SymbolCode);
-            GenWhere(sbWhere, iEntity, "ContractDate", "=", ContractDate);
+            GenWhere(sbWhere, whereParam, "UpdateTime", "=", UpdateTime);
+            GenWhere(sbWhere, whereParam, "Exchange", "=", Exchange);
+            GenWhere(sbWhere, whereParam, "AssetType", "=", AssetType);
+            GenWhere(sbWhere, whereParam, "SymbolCode", "=", SymbolCode);
+            GenWhere(sbWhere, whereParam, "ContractDate", "=", ContractDate);
 
             // The table name is fixed here. The filter and its parameters come only from the five
             // GenWhere calls above.
-            Int32 ri = dbManager.Delete("Option32", sbWhere.ToString(), iEntity);
+            Int32 result = dbManager.Delete("Option32", sbWhere.ToString(), whereParam);
 
             // This runs only after Delete returns. If Delete throws, it is skipped and the key
             // values set on this object stay in place.
@@ -45,7 +45,7 @@ namespace Solvitix.Syralor.Shared.Business.Market
 
             // The count is passed back unchanged, so the caller decides what zero rows deleted
             // means.
-            return ri;
+            return result;
         }
         #endregion Function
 

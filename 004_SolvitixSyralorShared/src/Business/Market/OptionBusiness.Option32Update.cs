@@ -15,33 +15,33 @@ namespace Solvitix.Syralor.Shared.Business.Market
         public int UpdateOption32()
         {
             this.logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder insertColumn = new StringBuilder();
-            StringBuilder updateValue = new StringBuilder();
+            StringBuilder setColumn = new StringBuilder();
+            StringBuilder whereColumn = new StringBuilder();
             // One parameter object is shared by the SET and WHERE builders, so their parameter
             // names must not collide.
             dynamic param = new System.Dynamic.ExpandoObject();
 
-            // The SET columns go into insertColumn despite its name.
-            GenUpdate(insertColumn, param, "RecordDatetime", RecordDatetime);
-            GenUpdate(insertColumn, param, "FutureSymbolCode", FutureSymbolCode);
-            GenUpdate(insertColumn, param, "FuturePriceAvg", FuturePriceAvg);
-            GenUpdate(insertColumn, param, "FuturePriceChange", FuturePriceChange);
-            GenUpdate(insertColumn, param, "CallInOutQtyTotal", CallInOutQtyTotal);
-            GenUpdate(insertColumn, param, "PutInOutQtyTotal", PutInOutQtyTotal);
-            GenUpdate(insertColumn, param, "Temperature", Temperature);
-            GenUpdate(insertColumn, param, "TimeValue", TimeValue);
-            GenUpdate(insertColumn, param, "WeekTimeValueAvg", WeekTimeValueAvg);
-            GenUpdate(insertColumn, param, "WeekTimeValueAvgChangeRate", WeekTimeValueAvgChangeRate);
+            // The SET columns go into setColumn.
+            GenUpdate(setColumn, param, "RecordDatetime", RecordDatetime);
+            GenUpdate(setColumn, param, "FutureSymbolCode", FutureSymbolCode);
+            GenUpdate(setColumn, param, "FuturePriceAvg", FuturePriceAvg);
+            GenUpdate(setColumn, param, "FuturePriceChange", FuturePriceChange);
+            GenUpdate(setColumn, param, "CallInOutQtyTotal", CallInOutQtyTotal);
+            GenUpdate(setColumn, param, "PutInOutQtyTotal", PutInOutQtyTotal);
+            GenUpdate(setColumn, param, "Temperature", Temperature);
+            GenUpdate(setColumn, param, "TimeValue", TimeValue);
+            GenUpdate(setColumn, param, "WeekTimeValueAvg", WeekTimeValueAvg);
+            GenUpdate(setColumn, param, "WeekTimeValueAvgChangeRate", WeekTimeValueAvgChangeRate);
 
 
-            // The WHERE conditions go into updateValue despite its name.
-            GenWhere(updateValue, param, "UpdateTime", "=", UpdateTime);
-            GenWhere(updateValue, param, "Exchange", "=", Exchange);
-            GenWhere(updateValue, param, "AssetType", "=", AssetType);
-            GenWhere(updateValue, param, "SymbolCode", "=", SymbolCode);
-            GenWhere(updateValue, param, "ContractDate", "=", ContractDate);
+            // The WHERE conditions go into whereColumn.
+            GenWhere(whereColumn, param, "UpdateTime", "=", UpdateTime);
+            GenWhere(whereColumn, param, "Exchange", "=", Exchange);
+            GenWhere(whereColumn, param, "AssetType", "=", AssetType);
+            GenWhere(whereColumn, param, "SymbolCode", "=", SymbolCode);
+            GenWhere(whereColumn, param, "ContractDate", "=", ContractDate);
 
-            int count = dbManager.Update("Option32", insertColumn.ToString(), updateValue.ToString(), param);
+            int count = dbManager.Update("Option32", setColumn.ToString(), whereColumn.ToString(), param);
             // This is skipped if Update throws.
             ResetColumn();
             return count;
