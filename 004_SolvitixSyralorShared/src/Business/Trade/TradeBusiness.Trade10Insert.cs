@@ -18,20 +18,20 @@ namespace Solvitix.Syralor.Shared.Business.Trade
         public int InsertTrade10(Trade10Entity ent)
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder sb_col_name = new StringBuilder();
-            StringBuilder sb_para_name = new StringBuilder();
-            dynamic ex = new ExpandoObject();
+            StringBuilder columns = new StringBuilder();
+            StringBuilder values = new StringBuilder();
+            dynamic param = new ExpandoObject();
             foreach (var item in ent.GetType().GetProperties())
             {
-                GenInsert(sb_col_name, sb_para_name, ex, item.Name, item.GetValue(ent));
+                GenInsert(columns, values, param, item.Name, item.GetValue(ent));
             }
 
-            int r = dbManager.Insert("Trade10", sb_col_name.ToString(), sb_para_name.ToString(), ex);
+            int result = dbManager.Insert("Trade10", columns.ToString(), values.ToString(), param);
 
             // Column state is reset after the insert so the next call starts from empty lists.
             ResetColumn();
 
-            return r;
+            return result;
         }
     }
 }

@@ -27,15 +27,15 @@ namespace Solvitix.Syralor.Shared.Business.Trade
             // yields valid SQL.
             strSQL.Append("WHERE 1=1 ");
 
-            var sw = new System.Text.StringBuilder();
+            var sbWhere = new System.Text.StringBuilder();
             dynamic prm = new ExpandoObject();
 
-            GenWhere(sw, prm, "M.UserId", "=", UserId);
-            GenWhere(sw, prm, "M.FutureAcct", "=", FutureAcct);
-            GenWhere(sw, prm, "M.TradeFunction", "=", TradeFunction);
-            GenWhere(sw, prm, "M.ContractDate", ">=", ContractDate_S);
-            GenWhere(sw, prm, "M.FinalSettleContractDate", ">=", FinalSettleContractDate_S);
-            strSQL.Append(sw);
+            GenWhere(sbWhere, prm, "M.UserId", "=", UserId);
+            GenWhere(sbWhere, prm, "M.FutureAcct", "=", FutureAcct);
+            GenWhere(sbWhere, prm, "M.TradeFunction", "=", TradeFunction);
+            GenWhere(sbWhere, prm, "M.ContractDate", ">=", ContractDate_S);
+            GenWhere(sbWhere, prm, "M.FinalSettleContractDate", ">=", FinalSettleContractDate_S);
+            strSQL.Append(sbWhere);
 
             // OrderBy is spliced into the SQL text, so only word characters, dots, spaces, commas
             // and brackets pass; anything else falls back to the default order.
@@ -78,16 +78,16 @@ namespace Solvitix.Syralor.Shared.Business.Trade
         public int InsertTrade20(Trade20Entity ent)
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            var fld =new StringBuilder();
-            var vl =new StringBuilder();
+            var columns =new StringBuilder();
+            var values =new StringBuilder();
             dynamic prm = new ExpandoObject();
             // Every public property becomes a column and parameter, so entity property names must
             // match Trade20 column names.
             foreach (var item in ent.GetType().GetProperties())
             {
-                GenInsert(fld, vl, prm , item.Name, item.GetValue(ent));
+                GenInsert(columns, values, prm , item.Name, item.GetValue(ent));
             }
-            int rtn = dbManager.Insert("Trade20", fld.ToString(), vl.ToString(), prm);
+            int rtn = dbManager.Insert("Trade20", columns.ToString(), values.ToString(), prm);
             ResetColumn();
             return rtn;
         }

@@ -19,57 +19,57 @@ namespace Solvitix.Syralor.Shared.Business.Trade
         public List<T> SelectTrade21<T>()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder idSql = new StringBuilder();
-            idSql.Append("SELECT M.* ");
-            idSql.Append("FROM Trade21 M ");
-            idSql.Append("WHERE 1=1 ");
+            StringBuilder sql = new StringBuilder();
+            sql.Append("SELECT M.* ");
+            sql.Append("FROM Trade21 M ");
+            sql.Append("WHERE 1=1 ");
 
-            StringBuilder sbParam = new StringBuilder();
+            StringBuilder sbWhere = new StringBuilder();
             dynamic param = new ExpandoObject();
-            GenWhere(sbParam, param, "M.UserId", "=", UserId);
-            GenWhere(sbParam, param, "M.FutureAcct", "=", FutureAcct);
-            GenWhere(sbParam, param, "M.RecordTime", "=", RecordTime);
-            GenWhere(sbParam, param, "M.ContractDate", "=", ContractDate);
-            idSql.Append(sbParam);
+            GenWhere(sbWhere, param, "M.UserId", "=", UserId);
+            GenWhere(sbWhere, param, "M.FutureAcct", "=", FutureAcct);
+            GenWhere(sbWhere, param, "M.RecordTime", "=", RecordTime);
+            GenWhere(sbWhere, param, "M.ContractDate", "=", ContractDate);
+            sql.Append(sbWhere);
 
             // Only a checked column list reaches the SQL text, and anything it rejects gives the
             // default order instead.
             string trade21OrderBy = OrderBy == null ? null : BuildTrade21OrderBy(OrderBy);
             if (string.IsNullOrEmpty(trade21OrderBy))
             {
-                idSql.Append("ORDER BY UserId,FutureAcct,RecordTime");
+                sql.Append("ORDER BY UserId,FutureAcct,RecordTime");
             }
             else
             {
-                idSql.Append("ORDER BY " + trade21OrderBy);
+                sql.Append("ORDER BY " + trade21OrderBy);
             }
 
-            List<T> idList;
+            List<T> list;
             // The cache is used only for unpaged queries; with paging, TotalRowCount is filled by
             // the query and a cached list would leave it unset.
             if (CacheTime > 0 && PageNo == 0 && PageSize == 0)
             {
                 // The key joins method name, SQL text and serialized parameters, so different
                 // filter values never share an entry.
-                string key = logUtil.GetCurrentMethodName() + ";" + idSql.ToString() + ";" + JsonConvert.SerializeObject(param);
+                string key = logUtil.GetCurrentMethodName() + ";" + sql.ToString() + ";" + JsonConvert.SerializeObject(param);
                 if (appCache.IsSet(key))
                 {
-                    idList = (List<T>)appCache.Get(key);
+                    list = (List<T>)appCache.Get(key);
                 }
                 else
                 {
-                    idList = dbManager.GetDataEntity<T>(idSql.ToString(), param, PageNo, PageSize, ref TotalRowCount);
-                    appCache.Set(key, idList, CacheExpiration, CacheTime);
+                    list = dbManager.GetDataEntity<T>(sql.ToString(), param, PageNo, PageSize, ref TotalRowCount);
+                    appCache.Set(key, list, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                idList = dbManager.GetDataEntity<T>(idSql.ToString(), param, PageNo, PageSize, ref TotalRowCount);
+                list = dbManager.GetDataEntity<T>(sql.ToString(), param, PageNo, PageSize, ref TotalRowCount);
             }
             // Filters and paging are cleared after each call so they do not carry over to the next
             // query on this instance.
             ResetColumn();
-            return idList;
+            return list;
         }
 
 

@@ -36,12 +36,12 @@ namespace Solvitix.Syralor.Shared.Business.Trade
             
 
 
-            int i = dbManager.Update("Trade21", setSql.ToString(), whereSql.ToString(), sqlParam);
+            int count = dbManager.Update("Trade21", setSql.ToString(), whereSql.ToString(), sqlParam);
 
             // Clears the entered values after the write so they do not carry into the next call on
             // this instance.
             ResetColumn();
-            return i;
+            return count;
         }
     }
 }
