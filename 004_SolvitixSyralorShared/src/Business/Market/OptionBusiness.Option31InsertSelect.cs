@@ -21,16 +21,16 @@ namespace Solvitix.Syralor.Shared.Business.Market
 		public int InsertOption31(Option31Entity ent)
 		{
 			logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-			StringBuilder sbInsertSQL = new StringBuilder();
-			StringBuilder sbInsertParam = new StringBuilder();
+			StringBuilder sbColumn = new StringBuilder();
+			StringBuilder sbValue = new StringBuilder();
 			dynamic dynParam = new ExpandoObject();
 			foreach (var p in ent.GetType().GetProperties())
 			{
 				// Every entity property becomes a column, so property names must match Option31
 				// columns.
-				GenInsert(sbInsertSQL, sbInsertParam, dynParam, p.Name, p.GetValue(ent));
+				GenInsert(sbColumn, sbValue, dynParam, p.Name, p.GetValue(ent));
 			}
-			int execRow = dbManager.Insert("Option31", sbInsertSQL.ToString(), sbInsertParam.ToString(), dynParam);
+			int execRow = dbManager.Insert("Option31", sbColumn.ToString(), sbValue.ToString(), dynParam);
 			// Filter and paging settings are cleared after each call, so they must be set again
 			// before the next query.
 			base.ResetColumn();
