@@ -66,7 +66,7 @@ namespace Solvitix.Syralor.Shared.Base
 
                 // Paging needs an ORDER BY in the SQL; without one, LastIndexOf returns -1 and
                 // Substring throws.
-                OrderBy = sql.Substring(sql.ToString().ToUpper().LastIndexOf("ORDER BY"));
+                OrderBy = sql.Substring(sql.ToUpper().LastIndexOf("ORDER BY"));
                 sql = sql.Replace(OrderBy, "");
 
                 // 使用 ROW_NUMBER() 對指定的列進行排序，並分配行號

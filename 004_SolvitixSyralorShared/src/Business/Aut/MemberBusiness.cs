@@ -59,7 +59,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             // OrderBy is pasted straight into the SQL text, so it is used only if it holds nothing
             // but word characters, whitespace, commas and dots. Anything else, such as quotes,
             // semicolons or dashes, falls back to the default order.
-            if (this.OrderBy == null || !Regex.IsMatch(this.OrderBy.ToString(), @"^[\w\s,.]+$"))
+            if (this.OrderBy == null || !Regex.IsMatch(this.OrderBy, @"^[\w\s,.]+$"))
             {
                 sb.Append("ORDER BY UserId");
             }
@@ -182,7 +182,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             sb.Append(s);
             // This uses the same whitelist on OrderBy as SelectAut01. By default, role rows are
             // grouped by user.
-            if (this.OrderBy == null || !Regex.IsMatch(this.OrderBy.ToString(), @"^[\w\s,.]+$"))
+            if (this.OrderBy == null || !Regex.IsMatch(this.OrderBy, @"^[\w\s,.]+$"))
             {
                 sb.Append("ORDER BY UserId,UserRole");
             }

@@ -47,13 +47,13 @@ namespace Solvitix.Syralor.Shared.Business.Order
 
             // OrderBy is used only when it consists of word characters, dots, whitespace, commas
             // and square brackets. Any other value, or null, falls back to ordering by OrderId.
-            if (OrderBy == null || !Regex.IsMatch(OrderBy.ToString() ?? string.Empty, @"^[\w\.\s,\[\]]+$"))
+            if (OrderBy == null || !Regex.IsMatch(OrderBy, @"^[\w\.\s,\[\]]+$"))
             {
                 sbSQLCommand.Append("ORDER BY OrderId");
             }
             else
             {
-                sbSQLCommand.Append("ORDER BY " + OrderBy?.ToString());
+                sbSQLCommand.Append("ORDER BY " + OrderBy);
             }
 
             List<T> result;

@@ -34,7 +34,7 @@ namespace Solvitix.Syralor.Shared.Business.Service
             // plain column names (letters, digits, underscore, dot, brackets), each optionally
             // followed by ASC or DESC, such as "CreateTime DESC, UserName". Anything else falls
             // back to newest first.
-            if (OrderBy == null || !Regex.IsMatch(OrderBy.ToString(), @"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase))
+            if (OrderBy == null || !Regex.IsMatch(OrderBy, @"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase))
             {
                 sbSql.Append("ORDER BY CreateTime Desc");
             }

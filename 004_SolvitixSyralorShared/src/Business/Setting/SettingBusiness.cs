@@ -38,7 +38,7 @@ namespace Solvitix.Syralor.Shared.Business.Setting
 			}
 			else
 			{
-				sbSql.Append("ORDER BY " + base.OrderBy.ToString());
+				sbSql.Append("ORDER BY " + base.OrderBy);
 			}
 			List<T> items = null;
       if (base.CacheTime > 0 && base.PageNo == 0 && base.PageSize == 0)
@@ -146,7 +146,7 @@ namespace Solvitix.Syralor.Shared.Business.Setting
 			}
 			else
 			{
-				sbSql.Append("ORDER BY " + base.OrderBy.ToString());
+				sbSql.Append("ORDER BY " + base.OrderBy);
 			}
 			List<T> items = null;
       if (base.CacheTime > 0 && base.PageNo == 0 && base.PageSize == 0)
@@ -199,7 +199,7 @@ namespace Solvitix.Syralor.Shared.Business.Setting
 			}
 			else
 			{
-				sbSql.Append("ORDER BY " + base.OrderBy.ToString());
+				sbSql.Append("ORDER BY " + base.OrderBy);
 			}
 			List<T> items = null;
       if (base.CacheTime > 0 && base.PageNo == 0 && base.PageSize == 0)

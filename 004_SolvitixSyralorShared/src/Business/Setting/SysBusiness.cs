@@ -54,7 +54,7 @@ namespace Solvitix.Syralor.Shared.Business.Setting
             }
             else
             {
-                string orderBy = OrderBy.ToString();
+                string orderBy = OrderBy;
                 // The caller's order list is concatenated as well, so it must be comma-separated
                 // column names, each with an optional ASC or DESC.
                 if (!Regex.IsMatch(orderBy, @"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase))
