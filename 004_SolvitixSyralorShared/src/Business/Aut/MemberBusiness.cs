@@ -43,7 +43,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             sb.Append("FOR XML PATH('')), ");
             sb.Append("1, 1, '') AS UserRoles ");
 
-            sb.Append("FROM Aut01 M "); ;
+            sb.Append("FROM Aut01 M ");
             sb.Append("WHERE 1=1 ");
 
             StringBuilder s = new StringBuilder();
@@ -170,7 +170,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT M.* ");
 
-            sb.Append("FROM Aut11 M "); ;
+            sb.Append("FROM Aut11 M ");
             sb.Append("WHERE 1=1 ");
 
             StringBuilder s = new StringBuilder();

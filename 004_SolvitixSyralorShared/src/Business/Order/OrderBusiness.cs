@@ -21,7 +21,7 @@ namespace Solvitix.Syralor.Shared.Business.Order
         public List<T> SelectOrder01<T>()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder sbSQLCommand = new StringBuilder(); ;
+            StringBuilder sbSQLCommand = new StringBuilder();
             sbSQLCommand.Append("SELECT M.* ");
             sbSQLCommand.Append(",R1.UserLoginId, R1.UserName ");
             sbSQLCommand.Append(", N1.PhraseValue AS OrderStatusName ");
