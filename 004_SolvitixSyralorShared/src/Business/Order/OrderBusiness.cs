@@ -91,12 +91,12 @@ namespace Solvitix.Syralor.Shared.Business.Order
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder sbColumns = new StringBuilder();
             StringBuilder sbValues = new StringBuilder();
-            dynamic sbParam = new ExpandoObject();
+            dynamic insertParam = new ExpandoObject();
             foreach (var pr in ent.GetType().GetProperties())
             {
-                GenInsert(sbColumns, sbValues, sbParam, pr.Name, pr.GetValue(ent));
+                GenInsert(sbColumns, sbValues, insertParam, pr.Name, pr.GetValue(ent));
             }
-            int result = dbManager.Insert("Order01", sbColumns.ToString(), sbValues.ToString(), sbParam);
+            int result = dbManager.Insert("Order01", sbColumns.ToString(), sbValues.ToString(), insertParam);
             ResetColumn();
             return result;
 
@@ -109,16 +109,16 @@ namespace Solvitix.Syralor.Shared.Business.Order
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder sbSetCommand = new StringBuilder();
-            dynamic sbSetParam = new ExpandoObject();
-            GenUpdate(sbSetCommand, sbSetParam, "UserId", UserId);
-            GenUpdate(sbSetCommand, sbSetParam, "FutureAcct", FutureAcct);
-            GenUpdate(sbSetCommand, sbSetParam, "UseStartTime", UseStartTime);
-            GenUpdate(sbSetCommand, sbSetParam, "UseEndTime", UseEndTime);
-            GenUpdate(sbSetCommand, sbSetParam, "OrderAmt", OrderAmt);
-            GenUpdate(sbSetCommand, sbSetParam, "OrderStatus", OrderStatus);
-            GenUpdate(sbSetCommand, sbSetParam, "TradeFunction", TradeFunction);
+            dynamic setParam = new ExpandoObject();
+            GenUpdate(sbSetCommand, setParam, "UserId", UserId);
+            GenUpdate(sbSetCommand, setParam, "FutureAcct", FutureAcct);
+            GenUpdate(sbSetCommand, setParam, "UseStartTime", UseStartTime);
+            GenUpdate(sbSetCommand, setParam, "UseEndTime", UseEndTime);
+            GenUpdate(sbSetCommand, setParam, "OrderAmt", OrderAmt);
+            GenUpdate(sbSetCommand, setParam, "OrderStatus", OrderStatus);
+            GenUpdate(sbSetCommand, setParam, "TradeFunction", TradeFunction);
             StringBuilder sbWhere = new StringBuilder(); 
-            dynamic whereParam = sbSetParam;
+            dynamic whereParam = setParam;
 
             // Must hold the UpdateTime value the caller last read for this order.
             GenWhere(sbWhere, whereParam, "UpdateTime", "=", UpdateTime);
