@@ -267,68 +267,55 @@ namespace Solvitix.Syralor.Shared.Socket
             }
             else if (item.GetType() == typeof(RespSolvitixTradeSettingPacket))
             {
-                RespSolvitixTradeSettingPacket respSolvitixTradeSettingPacket = (RespSolvitixTradeSettingPacket)item;
-                OnRespSolvitixTradeSetting?.Invoke(this, respSolvitixTradeSettingPacket);
+                OnRespSolvitixTradeSetting?.Invoke(this, (RespSolvitixTradeSettingPacket)item);
             }
             else if (item.GetType() == typeof(RespSolvitixTradeRecordPacket))
             {
-                RespSolvitixTradeRecordPacket respSolvitixTradeRecordPacket = (RespSolvitixTradeRecordPacket)item;
-                OnRespSolvitixTradeRecord?.Invoke(this, respSolvitixTradeRecordPacket);
+                OnRespSolvitixTradeRecord?.Invoke(this, (RespSolvitixTradeRecordPacket)item);
             }
             else if (item.GetType() == typeof(RespSolvitixTradeStatusPacket))
             {
-                RespSolvitixTradeStatusPacket respSolvitixTradeStatusPacket = (RespSolvitixTradeStatusPacket)item;
-                OnRespSolvitixTradeStatusPacket?.Invoke(this, respSolvitixTradeStatusPacket);
+                OnRespSolvitixTradeStatusPacket?.Invoke(this, (RespSolvitixTradeStatusPacket)item);
             }
             else if (item.GetType() == typeof(NotifyClientHasHubOnlinePacket))
             {
-                NotifyClientHasHubOnlinePacket notifyClientHasHubOnlinePacket = (NotifyClientHasHubOnlinePacket)item;
-                OnNotifyClientHasHubOnline?.Invoke(this, notifyClientHasHubOnlinePacket);
+                OnNotifyClientHasHubOnline?.Invoke(this, (NotifyClientHasHubOnlinePacket)item);
             }
             else if (item.GetType() == typeof(ShowTradeRecordPacket))
             {
-                ShowTradeRecordPacket showTradeRecordPacket = (ShowTradeRecordPacket)item;
-                OnShowTradeRecord?.Invoke(this, showTradeRecordPacket);
+                OnShowTradeRecord?.Invoke(this, (ShowTradeRecordPacket)item);
             }
             else if (item.GetType() == typeof(UpdateEquityPacket))
             {
-                UpdateEquityPacket updateEquityPacket = (UpdateEquityPacket)item;
-                OnUpdateEquity?.Invoke(this, updateEquityPacket);
+                OnUpdateEquity?.Invoke(this, (UpdateEquityPacket)item);
             }
             else if (item.GetType()== typeof(ReqSyncOpenPositionPacket))
             {
-                ReqSyncOpenPositionPacket reqSyncOpenPositionPacket = (ReqSyncOpenPositionPacket)item;
-                OnSyncOpenPosition?.Invoke(this, reqSyncOpenPositionPacket);
+                OnSyncOpenPosition?.Invoke(this, (ReqSyncOpenPositionPacket)item);
             }
             else if (item.GetType() == typeof(SolvitixActionMessagePacket))
             {
-                SolvitixActionMessagePacket solvitixActionMessagePacket = (SolvitixActionMessagePacket)item;
-                OnActionMessage?.Invoke(this, solvitixActionMessagePacket);
+                OnActionMessage?.Invoke(this, (SolvitixActionMessagePacket)item);
             }
             else if (item.GetType() == typeof(ReqCheckUserLoginPacket))
             {
-                ReqCheckUserLoginPacket reqCheckUserLoginPacket = (ReqCheckUserLoginPacket)item;
-                OnReqCheckUserLogin?.Invoke(this, reqCheckUserLoginPacket);
+                OnReqCheckUserLogin?.Invoke(this, (ReqCheckUserLoginPacket)item);
             }
             else if (item.GetType() == typeof(QuoteSocket.Models.QuoteModel.OptionSmartQuoteModel))
             {
-                QuoteSocket.Models.QuoteModel.OptionSmartQuoteModel optionSmartQuoteModel = (QuoteSocket.Models.QuoteModel.OptionSmartQuoteModel)item;
-                OnOptionSmartQuote?.Invoke(this, optionSmartQuoteModel);
+                OnOptionSmartQuote?.Invoke(this, (QuoteSocket.Models.QuoteModel.OptionSmartQuoteModel)item);
             }
             else if (item.GetType() == typeof(QuoteSocket.Models.QuoteModel.OptionSymbolPrice))
             {
-                QuoteSocket.Models.QuoteModel.OptionSymbolPrice optionSymbolPrice = (QuoteSocket.Models.QuoteModel.OptionSymbolPrice)item;
-                OnOptionSymbolQuote?.Invoke(this, optionSymbolPrice);
+                OnOptionSymbolQuote?.Invoke(this, (QuoteSocket.Models.QuoteModel.OptionSymbolPrice)item);
             }
             else if (item.GetType() == typeof(NotifyClientDetailOpenStatusPacket))
             {
-                NotifyClientDetailOpenStatusPacket notifyClientDetailOpenStatusPacket = (NotifyClientDetailOpenStatusPacket)item;
-                OnNotifyClientDetailOpenStatus?.Invoke(this, notifyClientDetailOpenStatusPacket);
+                OnNotifyClientDetailOpenStatus?.Invoke(this, (NotifyClientDetailOpenStatusPacket)item);
             }
             else if (item.GetType() == typeof(SolvitixAllProfitStatistPacket))
             {
-                SolvitixAllProfitStatistPacket solvitixAllProfitStatistPacket = (SolvitixAllProfitStatistPacket)item;
-                OnSolvitixAllProfitStatistPacket?.Invoke(this, solvitixAllProfitStatistPacket);
+                OnSolvitixAllProfitStatistPacket?.Invoke(this, (SolvitixAllProfitStatistPacket)item);
             }
         }
 
