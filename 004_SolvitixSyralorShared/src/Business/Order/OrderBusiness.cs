@@ -21,7 +21,7 @@ namespace Solvitix.Syralor.Shared.Business.Order
         public List<T> SelectOrder01<T>()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder sbSQLCommand = new StringBuilder(); ;
+            StringBuilder sbSQLCommand = new StringBuilder();
             sbSQLCommand.Append("SELECT M.* ");
             sbSQLCommand.Append(",R1.UserLoginId, R1.UserName ");
             sbSQLCommand.Append(", N1.PhraseValue AS OrderStatusName ");
@@ -47,13 +47,13 @@ namespace Solvitix.Syralor.Shared.Business.Order
 
             // OrderBy is used only when it consists of word characters, dots, whitespace, commas
             // and square brackets. Any other value, or null, falls back to ordering by OrderId.
-            if (OrderBy == null || !Regex.IsMatch(OrderBy.ToString() ?? string.Empty, @"^[\w\.\s,\[\]]+$"))
+            if (OrderBy == null || !Regex.IsMatch(OrderBy, @"^[\w\.\s,\[\]]+$"))
             {
                 sbSQLCommand.Append("ORDER BY OrderId");
             }
             else
             {
-                sbSQLCommand.Append("ORDER BY " + OrderBy?.ToString());
+                sbSQLCommand.Append("ORDER BY " + OrderBy);
             }
 
             List<T> result;
@@ -91,12 +91,12 @@ namespace Solvitix.Syralor.Shared.Business.Order
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder sbColumns = new StringBuilder();
             StringBuilder sbValues = new StringBuilder();
-            dynamic sbParam = new ExpandoObject();
+            dynamic insertParam = new ExpandoObject();
             foreach (var pr in ent.GetType().GetProperties())
             {
-                GenInsert(sbColumns, sbValues, sbParam, pr.Name, pr.GetValue(ent));
+                GenInsert(sbColumns, sbValues, insertParam, pr.Name, pr.GetValue(ent));
             }
-            int result = dbManager.Insert("Order01", sbColumns.ToString(), sbValues.ToString(), sbParam);
+            int result = dbManager.Insert("Order01", sbColumns.ToString(), sbValues.ToString(), insertParam);
             ResetColumn();
             return result;
 
@@ -109,16 +109,16 @@ namespace Solvitix.Syralor.Shared.Business.Order
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder sbSetCommand = new StringBuilder();
-            dynamic sbSetParam = new ExpandoObject();
-            GenUpdate(sbSetCommand, sbSetParam, "UserId", UserId);
-            GenUpdate(sbSetCommand, sbSetParam, "FutureAcct", FutureAcct);
-            GenUpdate(sbSetCommand, sbSetParam, "UseStartTime", UseStartTime);
-            GenUpdate(sbSetCommand, sbSetParam, "UseEndTime", UseEndTime);
-            GenUpdate(sbSetCommand, sbSetParam, "OrderAmt", OrderAmt);
-            GenUpdate(sbSetCommand, sbSetParam, "OrderStatus", OrderStatus);
-            GenUpdate(sbSetCommand, sbSetParam, "TradeFunction", TradeFunction);
+            dynamic setParam = new ExpandoObject();
+            GenUpdate(sbSetCommand, setParam, "UserId", UserId);
+            GenUpdate(sbSetCommand, setParam, "FutureAcct", FutureAcct);
+            GenUpdate(sbSetCommand, setParam, "UseStartTime", UseStartTime);
+            GenUpdate(sbSetCommand, setParam, "UseEndTime", UseEndTime);
+            GenUpdate(sbSetCommand, setParam, "OrderAmt", OrderAmt);
+            GenUpdate(sbSetCommand, setParam, "OrderStatus", OrderStatus);
+            GenUpdate(sbSetCommand, setParam, "TradeFunction", TradeFunction);
             StringBuilder sbWhere = new StringBuilder(); 
-            dynamic whereParam = sbSetParam;
+            dynamic whereParam = setParam;
 
             // Must hold the UpdateTime value the caller last read for this order.
             GenWhere(sbWhere, whereParam, "UpdateTime", "=", UpdateTime);
