@@ -134,7 +134,7 @@ namespace Solvitix.Syralor.Shared.Business.Service
         }
 
         #endregion
-        #region "http column"
+        #region "htColumn"
         /// <summary>
         /// Each column property reads and writes htColumn under the same key, and these values feed
         /// the Gen* calls.
