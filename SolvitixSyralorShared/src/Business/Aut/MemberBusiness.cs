@@ -46,16 +46,16 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             sb.Append("FROM Aut01 M ");
             sb.Append("WHERE 1=1 ");
 
-            StringBuilder s = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            StringBuilder sbWhere = new StringBuilder();
+            dynamic param = new System.Dynamic.ExpandoObject();
 
             // Only the filters that are set here go into the WHERE clause. UserName is compared
             // with LIKE and the others with equality.
-            this.GenWhere(s, dp, "M.UserId", "=", UserId);
-            this.GenWhere(s, dp, "M.UserLoginId", "=", UserLoginId);
-            this.GenWhere(s, dp, "M.UserName", "LIKE", UserName);
+            this.GenWhere(sbWhere, param, "M.UserId", "=", UserId);
+            this.GenWhere(sbWhere, param, "M.UserLoginId", "=", UserLoginId);
+            this.GenWhere(sbWhere, param, "M.UserName", "LIKE", UserName);
 
-            sb.Append(s);
+            sb.Append(sbWhere);
             // OrderBy is pasted straight into the SQL text, so it is used only if it holds nothing
             // but word characters, whitespace, commas and dots. Anything else, such as quotes,
             // semicolons or dashes, falls back to the default order.
@@ -75,20 +75,20 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             {
                 // The key joins the method name, the full SQL and the serialized parameters. Each
                 // distinct set of filters and ordering therefore gets its own entry.
-                String kId = logUtil.GetCurrentMethodName() + ";" + sb.ToString() + ";" + JsonConvert.SerializeObject(dp);
-                if (appCache.IsSet(kId))
+                String cacheKey = logUtil.GetCurrentMethodName() + ";" + sb.ToString() + ";" + JsonConvert.SerializeObject(param);
+                if (appCache.IsSet(cacheKey))
                 {
-                    resultList = (List<T>)appCache.Get(kId);
+                    resultList = (List<T>)appCache.Get(cacheKey);
                 }
                 else
                 {
-                    resultList = dbManager.GetDataEntity<T>(sb.ToString(), dp, this.PageNo, this.PageSize, ref TotalRowCount);
-                    appCache.Set(kId, resultList, CacheExpiration, CacheTime);
+                    resultList = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref TotalRowCount);
+                    appCache.Set(cacheKey, resultList, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                resultList = dbManager.GetDataEntity<T>(sb.ToString(), dp, this.PageNo, this.PageSize, ref TotalRowCount);
+                resultList = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref TotalRowCount);
             }
 
             // Clears the filter and column values set for this call once the query has been built
@@ -107,7 +107,7 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder columns = new StringBuilder();
             StringBuilder values = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            dynamic param = new System.Dynamic.ExpandoObject();
             // 使用反射獲取 Entity 類別的屬性清單
             var properties = ent.GetType().GetProperties();
             // 遍歷屬性清單，產生新增欄位
@@ -115,15 +115,15 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             {
                 // Every public property of the entity is offered, with its current value, as a
                 // column to insert.
-                this.GenInsert(columns, values, dp, property.Name, property.GetValue(ent));
+                this.GenInsert(columns, values, param, property.Name, property.GetValue(ent));
             }
 
-            int r = dbManager.Insert("Aut01", columns.ToString(), values.ToString(), dp);
+            int result = dbManager.Insert("Aut01", columns.ToString(), values.ToString(), param);
             this.ResetColumn();
             // Cached Aut01 lists would otherwise keep returning rows from before this insert. The
             // cache keys built in SelectAut01 contain "Aut01" through the method name and the SQL.
             appCache.RemoveFind("Aut01");
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -133,30 +133,30 @@ namespace Solvitix.Syralor.Shared.Business.Aut
         public int UpdateAut01()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder c = new StringBuilder();
-            StringBuilder s = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            StringBuilder sbSet = new StringBuilder();
+            StringBuilder sbWhere = new StringBuilder();
+            dynamic param = new System.Dynamic.ExpandoObject();
 
             // Only these three columns are offered as SET values. These are the values that record
             // a changed name, a count of login failures or a new password hash.
-            this.GenUpdate(c, dp, "UserName", UserName);
-            this.GenUpdate(c, dp, "LoginErrorTimes", LoginErrorTimes);
-            this.GenUpdate(c, dp, "UserLoginPwdSha256", UserLoginPwdSha256);
+            this.GenUpdate(sbSet, param, "UserName", UserName);
+            this.GenUpdate(sbSet, param, "LoginErrorTimes", LoginErrorTimes);
+            this.GenUpdate(sbSet, param, "UserLoginPwdSha256", UserLoginPwdSha256);
 
 
 
             // The row must still carry the UpdateTime the caller read. If another write changed it
             // first, nothing is updated and 0 is returned.
-            this.GenWhere(s, dp, "UpdateTime", "=", this.UpdateTime);
-            this.GenWhere(s, dp, "UserId", "=", UserId);
-            this.GenWhere(s, dp, "UserLoginId", "=", UserLoginId);
+            this.GenWhere(sbWhere, param, "UpdateTime", "=", this.UpdateTime);
+            this.GenWhere(sbWhere, param, "UserId", "=", UserId);
+            this.GenWhere(sbWhere, param, "UserLoginId", "=", UserLoginId);
 
 
-            int r = dbManager.Update("Aut01", c.ToString(), s.ToString(), dp);
+            int result = dbManager.Update("Aut01", sbSet.ToString(), sbWhere.ToString(), param);
             this.ResetColumn();
             // Keeps later cached SelectAut01 results in line with the updated row.
             appCache.RemoveFind("Aut01");
-            return r;
+            return result;
 
         }
 
@@ -173,13 +173,13 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             sb.Append("FROM Aut11 M ");
             sb.Append("WHERE 1=1 ");
 
-            StringBuilder s = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            StringBuilder sbWhere = new StringBuilder();
+            dynamic param = new System.Dynamic.ExpandoObject();
 
-            this.GenWhere(s, dp, "M.UserId", "=", UserId);
-            this.GenWhere(s, dp, "M.UserRole", "=", UserRole);
+            this.GenWhere(sbWhere, param, "M.UserId", "=", UserId);
+            this.GenWhere(sbWhere, param, "M.UserRole", "=", UserRole);
 
-            sb.Append(s);
+            sb.Append(sbWhere);
             // This uses the same whitelist on OrderBy as SelectAut01. By default, role rows are
             // grouped by user.
             if (this.OrderBy == null || !Regex.IsMatch(this.OrderBy, @"^[\w\s,.]+$"))
@@ -196,20 +196,20 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             // cached.
             if (CacheTime > 0 && PageNo == 0 && PageSize == 0)
             {
-                String kId = logUtil.GetCurrentMethodName() + ";" + sb.ToString() + ";" + JsonConvert.SerializeObject(dp);
-                if (appCache.IsSet(kId))
+                String cacheKey = logUtil.GetCurrentMethodName() + ";" + sb.ToString() + ";" + JsonConvert.SerializeObject(param);
+                if (appCache.IsSet(cacheKey))
                 {
-                    resultList = (List<T>)appCache.Get(kId);
+                    resultList = (List<T>)appCache.Get(cacheKey);
                 }
                 else
                 {
-                    resultList = dbManager.GetDataEntity<T>(sb.ToString(), dp, this.PageNo, this.PageSize, ref TotalRowCount);
-                    appCache.Set(kId, resultList, CacheExpiration, CacheTime);
+                    resultList = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref TotalRowCount);
+                    appCache.Set(cacheKey, resultList, CacheExpiration, CacheTime);
                 }
             }
             else
             {
-                resultList = dbManager.GetDataEntity<T>(sb.ToString(), dp, this.PageNo, this.PageSize, ref TotalRowCount);
+                resultList = dbManager.GetDataEntity<T>(sb.ToString(), param, this.PageNo, this.PageSize, ref TotalRowCount);
             }
 
             this.ResetColumn();
@@ -226,20 +226,20 @@ namespace Solvitix.Syralor.Shared.Business.Aut
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
             StringBuilder columns = new StringBuilder();
             StringBuilder values = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            dynamic param = new System.Dynamic.ExpandoObject();
             // 使用反射獲取 Entity 類別的屬性清單
             var properties = ent.GetType().GetProperties();
             // 遍歷屬性清單，產生新增欄位
             foreach (var property in properties)
             {
-                this.GenInsert(columns, values, dp, property.Name, property.GetValue(ent));
+                this.GenInsert(columns, values, param, property.Name, property.GetValue(ent));
             }
 
-            int r = dbManager.Insert("Aut11", columns.ToString(), values.ToString(), dp);
+            int result = dbManager.Insert("Aut11", columns.ToString(), values.ToString(), param);
             this.ResetColumn();
             // Cached SelectAut11 lists and the UserRoles of cached SelectAut01 lists both hold "Aut11".
             appCache.RemoveFind("Aut11");
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -249,22 +249,22 @@ namespace Solvitix.Syralor.Shared.Business.Aut
         public int UpdateAut11()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder c = new StringBuilder();
-            StringBuilder s = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            StringBuilder sbSet = new StringBuilder();
+            StringBuilder sbWhere = new StringBuilder();
+            dynamic param = new System.Dynamic.ExpandoObject();
             // UpdateTime, UserId and UserRole together select the role link. A stale UpdateTime
             // matches no row.
-            this.GenWhere(s, dp, "UpdateTime", "=", this.UpdateTime);
+            this.GenWhere(sbWhere, param, "UpdateTime", "=", this.UpdateTime);
 
 
-            this.GenWhere(s, dp, "UserId", "=", UserId);
-            this.GenWhere(s, dp, "UserRole", "=", UserRole);
+            this.GenWhere(sbWhere, param, "UserId", "=", UserId);
+            this.GenWhere(sbWhere, param, "UserRole", "=", UserRole);
 
 
 
-            int r = dbManager.Update("Aut11", c.ToString(), s.ToString(), dp);
+            int result = dbManager.Update("Aut11", sbSet.ToString(), sbWhere.ToString(), param);
             this.ResetColumn();
-            return r;
+            return result;
 
         }
 
@@ -275,24 +275,24 @@ namespace Solvitix.Syralor.Shared.Business.Aut
         public int DeleteAut11()
         {
             logUtil.AppendMethod(logUtil.GetCurrentClassNameMethodName());
-            StringBuilder s = new StringBuilder();
-            dynamic dp = new System.Dynamic.ExpandoObject();
+            StringBuilder sbWhere = new StringBuilder();
+            dynamic param = new System.Dynamic.ExpandoObject();
 
             // The delete removes the link only if UpdateTime still matches. A result of 0 means
             // the row was changed or is absent.
-            this.GenWhere(s, dp, "UpdateTime", "=", this.UpdateTime);
+            this.GenWhere(sbWhere, param, "UpdateTime", "=", this.UpdateTime);
 
 
-            this.GenWhere(s, dp, "UserId", "=", UserId);
-            this.GenWhere(s, dp, "UserRole", "=", UserRole);
+            this.GenWhere(sbWhere, param, "UserId", "=", UserId);
+            this.GenWhere(sbWhere, param, "UserRole", "=", UserRole);
 
 
             // The return value is the number of rows removed, which is 0 when no row matched all
             // the given values.
-            int r = dbManager.Delete("Aut11", s.ToString(), dp);
+            int result = dbManager.Delete("Aut11", sbWhere.ToString(), param);
             this.ResetColumn();
             appCache.RemoveFind("Aut11");
-            return r;
+            return result;
 
         }
 
